@@ -1,0 +1,30 @@
+using Torrilix.Utilities.WCF;
+
+using RalveVio.ProcessFlow.UI.ProcessFlowServer;
+
+namespace RalveVio.ProcessFlow.UI.Libs
+{
+    public class CustomProcessFlowClient : RalveVio.ProcessFlow.UI.ProcessFlowServer.ServiceClient
+    {
+        private string configurationFilePath;
+
+        /// <summary>
+        /// The file path is only stored here; it is read when the channel is created.
+        /// </summary>
+        public CustomProcessFlowClient(string configurationFilePath)
+            : base()
+        {
+            this.configurationFilePath = configurationFilePath;
+        }
+
+        /// <summary>
+        /// Builds the channel from the given configuration file instead of the application's
+        /// config; "*" takes the endpoint defined there.
+        /// </summary>
+        protected override IService CreateChannel()
+        {
+            CustomChannelFactory<IService> _cf = new CustomChannelFactory<IService>("*", configurationFilePath);
+            return _cf.CreateChannel();
+        }
+    }
+}

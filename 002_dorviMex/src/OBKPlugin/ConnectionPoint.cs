@@ -1,0 +1,153 @@
+namespace OBKPlugin
+{
+    using System;
+    using System.Collections;
+    using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
+    using CONNECTDATA = System.Runtime.InteropServices.ComTypes.CONNECTDATA;
+
+    /// <summary>
+    /// Holds the sinks advised for one interface IID, keyed by cookie. Cookies start at 1 and rise
+    /// by one on each Advise, so no two live sinks share a cookie.
+    /// </summary>
+    public class ConnectionPoint : IConnectionPoint
+    {
+        private ConnectionPointContainer mConnectionPointContainer;
+        private Hashtable mConnections;
+        private Guid mIID;
+        private int mNextCookie;
+
+        public ConnectionPoint(Guid pIID)
+        {
+            this.mConnections = new Hashtable();
+            this.mIID = pIID;
+            this.mNextCookie = 1;
+        }
+
+        public void Advise(object pUnkSink, out int pdwCookie)
+        {
+            CONNECTDATA nnectdata;
+            nnectdata.dwCookie = this.mNextCookie;
+            nnectdata.pUnk = pUnkSink;
+            this.mNextCookie++;
+            this.mConnections.Add(nnectdata.dwCookie, nnectdata);
+            pdwCookie = nnectdata.dwCookie;
+        }
+
+        public void EnumConnections(out IEnumConnections ppEnum)
+        {
+            CONNECTDATA[] connl;
+            lock (this.mConnections)
+            {
+                // Copies the sinks under the lock, so later Advise or Unadvise calls do not affect
+                // an enumeration in progress. The order follows the Hashtable, not the order of
+                // advising.
+                connl = (CONNECTDATA[])Array.CreateInstance(typeof(CONNECTDATA), this.mConnections.Values.Count);
+                this.mConnections.Values.CopyTo(connl, 0);
+            }
+            ppEnum = new ConnectionPoint.EnumConnectionsClass(connl);
+        }
+
+        public void GetConnectionInterface(out Guid pIID)
+        {
+            pIID = new Guid(this.mIID.ToByteArray());
+        }
+
+        public void GetConnectionPointContainer(out IConnectionPointContainer ppCPC)
+        {
+            ppCPC = this._ConnectionPointContainer;
+        }
+
+        public void Unadvise(int dwCookie)
+        {
+            // An unknown cookie throws here, before anything is removed or released.
+            CONNECTDATA nnectdata = (CONNECTDATA)this.mConnections[dwCookie];
+            this.mConnections.Remove(dwCookie);
+            Marshal.ReleaseComObject(nnectdata.pUnk);
+        }
+
+        public ConnectionPointContainer _ConnectionPointContainer
+        {
+            get
+            {
+                return this.mConnectionPointContainer;
+            }
+            set
+            {
+                this.mConnectionPointContainer = value;
+            }
+        }
+
+        internal class EnumConnectionsClass : IEnumConnections
+        {
+            private CONNECTDATA[] mConnDataList;
+            private int mPosition;
+            public EnumConnectionsClass(CONNECTDATA[] pConnDataList)
+            {
+                this.mConnDataList = pConnDataList;
+            }
+
+            public EnumConnectionsClass(CONNECTDATA[] pConnDataList, int pPosition)
+            {
+                this.mConnDataList = pConnDataList;
+                this.mPosition = pPosition;
+            }
+
+            public void Clone(out IEnumConnections ppenum)
+            {
+                // Copies both the array and the position, so the clone advances independently.
+                ppenum = new ConnectionPoint.EnumConnectionsClass((CONNECTDATA[])this.mConnDataList.Clone(), this.mPosition);
+            }
+
+            /// <summary>
+            /// Returns 1 when exactly celt items were fetched and 0 when fewer were left. Example:
+            /// with 3 sinks at position 2 and celt 1, one item is fetched and 1 is returned; the
+            /// next call fetches none and returns 0, which ends the loop in firePropertyChanged.
+            /// </summary>
+            public int Next(int celt, CONNECTDATA[] rgelt, IntPtr pceltFetched)
+            {
+                int position = this.mPosition + celt;
+                lock (this.mConnDataList)
+                {
+                    if (position < this.mConnDataList.Length)
+                    {
+                        pceltFetched = (IntPtr)celt;
+                    }
+                    else
+                    {
+                        pceltFetched = (IntPtr)(this.mConnDataList.Length - this.mPosition);
+                    }
+                    for (int i = 0; i < pceltFetched.ToInt32(); i++)
+                    {
+                        rgelt[i] = this.mConnDataList[this.mPosition + i];
+                    }
+                    this.mPosition += pceltFetched.ToInt32();
+                    if (pceltFetched.ToInt32() == celt)
+                    {
+                        return 1;
+                    }
+                    return 0;
+                }
+            }
+
+            public void Reset()
+            {
+                this.mPosition = 0;
+            }
+
+            public int Skip(int celt)
+            {
+                int position = this.mPosition + celt;
+                // Skipping past the end clamps the position to the end and returns 1; otherwise it
+                // returns 0.
+                if (position > this.mConnDataList.Length)
+                {
+                    this.mPosition = this.mConnDataList.Length;
+                    return 1;
+                }
+                this.mPosition = position;
+                return 0;
+            }
+        }
+    }
+}
