@@ -2,6 +2,7 @@
 // forwards the few members the plug-in's Data class calls to Mono.Data.Sqlite, which Mono ships
 // and which uses the system's libsqlite3.
 using System;
+using System.Data.Common;
 using System.IO;
 using Mono.Data.Sqlite;
 
@@ -82,12 +83,12 @@ namespace Devart.Data.SQLite
             this.command = command;
         }
 
-        public SqliteParameter AddWithValue(string parameterName, object value)
+        public DbParameter AddWithValue(string parameterName, object value)
         {
             return command.Parameters.AddWithValue(":" + parameterName, value);
         }
 
-        public SqliteParameter this[string parameterName]
+        public DbParameter this[string parameterName]
         {
             get { return command.Parameters[":" + parameterName]; }
         }

@@ -49,11 +49,3 @@ namespace EAICOM
         string ManufacturerName { get; }
     }
 }
-
-namespace EAICOM.Tools
-{
-}
-
-namespace EAICOM.Enums
-{
-}
