@@ -46,7 +46,9 @@ namespace Enterprise.Tests
             Store store = Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "seed.xml"));
             var host = new ServiceHost(new ProcessFlowService(store), new Uri(address));
             host.AddServiceEndpoint(typeof(IService), binding, "");
-            host.Open();
+            // Mono's ServiceHost leaves a completed TransactionScope on the thread that opens or
+            // closes it, which breaks a later SQLite connection there, so a thread of its own does it.
+            RunOnOwnThread(host.Open);
             var factory = new ChannelFactory<IService>(binding, new EndpointAddress(address));
             try
             {
@@ -83,8 +85,15 @@ namespace Enterprise.Tests
             finally
             {
                 factory.Abort();
-                host.Close();
+                RunOnOwnThread(host.Close);
             }
+        }
+
+        private static void RunOnOwnThread(System.Threading.ThreadStart action)
+        {
+            var thread = new System.Threading.Thread(action);
+            thread.Start();
+            thread.Join();
         }
     }
 }

@@ -247,7 +247,9 @@ namespace Enterprise.Tests
             serverBinding.ReaderQuotas.MaxArrayLength = 8 * 1024 * 1024;
             var host = new ServiceHost(typeof(EchoService), new Uri(address));
             host.AddServiceEndpoint(typeof(IEcho), serverBinding, "");
-            host.Open();
+            // Mono's ServiceHost leaves a completed TransactionScope on the thread that opens or
+            // closes it, which breaks a later SQLite connection there, so a thread of its own does it.
+            RunOnOwnThread(host.Open);
             string config = Path.Combine(Path.GetTempPath(), "TorrilixUtilitiesTests." + Guid.NewGuid().ToString("N") + ".dll.config");
             System.IO.File.WriteAllText(config,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><system.serviceModel>"
@@ -274,7 +276,7 @@ namespace Enterprise.Tests
             }
             finally
             {
-                host.Close();
+                RunOnOwnThread(host.Close);
                 System.IO.File.Delete(config);
             }
         }
@@ -292,6 +294,13 @@ namespace Enterprise.Tests
             {
                 System.IO.File.Delete(path);
             }
+        }
+
+        private static void RunOnOwnThread(System.Threading.ThreadStart action)
+        {
+            var thread = new System.Threading.Thread(action);
+            thread.Start();
+            thread.Join();
         }
     }
 }

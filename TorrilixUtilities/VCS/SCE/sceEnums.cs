@@ -84,11 +84,20 @@ namespace Torrilix.Utilities.VCS.SCE
     }
 
     /// <summary>
-    /// Part of the header a history entry is about (shown by name in the history grid).
+    /// Part of the header a history entry is about (shown by name in the history grid): the
+    /// position auto-flags (recorded by the dialog) and the header sections (recorded by
+    /// sceStructure.WriteHistory).
     /// </summary>
     public enum sceHistoryArea
     {
         sceHistoryAutoFlags = 0,
+        sceHistoryProject = 1,
+        sceHistoryFinance = 2,
+        sceHistoryAddresses = 3,
+        sceHistoryContacts = 4,
+        sceHistoryPhases = 5,
+        sceHistoryTexts = 6,
+        sceHistoryVendorCommunication = 7,
     }
 
     /// <summary>

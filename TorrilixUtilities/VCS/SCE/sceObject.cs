@@ -52,6 +52,15 @@ namespace Torrilix.Utilities.VCS.SCE
         }
 
         /// <summary>
+        /// A shallow copy sharing Context and lists, so a writer can leave a link out of the
+        /// stored form without touching the object itself.
+        /// </summary>
+        internal sceObject ShallowCopy()
+        {
+            return (sceObject)MemberwiseClone();
+        }
+
+        /// <summary>
         /// Creates every member that must never be null (Context, lists); keeps the ones that exist.
         /// Runs in the constructor, before deserialisation and again after it (for members the
         /// data sent as nil).

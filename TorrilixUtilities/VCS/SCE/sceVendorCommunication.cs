@@ -5,27 +5,24 @@ namespace Torrilix.Utilities.VCS.SCE
 {
     /// <summary>
     /// The supplier-order data of the header and, per vendor (manufacturer id), which header
-    /// address is sent to that vendor.
+    /// address is sent to that vendor. A change of the order data marks a stored section
+    /// Modified, so the save records it in the history.
     /// </summary>
-    [DataContract]
-    public class sceVendorCommunicationData
+    [DataContract(IsReference = true)]
+    public class sceVendorCommunicationData : sceObject
     {
-        public sceVendorCommunicationData()
-        {
-            Initialize();
-        }
+        [DataMember(Name = "OrderNumber")] private string orderNumber;
+        [DataMember(Name = "DocumentType")] private string documentType;
+        [DataMember(Name = "DeliveryDate")] private string deliveryDate;
 
-        [DataMember]
-        public string OrderNumber { get; set; }
+        public string OrderNumber { get { return orderNumber; } set { Set(ref orderNumber, value); } }
 
-        [DataMember]
-        public string DocumentType { get; set; }
+        public string DocumentType { get { return documentType; } set { Set(ref documentType, value); } }
 
         /// <summary>
         /// Delivery date as "year-week" text; "" when not set.
         /// </summary>
-        [DataMember]
-        public string DeliveryDate { get; set; }
+        public string DeliveryDate { get { return deliveryDate; } set { Set(ref deliveryDate, value); } }
 
         [DataMember]
         public BindingList<sceVendorCommunication> VendorCommunications { get; private set; }
@@ -48,18 +45,17 @@ namespace Torrilix.Utilities.VCS.SCE
             return vendorCommunication;
         }
 
-        private void Initialize()
+        protected override void Initialize()
         {
+            base.Initialize();
             if (VendorCommunications == null)
             {
                 VendorCommunications = new BindingList<sceVendorCommunication>();
             }
         }
 
-        [OnDeserialized]
-        private void OnDeserialized(StreamingContext context)
+        protected override void Deserialized()
         {
-            Initialize();
             foreach (sceVendorCommunication vendorCommunication in VendorCommunications)
             {
                 vendorCommunication.Parent = this;
@@ -68,15 +64,18 @@ namespace Torrilix.Utilities.VCS.SCE
     }
 
     /// <summary>
-    /// Which header address (by its type) goes to one vendor.
+    /// Which header address (by its type) goes to one vendor. A changed address type marks a
+    /// stored entry Modified; the display name is not tracked.
     /// </summary>
-    [DataContract]
-    public class sceVendorCommunication
+    [DataContract(IsReference = true)]
+    public class sceVendorCommunication : sceObject
     {
+        [DataMember(Name = "AddressType")] private sceAddressTypes addressType;
+
         public sceVendorCommunication(string vendor, sceAddressTypes addressType)
         {
             Vendor = vendor;
-            AddressType = addressType;
+            this.addressType = addressType;
         }
 
         /// <summary>
@@ -85,8 +84,7 @@ namespace Torrilix.Utilities.VCS.SCE
         [DataMember]
         public string Vendor { get; private set; }
 
-        [DataMember]
-        public sceAddressTypes AddressType { get; set; }
+        public sceAddressTypes AddressType { get { return addressType; } set { Set(ref addressType, value); } }
 
         /// <summary>
         /// The vendor's display name; null when unknown.
