@@ -21,6 +21,14 @@ namespace Torrilix.Utilities.XceedComponents
         }
 
         /// <summary>
+        /// A column of fixed width: it gets MinWidthPixel and no share of the leftover pixels.
+        /// </summary>
+        public XceedAutoSize(String ColumnName, int MinWidthPixel)
+            : this(ColumnName, MinWidthPixel, 0)
+        {
+        }
+
+        /// <summary>
         /// Returns an empty list to fill before passing it to AutoSize.
         /// </summary>
         public static List<XceedAutoSize> GetList()

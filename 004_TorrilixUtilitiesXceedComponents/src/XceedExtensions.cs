@@ -122,6 +122,46 @@ namespace Torrilix.Utilities.XceedComponents
         }
 
         /// <summary>
+        /// Gives the grid's editing keys their usual meaning: Enter commits the edit, Esc cancels it
+        /// and Tab moves the edit to the next visible column. It attaches the two handlers below to
+        /// the cells of the row template and of any insertion row, and to the text editor of every
+        /// column; calling it again attaches nothing twice.
+        /// </summary>
+        public static void RestoreGridDefaultBehavior(this GridControl grid)
+        {
+            List<Cell> cells = new List<Cell>();
+            foreach (Cell cell in grid.DataRowTemplate.Cells)
+            {
+                cells.Add(cell);
+            }
+            foreach (Row row in grid.FixedHeaderRows)
+            {
+                if (row is InsertionRow)
+                {
+                    foreach (Cell cell in ((InsertionRow)row).Cells)
+                    {
+                        cells.Add(cell);
+                    }
+                }
+            }
+            foreach (Cell cell in cells)
+            {
+                cell.EnteringEdit -= c_EnteringEdit;
+                cell.EnteringEdit += c_EnteringEdit;
+            }
+
+            foreach (Column column in grid.Columns)
+            {
+                Xceed.Grid.Editors.TextEditor editor = column.CellEditorManager as Xceed.Grid.Editors.TextEditor;
+                if (editor != null)
+                {
+                    editor.TemplateControl.TextBoxArea.KeyPress -= TextBoxArea_KeyPress;
+                    editor.TemplateControl.TextBoxArea.KeyPress += TextBoxArea_KeyPress;
+                }
+            }
+        }
+
+        /// <summary>
         /// Remembers the current cell entering edit so the key handler knows which cell to leave.
         /// </summary>
         private static void c_EnteringEdit(object sender, Xceed.Grid.EnteringEditEventArgs e)
