@@ -9,10 +9,10 @@ namespace RalveVio.ProcessFlow.UI.Libs
         private string configurationFilePath;
 
         /// <summary>
-        /// The file path is only stored here; it is read when the channel is created.
+        /// The endpoint is read from the given file, not from the application's config.
         /// </summary>
         public CustomProcessFlowClient(string configurationFilePath)
-            : base()
+            : base(new CustomChannelFactory<IService>("*", configurationFilePath).Endpoint.Binding, new CustomChannelFactory<IService>("*", configurationFilePath).Endpoint.Address)
         {
             this.configurationFilePath = configurationFilePath;
         }

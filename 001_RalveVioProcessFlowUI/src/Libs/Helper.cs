@@ -35,7 +35,7 @@ namespace RalveVio.ProcessFlow.UI.Libs
         /// <summary>
         /// Gets the folder of the assembly
         /// </summary>
-        public static string AssemblyFolder{ get { return new FileInfo(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", "")).DirectoryName + Path.DirectorySeparatorChar; } }
+        public static string AssemblyFolder{ get { return new FileInfo(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath).DirectoryName + Path.DirectorySeparatorChar; } }
       
         /// <summary>
         /// Gets the file size rounded

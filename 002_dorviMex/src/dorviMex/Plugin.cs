@@ -218,6 +218,26 @@ namespace dorviMex /// OBK - OLE object for SCE
          * Methods
          * 
          */
+
+        /// <summary>
+        /// Called once by the host after it created the plug-in: keeps the application, joins the
+        /// mediator and the host's events, and registers the actions the host shows.
+        /// </summary>
+        public override void Initialize(OBKServer.Application pApp)
+        {
+            logger.Debug("Initialize: plug-in {0} starts", Plugin.Name);
+            _ApplicationSCE = pApp;
+
+            MediatorInstance = new ColleagueHeader(Mediator.Instance);
+            Mediator.Instance.ColleagueHeader = MediatorInstance;
+            MediatorInstance.SendCustomEvent += MediatorInstance_SendCustomEvent;
+
+            ((ProjectManagerEvents_Event)pApp.ProjectManager).ProjectLoaded += ProjectManager_ProjectLoaded;
+            ApplicationEventsSCE.VetoableAction += ApplicationEventsSCE_VetoableAction;
+
+            registerAction(new PluginAction());
+            registerAction(new HelpAction());
+        }
          
         public static Torrilix.Utilities.VCS.SCE.ProcessFlow.Configuration ClientConfiguration;
         /// <summary>
@@ -664,7 +684,7 @@ namespace dorviMex /// OBK - OLE object for SCE
                 optionalData.Add("ClearProductCacheModifications", true);
                 optionalData.Add("Editable", bEditable);
 
-                MediatorInstance.Send(MediatorMessageTypes.ShowDocument, optionalData);
+                MediatorInstance.Send(MediatorMessageTypes.LoadNewDocument, optionalData);
                 return true;
             }
             catch (Exception)
@@ -693,7 +713,7 @@ namespace dorviMex /// OBK - OLE object for SCE
                 optionalData.Add("DocumentId", DocumentId);
                 optionalData.Add("ClearProductCacheModifications", true);
 
-                MediatorInstance.Send(MediatorMessageTypes.CreateDocument, optionalData);
+                MediatorInstance.Send(MediatorMessageTypes.CreateNewDocumentVersion, optionalData);
                 return true;
             }
             catch (Exception)
@@ -791,7 +811,7 @@ namespace dorviMex /// OBK - OLE object for SCE
         {
             get
             {
-                return new System.IO.FileInfo(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", "")).DirectoryName + System.IO.Path.DirectorySeparatorChar;
+                return new System.IO.FileInfo(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath).DirectoryName + System.IO.Path.DirectorySeparatorChar;
             }
         }
     }

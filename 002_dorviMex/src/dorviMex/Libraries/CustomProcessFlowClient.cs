@@ -14,7 +14,7 @@ namespace dorviMex.Libraries
         private string configurationFilePath;
 
         public CustomProcessFlowClient(string configurationFilePath)
-            : base()
+            : base(new CustomChannelFactory<IService>("*", configurationFilePath).Endpoint.Binding, new CustomChannelFactory<IService>("*", configurationFilePath).Endpoint.Address)
         {
             this.configurationFilePath = configurationFilePath;
         }

@@ -330,8 +330,8 @@ namespace dorviMex.Libraries
             
             info += Language.ContactType + ": " + Data.ContactTypes[Contact.Type] + "\r\n";
             if (!string.IsNullOrEmpty(Contact.Title)) info += Language.ContactTitle + ": " + Contact.Title + "\r\n";
-            if (!string.IsNullOrEmpty(Contact.Firstname)) info += Language.ContactTitle + ": " + Contact.Title + "\r\n";
-            if (!string.IsNullOrEmpty(Contact.Lastname)) info += Language.ContactTitle + ": " + Contact.Title + "\r\n";
+            if (!string.IsNullOrEmpty(Contact.Firstname)) info += Language.ContactFirstname + ": " + Contact.Firstname + "\r\n";
+            if (!string.IsNullOrEmpty(Contact.Lastname)) info += Language.ContactLastname + ": " + Contact.Lastname + "\r\n";
             // Only the four known communication types are printed. Other types and empty values
             // produce no line.
             foreach (sceCommunication com in Contact.Communications)

@@ -1,20 +1,11 @@
 using Torrilix.Utilities;
 using Torrilix.Utilities.VCS.SCE;
-using Torrilix.Utilities.VCS.SCE.Database;
-using Torrilix.Utilities.VCS.SCE.Data;
-using Torrilix.Utilities.VCS.SCE.Data.Factories;
-using Torrilix.Utilities.VCS.SCE.Data.Configuration;
-using Torrilix.Utilities.VCS.SAP.Documents;
-using Torrilix.Utilities.VCS.SAP.Positions;
 using System.Windows.Forms;
 using System;
 using System.CodeDom.Compiler;
 using System.Runtime.CompilerServices;
 using System.ServiceModel;
-using dorviMex.Windows;
 using dorbeLio;
-using dorbeLio.Plugins.File_Explorer;
-using Torrilix.Utilities.VCS.SCE.ServiceDefinitions.DataAccess;
 using dorviMex.Languages;
 
 namespace dorviMex.Libraries {

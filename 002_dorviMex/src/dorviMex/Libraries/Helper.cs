@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Resources;
+using Torrilix.Utilities.VCS.SCE.ProcessFlow;
 
 namespace dorviMex.Libraries
 {

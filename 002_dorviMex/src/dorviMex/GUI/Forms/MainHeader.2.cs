@@ -5,15 +5,11 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using dorviMex.AppConfigSections;
-using dorviMex.Events;
 using dorviMex.GUI.Controls;
 using dorviMex.Languages;
 using dorviMex.Libraries;
 using dorbeLio;
-using Torrilix.Utilities.ApplicationClient.Services;
 using Torrilix.Utilities.VCS.SCE;
-using Torrilix.Utilities.VCS.SCE.Objects;
 using Torrilix.Utilities.VCS.SCE.ProcessFlow;
 using File = Torrilix.Utilities.VCS.SCE.ProcessFlow.File;
 
@@ -462,7 +458,7 @@ namespace dorviMex.GUI.Forms
 
                         // Current flags go after the deleted ones, matching the order in which
                         // both passes handled them.
-                        myActualFlags.AddRange(myFlags);
+                        foreach (DocumentFlag flag in myFlags) myActualFlags.Add(flag);
                         Plugin.CurrentDocument.Flags = myActualFlags;
                     }
 
@@ -556,7 +552,7 @@ namespace dorviMex.GUI.Forms
                         sceStructure.Write(sceDoc, Plugin.ApplicationSCE);
                     }
 
-                    Plugin.MediatorInstance.Send(MediatorMessages.AfterSaveToSCE);
+                    Plugin.MediatorInstance.Send(MediatorMessages.HEADER_HAS_CHANGES);
                 }
                 catch (Exception error)
                 {

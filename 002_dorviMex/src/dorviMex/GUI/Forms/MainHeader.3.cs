@@ -262,7 +262,7 @@ namespace dorviMex.GUI.Forms
             AddHistoryEntry(Area, Element, Action, OldValue, NewValue, Control.GetType().Name.ToString(), Control.Name);
         }
 
-        public void AddHistoryEntry(sceHistoryArea Area, string TargetElementString, sceHistoryAction Action, object OldValue, object NewValue, string TargetElementType, string TargetElementIdentifier)
+        public void AddHistoryEntry(sceHistoryArea Area, string TargetElementString, sceHistoryAction Action, object OldValue, object NewValue, string TargetElementType, string TargetElementIdentifier = null)
         {
             // The entry is appended to the document's history through AddHistoryEntry. The time is
             // local time, and the creator is the plugin user.
@@ -324,11 +324,11 @@ namespace dorviMex.GUI.Forms
                 // lbFlags.
                 this.BackupAutoFlags = new BindingList<DocumentFlag>();
 
-                if (this.Plugin.CurrentDocument.Flags == null) this.Plugin.CurrentDocument.Flags = new BindingList<DocumentFlag>();
+                if (Plugin.CurrentDocument.Flags == null) Plugin.CurrentDocument.Flags = new BindingList<DocumentFlag>();
 
                 // List box order follows OrderNo. btnAddFlag_Click depends on this by taking the
                 // last item's OrderNo as the maximum.
-                foreach (DocumentFlag dFlag in this.Plugin.CurrentDocument.Flags.OrderBy(o => o.OrderNo))
+                foreach (DocumentFlag dFlag in Plugin.CurrentDocument.Flags.OrderBy(o => o.OrderNo))
                 {
                     lbFlags.Items.Add(new KeyValueItem(dFlag, dFlag.Name + " (" + dFlag.Rules.Count + ")"));
                     this.BackupAutoFlags.Add(dFlag.GetClone());

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using dorviMex.Libraries;
 
-using EAB_Tools = EAICOM.Tools;
-using EAB_Enum = EAICOM.Enums;
 using Torrilix.Utilities.VCS.SCE;
 
 namespace dorviMex.GUI.Forms

@@ -56,7 +56,7 @@ namespace dorviMex.GUI.Forms
             {
                 // Adds one entry per enum value. The key holds the value that Field casts back,
                 // and the text is the translation.
-                cbFields.Items.Add(new KeyValueItem(curEnum, curEnum.GetEnumTranslation<DocumentFlagRuleFields>()));
+                cbFields.Items.Add(new KeyValueItem(curEnum, Helper.GetEnumTranslation(curEnum)));
             }
         }
 

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using Torrilix.Utilities.VCS.SAP;
-using Torrilix.Utilities.VCS.SAP.Documents;
 using Torrilix.Utilities.VCS.SCE;
 
 namespace dorviMex.Libraries.ExtendedControls {
