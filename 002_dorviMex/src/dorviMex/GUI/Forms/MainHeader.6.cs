@@ -329,6 +329,12 @@ namespace dorviMex.GUI.Forms
             this.tabMain.Name = "tabMain";
             this.tabMain.TabPages.AddRange(new TabPage[] { this.tpProjectInfo, this.tpAddresses, this.tpTexts, this.tpVendorCom, this.tpHistory, this.tpLinks, this.dbtpPositionSettings, this.dbtpAssignments, this.dbtpVersioning });
             this.tabMain.TabIndex = 0;
+            foreach (TabPage tabPage in this.tabMain.TabPages)
+            {
+                // The pages get their final size only when shown; the anchored controls are
+                // placed for this one.
+                tabPage.Size = new Size(812, 554);
+            }
             // 
             // pnlButtons
             // 

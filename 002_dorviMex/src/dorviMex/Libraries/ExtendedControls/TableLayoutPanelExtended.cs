@@ -6,6 +6,18 @@ using Torrilix.Utilities.VCS.SCE;
 namespace dorviMex.Libraries.ExtendedControls {
     public class TableLayoutPanelExtended : TableLayoutPanel {
         public TableLayoutPanelExtended() : base() { }
+
+        /// <summary>
+        /// An auto-sized panel anchored left and right keeps to the width its parent gives it, so
+        /// the percent columns share that width instead of widening the panel.
+        /// </summary>
+        public override System.Drawing.Size GetPreferredSize(System.Drawing.Size proposedSize) {
+            System.Drawing.Size size = base.GetPreferredSize(proposedSize);
+            if (Parent != null && (Anchor & AnchorStyles.Right) == AnchorStyles.Right) {
+                size.Width = Parent.ClientSize.Width - Left - Margin.Right;
+            }
+            return size;
+        }
     }
 
     public class TableLayoutList : List<TableLayoutControl> {
