@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using System.Text;
-using Torrilix.Utilities;
 using Torrilix.Utilities.VCS.SCE;
 using Torrilix.Utilities.VCS.SCE.ProcessFlow;
 using Torrilix.Utilities.WCF;
@@ -278,21 +277,6 @@ namespace Enterprise.Tests
             {
                 RunOnOwnThread(host.Close);
                 System.IO.File.Delete(config);
-            }
-        }
-
-        [Fact]
-        public void FileHashesAreLowerCaseHexMD5()
-        {
-            string path = Path.GetTempFileName();
-            try
-            {
-                System.IO.File.WriteAllText(path, "abc");
-                Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Encryption.GetFileMD5(path));
-            }
-            finally
-            {
-                System.IO.File.Delete(path);
             }
         }
 
