@@ -28,7 +28,7 @@ namespace Xceed.Grid
         public DataRow DataRow { get; private set; }
     }
 
-    /// <summary>Declared for callers that subscribe; this grid does not group rows, so it is never raised.</summary>
+    /// <summary>Raised per data row while the grid is grouped (it has a GroupByRow); GroupKeys[0] is the row's group.</summary>
     public delegate void QueryGroupKeysEventHandler(object sender, QueryGroupKeysEventArgs e);
 
     public class QueryGroupKeysEventArgs : EventArgs

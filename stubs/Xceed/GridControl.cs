@@ -14,6 +14,10 @@
 //   item of the source list when the user leaves the row, and RowInserted is raised.
 // - Rows are sorted by the cell values (after AddingDataRow) of SortedColumns; clicking a column
 //   title sorts by that column. Selection changes, by the user or by code, raise SelectedRowsChanged.
+// - A grid with a GroupByRow in FixedHeaderRows and a QueryGroupKeys handler is grouped: after
+//   sorting, QueryGroupKeys is raised once per data row (GroupKeys[0] starts as null), the rows are
+//   grouped by GroupKeys[0], groups in the order of their first row, and each group is shown under a
+//   read-only line with its key. The GroupByRow itself is not drawn (no grouping by dragging).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,6 +54,11 @@ namespace Xceed.Grid
         List<DataRow> sorted = new List<DataRow>();
         /// <summary>The rows shown by the inner grid (after the insertion row, if any).</summary>
         List<DataRow> display = new List<DataRow>();
+        /// <summary>The group key of each data row while the grid is grouped.</summary>
+        readonly Dictionary<DataRow, object> groupKeys = new Dictionary<DataRow, object>();
+        /// <summary>The rows of the inner grid after the insertion row: display's rows, with a GroupLine before each group.</summary>
+        List<object> lines = new List<object>();
+        Font groupFont;
 
         DataRow template;
         object dataSource;
@@ -111,7 +120,7 @@ namespace Xceed.Grid
 
         public event AddingDataRowEventHandler AddingDataRow;
 
-        /// <summary>Declared for callers that subscribe; this grid does not group rows, so it is never raised.</summary>
+        /// <summary>Raised once per data row after sorting while the grid has a GroupByRow; GroupKeys[0] is the row's group.</summary>
         public event QueryGroupKeysEventHandler QueryGroupKeys;
 
         public event EventHandler SelectedRowsChanged;
@@ -559,7 +568,38 @@ namespace Xceed.Grid
                 });
                 rows = order.Select(i => rows[i]).ToList();
             }
+            groupKeys.Clear();
+            QueryGroupKeysEventHandler handler = QueryGroupKeys;
+            if (handler != null && fixedHeaderRows.OfType<GroupByRow>().Any())
+            {
+                foreach (DataRow row in rows)
+                {
+                    QueryGroupKeysEventArgs args = new QueryGroupKeysEventArgs(row);
+                    handler(this, args);
+                    groupKeys[row] = args.GroupKeys.Count > 0 ? args.GroupKeys[0] : null;
+                }
+                // GroupBy keeps the groups in the order of their first row and the rows in theirs.
+                rows = rows.GroupBy(r => groupKeys[r]).SelectMany(g => g).ToList();
+            }
             sorted = rows;
+        }
+
+        /// <summary>The rows shown, with a GroupLine before each group while the grid is grouped.</summary>
+        List<object> Lines(List<DataRow> rows)
+        {
+            List<object> result = new List<object>();
+            GroupLine group = null;
+            foreach (DataRow row in rows)
+            {
+                object key;
+                if (groupKeys.TryGetValue(row, out key) && (group == null || !Equals(group.Key, key)))
+                {
+                    group = new GroupLine(key);
+                    result.Add(group);
+                }
+                result.Add(row);
+            }
+            return result;
         }
 
         static int CompareValues(object a, object b)
@@ -877,7 +917,7 @@ namespace Xceed.Grid
             int offset = Offset;
             for (int i = 0; i < view.Rows.Count; i++)
             {
-                bool selected = i >= offset && i - offset < display.Count && wanted.Contains(display[i - offset]);
+                bool selected = i >= offset && i - offset < lines.Count && wanted.Contains(lines[i - offset] as Row);
                 if (view.Rows[i].Selected != selected)
                 {
                     view.Rows[i].Selected = selected;
@@ -1076,7 +1116,7 @@ namespace Xceed.Grid
             {
                 return row == Insertion ? 0 : -1;
             }
-            int index = display.IndexOf(row as DataRow);
+            int index = row is DataRow ? lines.IndexOf(row) : -1;
             return index < 0 ? -1 : index + Offset;
         }
 
@@ -1088,7 +1128,13 @@ namespace Xceed.Grid
                 return Insertion;
             }
             int index = viewRow - offset;
-            return index >= 0 && index < display.Count ? display[index] : null;
+            return index >= 0 && index < lines.Count ? lines[index] as DataRow : null;
+        }
+
+        GroupLine GroupLineAtView(int viewRow)
+        {
+            int index = viewRow - Offset;
+            return index >= 0 && index < lines.Count ? lines[index] as GroupLine : null;
         }
 
         int ViewColumnOf(Column column)
@@ -1155,8 +1201,9 @@ namespace Xceed.Grid
                 }
                 ApplyColumns();
                 display = newDisplay;
+                lines = Lines(display);
                 int offset = Offset;
-                int wanted = view.Columns.Count == 0 ? 0 : display.Count + offset;
+                int wanted = view.Columns.Count == 0 ? 0 : lines.Count + offset;
                 while (view.Rows.Count > wanted)
                 {
                     view.Rows.RemoveAt(view.Rows.Count - 1);
@@ -1169,6 +1216,14 @@ namespace Xceed.Grid
                 {
                     view.Rows[0].Frozen = true;
                     view.Rows[0].HeaderCell.Value = "*";
+                }
+                for (int i = offset; i < view.Rows.Count; i++)
+                {
+                    bool groupLine = lines[i - offset] is GroupLine;
+                    if (view.Rows[i].ReadOnly != groupLine)
+                    {
+                        view.Rows[i].ReadOnly = groupLine;
+                    }
                 }
                 RestoreCurrentCell();
                 changed = selectedRows.Replace(OrderForSelection(selectedRows.Raw.ToList()));
@@ -1308,6 +1363,20 @@ namespace Xceed.Grid
         {
             Row row = RowAtView(e.RowIndex);
             Column column = ColumnAtView(e.ColumnIndex);
+            GroupLine group = GroupLineAtView(e.RowIndex);
+            if (group != null && column != null && !column.IsImage && !column.IsCheckBox)
+            {
+                // The key is shown in the first visible column.
+                e.Value = column == columns.DisplayOrder().FirstOrDefault(c => c.Visible) ? Convert.ToString(group.Key, CultureInfo.CurrentCulture) : string.Empty;
+                e.CellStyle.BackColor = SystemColors.Control;
+                if (groupFont == null)
+                {
+                    groupFont = new Font(view.Font, FontStyle.Bold);
+                }
+                e.CellStyle.Font = groupFont;
+                e.FormattingApplied = true;
+                return;
+            }
             if (row == null || column == null)
             {
                 return;
@@ -1552,6 +1621,17 @@ namespace Xceed.Grid
         }
 
         #endregion
+    }
+
+    /// <summary>The line of the inner grid shown before the rows of a group.</summary>
+    internal sealed class GroupLine
+    {
+        internal GroupLine(object key)
+        {
+            Key = key;
+        }
+
+        internal object Key { get; private set; }
     }
 
     /// <summary>The DataGridView that draws the grid; its cells read and write the grid's model.</summary>

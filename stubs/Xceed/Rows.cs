@@ -266,7 +266,7 @@ namespace Xceed.Grid
         public ShowFixedColumnSplitter ShowFixedColumnSplitter { get; set; }
     }
 
-    /// <summary>Kept in FixedHeaderRows; this grid does not group rows.</summary>
+    /// <summary>In FixedHeaderRows it makes the grid group its rows by the keys of QueryGroupKeys; it is not drawn.</summary>
     public class GroupByRow : Row
     {
         public GroupByRow() { }

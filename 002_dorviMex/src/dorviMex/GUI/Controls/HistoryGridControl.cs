@@ -23,10 +23,11 @@ namespace dorviMex.GUI.Controls
 
             if (type == typeof(sceHistoryEntry))
             {
-                // These two string columns are filled for each row by gridHistory_AddingDataRow,
-                // so they must exist before DataSource is set.
+                // These two columns are filled for each row by gridHistory_AddingDataRow, so they
+                // must exist before DataSource is set. The creation time stays a DateTime, so the
+                // sort below orders by time, not by its text.
                 Column columnDate = new Column("NewArea", typeof(string));
-                Column columnCreated = new Column("DateTimeCreated", typeof(string));
+                Column columnCreated = new Column("DateTimeCreated", typeof(DateTime));
                 gridHistory.Columns.Add(columnDate);
                 gridHistory.Columns.Add(columnCreated);
 
@@ -153,13 +154,13 @@ namespace dorviMex.GUI.Controls
         }
 
         /// <summary>
-        /// Fills the two text columns. NewArea is Area alone when TargetElementIdentifier is null
+        /// Fills the two unbound columns. NewArea is Area alone when TargetElementIdentifier is null
         /// or empty. Otherwise the identifier is added in brackets: Area "Header" with identifier
         /// "12" gives "Header (12)". Area must be non-null, or ToString throws.
         /// </summary>
         private void gridHistory_AddingDataRow(object sender, AddingDataRowEventArgs e)
         {
-            e.DataRow.Cells["DateTimeCreated"].Value = (e.DataRow.SourceObject as sceHistoryEntry).Created.ToString();
+            e.DataRow.Cells["DateTimeCreated"].Value = (e.DataRow.SourceObject as sceHistoryEntry).Created;
 
             if (e.DataRow.Cells["TargetElementIdentifier"].Value != null)
             {

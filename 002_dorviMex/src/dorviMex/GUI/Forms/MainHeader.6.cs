@@ -545,10 +545,14 @@ namespace dorviMex.GUI.Forms
             this.lblVendorComDescription.Location = new Point(12, 116);
             this.lblVendorComDescription.Size = new Size(780, 30);
             this.lblVendorComDescription.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            this.colVendorComShort.Name = "colVendorComShort";
             this.colVendorComShort.ReadOnly = true;
+            this.colVendorComName.Name = "colVendorComName";
             this.colVendorComName.ReadOnly = true;
             this.colVendorComName.Width = 200;
+            this.colVendorComAddressType.Name = "colVendorComAddressType";
             this.colVendorComAddressType.Width = 180;
+            this.colVendorCustomerNumber.Name = "colVendorCustomerNumber";
             this.colVendorCustomerNumber.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             this.dgvVendorCom.AllowUserToAddRows = false;
             this.dgvVendorCom.AllowUserToDeleteRows = false;
