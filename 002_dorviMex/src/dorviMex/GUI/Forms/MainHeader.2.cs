@@ -382,7 +382,7 @@ namespace dorviMex.GUI.Forms
 
                                     bUpdateFlags = true;
 
-                                    AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagStopAssignment", sceHistoryAction.sceHistoryChanged, backupFlag.Name, actualFlag.Name, "BoolProperty", actualFlag.FlagId.ToString());
+                                    AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagStopAssignment", sceHistoryAction.sceHistoryChanged, backupFlag.StopAssignmentIfRuleApply, actualFlag.StopAssignmentIfRuleApply, "BoolProperty", actualFlag.FlagId.ToString());
                                 }
 
                                 if (actualFlag.OrderNo != backupFlag.OrderNo)

@@ -417,6 +417,8 @@ namespace dorviMex.GUI.Forms
 
                 KeyValueItem kvItem = new KeyValueItem(newFlag, newFlag.Name + " (" + newFlag.Rules.Count + ")");
                 int newIndex = this.lbFlags.Items.Add(kvItem);
+                // The list allows several selected flags; the new flag alone is selected.
+                this.lbFlags.ClearSelected();
                 this.lbFlags.SelectedIndex = newIndex;
             }
         }

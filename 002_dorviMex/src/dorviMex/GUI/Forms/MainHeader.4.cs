@@ -365,7 +365,8 @@ namespace dorviMex.GUI.Forms
             lbFlags.Items[index] = new KeyValueItem(bottomFlag, bottomFlag.Name + " (" + bottomFlag.Rules.Count + ")");
             lbFlags.Items[index - 1] = new KeyValueItem(topFlag, topFlag.Name + " (" + topFlag.Rules.Count + ")");
 
-            // The selection follows the moved flag.
+            // The selection follows the moved flag, and only it.
+            lbFlags.ClearSelected();
             lbFlags.SelectedIndex = index - 1;
         }
 
@@ -411,6 +412,7 @@ namespace dorviMex.GUI.Forms
             lbFlags.Items[index] = new KeyValueItem(bottomFlag, bottomFlag.Name + " (" + bottomFlag.Rules.Count + ")");
             lbFlags.Items[index + 1] = new KeyValueItem(topFlag, topFlag.Name + " (" + topFlag.Rules.Count + ")");
 
+            lbFlags.ClearSelected();
             lbFlags.SelectedIndex = index + 1;
         }
 

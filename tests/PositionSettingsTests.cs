@@ -1,0 +1,287 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceModel;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using dorviMex.GUI.Forms;
+using dorviMex.Libraries;
+using ProcessFlowServer;
+using SceHost;
+using Torrilix.Utilities.VCS.SCE;
+using Torrilix.Utilities.VCS.SCE.ProcessFlow;
+using Xunit;
+using File = System.IO.File;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The header dialog's position settings tab (auto-flags and their rules) on the sample
+    /// project, linked to server document 1 of the stand-in server hosted here on a free port.
+    /// The seed's flags are "Chairs" (id 41; rules 42 Series=CH*, 43 ArticleNumber=4711*) and
+    /// "Tables" (id 44, stop set; rule 45 Series=TB*).
+    /// </summary>
+    public class PositionSettingsTests : IDisposable
+    {
+        private static readonly string BaseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "position-settings-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly string previousConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly DateTime start = DateTime.Now.AddSeconds(-1);
+        private readonly ServiceHost host;
+        private readonly CustomProcessFlowClient client;
+
+        public PositionSettingsTests()
+        {
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/ProcessFlow";
+            listener.Stop();
+            host = new ServiceHost(new ProcessFlowService(Store.Load(Path.Combine(BaseDirectory, "Data", "seed.xml"))), new Uri(address));
+            host.AddServiceEndpoint(typeof(IService), new BasicHttpBinding(), "");
+            RunOnOwnThread(host.Open);
+
+            // the plug-in's own endpoint file, pointed at this server
+            string config = Path.Combine(folder, "dorviMex.dll.config");
+            File.WriteAllText(config, Regex.Replace(File.ReadAllText(Path.Combine(BaseDirectory, "dorviMex.dll.config")),
+                @"http://127\.0\.0\.1:\d+/ProcessFlow", address));
+            client = new CustomProcessFlowClient(config);
+            typeof(dorviMex.Plugin).GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, client);
+
+            string project = Path.Combine(folder, "Sample.xml");
+            File.Copy(Path.Combine(BaseDirectory, "Projects", "Sample.xml"), project);
+            var application = new SceApplication();
+            new dorviMex.Plugin().Initialize(application);
+            application.ProjectManager.Open(project);
+        }
+
+        public void Dispose()
+        {
+            client.Abort();
+            typeof(dorviMex.Plugin).GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            RunOnOwnThread(host.Close);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfigHome);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void AFlagAddedWithARuleMovedToTheTopWithTheSecondRenamedAndTheThirdDeletedComesBackFromTheServer()
+        {
+            using (MainHeader form = OpenPositionSettings())
+            {
+                ListBox flags = Get<ListBox>(form, "lbFlags");
+                Assert.Equal(new[] { "Chairs (2)", "Tables (1)" }, Texts(flags));
+                Select(flags, 1);
+                Assert.Equal(new[] { "Series TB*" }, Rules(form));
+
+                Get<TextBox>(form, "tbNewFlag").Text = "Express";
+                Call(form, "btnAddFlag_Click");
+                Assert.Equal(new[] { "Express (0)" }, flags.SelectedItems.Cast<object>().Select(i => i.ToString()));
+
+                // the rule dialog offers every field with its text; field and condition are chosen there
+                string[] offered = null;
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    frmAddFlagRule dialog = Application.OpenForms.OfType<frmAddFlagRule>().FirstOrDefault();
+                    if (dialog != null)
+                    {
+                        timer.Stop();
+                        ComboBox fields = Get<ComboBox>(dialog, "cbFields");
+                        offered = Texts(fields);
+                        fields.SelectedItem = fields.Items.Cast<KeyValueItem>().Single(i => (DocumentFlagRuleFields)i.KeyObject == DocumentFlagRuleFields.ArticleNumber);
+                        Get<TextBox>(dialog, "tbCondition").Text = "4711*";
+                        Call(dialog, "btnAdd_Click");
+                    }
+                };
+                timer.Start();
+                Call(form, "btnAddFlagRule_Click");
+                timer.Dispose();
+                Assert.Equal(new[] { "Article Number", "Series" }, offered);
+                Assert.Equal(new[] { "Article Number 4711*" }, Rules(form));
+
+                Call(form, "btnUp_Click");
+                Call(form, "btnUp_Click");
+                Assert.Equal(new[] { "Express (1)" }, flags.SelectedItems.Cast<object>().Select(i => i.ToString()));
+                Select(flags, 1);
+                Get<TextBox>(form, "tbFlagDetailName").Text = "Seating";
+                Call(form, "tbFlagDetailName_Validated");
+                Select(flags, 2);
+                Call(form, "btnRemoveFlag_Click");
+                Assert.Equal(new[] { "Express (1)", "Seating (2)" }, Texts(flags));
+
+                Call(form, "btnSave_Click", false);
+            }
+
+            using (MainHeader form = OpenPositionSettings())
+            {
+                ListBox flags = Get<ListBox>(form, "lbFlags");
+                Assert.Equal(new[] { "Express (1)", "Seating (2)" }, Texts(flags));
+                DocumentFlagRule rule = ((DocumentFlag)((KeyValueItem)flags.Items[0]).KeyObject).Rules.Single();
+                Assert.Equal(DocumentFlagRuleFields.ArticleNumber, rule.Field);
+                Assert.Equal("4711*", rule.FilterCondition);
+                Assert.NotEqual(0, rule.RuleID);
+
+                Assert.Equal(new[]
+                {
+                    "Flag sceHistoryDeleted Tables>",
+                    "FlagRule sceHistoryDeleted Series=TB*>",
+                    "Flag sceHistoryAdded >Express",
+                    "FlagRule sceHistoryAdded >Article Number=4711*",
+                    "FlagName sceHistoryChanged Chairs>Seating 41",
+                    "FlagOrderPosition sceHistoryChanged 1>2 41",
+                }, NewAutoFlagEntries(form));
+            }
+        }
+
+        [Fact]
+        public void ANewARenamedAMovedAStopChangedAndADeletedFlagAreSentWithTheirStatesAndAnEntryForEachChange()
+        {
+            using (MainHeader form = OpenPositionSettings())
+            {
+                ListBox flags = Get<ListBox>(form, "lbFlags");
+                Select(flags, 0);
+                Get<TextBox>(form, "tbFlagDetailName").Text = "Seating";
+                Call(form, "tbFlagDetailName_Validated");
+                Get<CheckBox>(form, "cbStopFurtherDetection").Checked = true;
+                Call(form, "btnDown_Click");
+                Select(flags, 0);
+                Call(form, "btnRemoveFlag_Click");
+                Get<TextBox>(form, "tbNewFlag").Text = "Express";
+                Call(form, "btnAddFlag_Click");
+                DocumentFlag express = (DocumentFlag)((KeyValueItem)flags.Items[1]).KeyObject;
+                express.Rules.Add(new DocumentFlagRule { Field = DocumentFlagRuleFields.Series, FilterCondition = "EX*", OrderNo = 1, Flag = express });
+
+                Call(form, "btnSave_Click", false);
+
+                // the deleted flag goes first, then the list's flags in their order
+                DocumentFlag[] sent = dorviMex.Plugin.CurrentDocument.Flags.ToArray();
+                Assert.Equal(new[] { "Tables", "Seating", "Express" }, sent.Select(f => f.Name));
+                Assert.Equal(new[] { ObjectStates.Deleted, ObjectStates.Modified, ObjectStates.Added }, sent.Select(f => f.Context.State).ToArray());
+                Assert.Equal(new[] { 2, 2, 3 }, sent.Select(f => f.OrderNo));
+                Assert.Equal(ObjectStates.Deleted, sent[0].Rules.Single().Context.State);
+                Assert.All(sent[1].Rules, r => Assert.Equal(ObjectStates.Unchanged, r.Context.State));
+                Assert.Equal(ObjectStates.Added, sent[2].Rules.Single().Context.State);
+
+                Assert.Equal(new[]
+                {
+                    "Flag sceHistoryDeleted Tables>",
+                    "FlagRule sceHistoryDeleted Series=TB*>",
+                    "FlagName sceHistoryChanged Chairs>Seating 41",
+                    "FlagStopAssignment sceHistoryChanged False>True 41",
+                    "FlagOrderPosition sceHistoryChanged 1>2 41",
+                    "Flag sceHistoryAdded >Express",
+                    "FlagRule sceHistoryAdded >Series=EX*",
+                }, NewAutoFlagEntries(form));
+            }
+        }
+
+        [Fact]
+        public void RulesAddedChangedAndRemovedOnAFlagAreSentOnItWithTheirStatesAndAnEntryForEachChange()
+        {
+            using (MainHeader form = OpenPositionSettings())
+            {
+                ListBox flags = Get<ListBox>(form, "lbFlags");
+                Select(flags, 0);
+                DocumentFlag chairs = (DocumentFlag)((KeyValueItem)flags.Items[0]).KeyObject;
+                Get<Xceed.Grid.GridControl>(form, "gridFlagDetailRules").DataRows[0].IsSelected = true;
+                Call(form, "btnRemoveFlagRule_Click");
+                DocumentFlagRule changed = chairs.Rules.Single();
+                changed.Field = DocumentFlagRuleFields.Series;
+                changed.FilterCondition = "47*";
+                changed.OrderNo = 1;
+                chairs.Rules.Add(new DocumentFlagRule { Field = DocumentFlagRuleFields.ArticleNumber, FilterCondition = "99*", OrderNo = 2, Flag = chairs });
+
+                Call(form, "btnSave_Click", false);
+
+                // the removed rule travels on its flag; the untouched flag is sent unchanged
+                DocumentFlag[] sent = dorviMex.Plugin.CurrentDocument.Flags.ToArray();
+                Assert.Equal(new[] { ObjectStates.Modified, ObjectStates.Unchanged }, sent.Select(f => f.Context.State).ToArray());
+                Assert.Equal(new[] { 43, 0, 42 }, sent[0].Rules.Select(r => r.RuleID));
+                Assert.Equal(new[] { ObjectStates.Modified, ObjectStates.Added, ObjectStates.Deleted }, sent[0].Rules.Select(r => r.Context.State).ToArray());
+                Assert.Equal(ObjectStates.Unchanged, sent[1].Rules.Single().Context.State);
+
+                Assert.Equal(new[]
+                {
+                    "FlagRule sceHistoryDeleted Series=CH*>",
+                    "RuleField sceHistoryChanged Article Number>Series",
+                    "RuleFilter sceHistoryChanged 4711*>47* 43",
+                    "RuleOrder sceHistoryChanged 2>1 43",
+                    "FlagRule sceHistoryAdded >Article Number=99*",
+                }, NewAutoFlagEntries(form));
+            }
+        }
+
+        /// <summary>
+        /// The header dialog of the project with its position settings tab entered.
+        /// </summary>
+        private static MainHeader OpenPositionSettings()
+        {
+            var form = new MainHeader();
+            Call(form, "dbtpPositionSettings_Enter");
+            return form;
+        }
+
+        /// <summary>
+        /// The auto-flag history entries written since the test began, as "element action
+        /// old&gt;new identifier".
+        /// </summary>
+        private string[] NewAutoFlagEntries(MainHeader form)
+        {
+            return Get<sceDocument>(form, "sceDoc").Head.HistoryData.HistoryEntries
+                .Where(h => h.Area == sceHistoryArea.sceHistoryAutoFlags && h.Created >= start)
+                .Select(h => (h.TargetElementString + " " + h.Action + " " + h.OldValue + ">" + h.NewValue + " " + h.TargetElementIdentifier).TrimEnd())
+                .ToArray();
+        }
+
+        /// <summary>
+        /// The rows of the rules grid as "column name condition".
+        /// </summary>
+        private static string[] Rules(MainHeader form)
+        {
+            return Get<Xceed.Grid.GridControl>(form, "gridFlagDetailRules").DataRows
+                .Select(r => r.Cells["ColumnName"].Value + " " + r.Cells["FilterCondition"].Value).ToArray();
+        }
+
+        private static void Select(ListBox list, int index)
+        {
+            list.ClearSelected();
+            list.SelectedIndex = index;
+        }
+
+        private static string[] Texts(ListControl list)
+        {
+            var items = list is ListBox ? (System.Collections.IList)((ListBox)list).Items : ((ComboBox)list).Items;
+            return items.Cast<object>().Select(i => i.ToString()).ToArray();
+        }
+
+        private static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// Calls a handler of the form: an event handler with (null, EventArgs.Empty), or a method
+        /// with the given arguments.
+        /// </summary>
+        private static void Call(object owner, string method, params object[] arguments)
+        {
+            MethodInfo info = owner.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
+                .Single(m => m.Name == method && m.GetParameters().Length == (arguments.Length == 0 ? 2 : arguments.Length));
+            info.Invoke(owner, arguments.Length == 0 ? new object[] { null, EventArgs.Empty } : arguments);
+        }
+
+        private static void RunOnOwnThread(System.Threading.ThreadStart action)
+        {
+            var thread = new System.Threading.Thread(action);
+            thread.Start();
+            thread.Join();
+        }
+    }
+}
