@@ -197,14 +197,16 @@ namespace dorviMex.GUI.Controls
                 // the designer layout that row is 1, so actRow starts at 2.
                 int actRow = layoutAddress.GetRow(tbIdentificationNumber) + 1;
 
-                // Every control at or below the insertion row moves down by one row per vendor.
-                // For example, with two vendors, rows 2 to 9 become rows 4 to 11, and the vendor
-                // rows take rows 2 and 3.
+                // Every control at or below the insertion row moves down by one row per vendor
+                // that has no row yet; the rows of an earlier load are kept. For example, with
+                // two new vendors, rows 2 to 9 become rows 4 to 11, and the vendor rows take rows
+                // 2 and 3.
                 var moveCnew = Controls.Where(s => s.RowIndex >= actRow);
+                int NewVendorCommCount = VendorComms.Count(v => !Controls.Any(c => c.Control is TextBox && v.Vendor.Equals(c.Control.Tag)));
 
                 foreach (TableLayoutControl c in moveCnew)
                 {
-                    c.RowIndex = c.RowIndex + VendorCommCount;
+                    c.RowIndex = c.RowIndex + NewVendorCommCount;
                 }
 
                 foreach (sceVendorCommunication VendorCom in VendorComms)
@@ -477,7 +479,9 @@ namespace dorviMex.GUI.Controls
             int ContactTypes = Enum.GetValues(typeof(sceContactTypes)).Length - 1; //None-Typ immer vorhanden
 
             int TabCount = 0;
-            foreach (TabPage tabPage in tabContacts.TabPages)
+            // A copy is walked, since disposing the "add contact" tab takes it out of the
+            // collection; Mono would then skip the tab after it.
+            foreach (TabPage tabPage in tabContacts.TabPages.Cast<TabPage>().ToList())
             {
                 try
                 {

@@ -1,0 +1,313 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceModel;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using dorviMex;
+using dorviMex.GUI.Controls;
+using dorviMex.GUI.Forms;
+using dorviMex.Libraries;
+using ProcessFlowServer;
+using SceHost;
+using Torrilix.Utilities.VCS.SCE;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The addresses tab of the header dialog: one page per address, the pages that add addresses
+    /// and contacts, the fields, the vendors' customer numbers and the local address database,
+    /// driven through the dialog's controls and handlers over a copy of a sample project.
+    /// </summary>
+    public class AddressTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "address-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+
+        public AddressTests()
+        {
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// Starts the plug-in on a copy of one of the stand-in host's sample projects.
+        /// </summary>
+        private SceApplication Start(string sampleProject)
+        {
+            string projectFile = Path.Combine(folder, sampleProject);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", sampleProject), projectFile);
+            var app = new SceApplication();
+            new Plugin().Initialize(app);
+            app.ProjectManager.Open(projectFile);
+            return app;
+        }
+
+        /// <summary>
+        /// Opens the header dialog and its addresses tab, as a click on the tab does.
+        /// </summary>
+        private static MainHeader OpenAddresses(out TabControl pages)
+        {
+            var header = new MainHeader();
+            Raise(header, "tpAddresses_Enter");
+            pages = Get<TabControl>(header, "tabAddresses");
+            return header;
+        }
+
+        private static T Get<T>(object owner, string field)
+        {
+            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+        }
+
+        private static void Raise(object owner, string handler, object sender = null)
+        {
+            owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(EventArgs) }, null)
+                .Invoke(owner, new[] { sender, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Types into a box of an address or contact page and leaves it.
+        /// </summary>
+        private static void Enter(object page, string box, string text)
+        {
+            Get<Control>(page, box).Text = text;
+            Raise(page, box + "_Validated");
+        }
+
+        /// <summary>
+        /// Picks the entry shown with this text.
+        /// </summary>
+        private static void Choose(object page, string combo, string text)
+        {
+            ComboBox box = Get<ComboBox>(page, combo);
+            box.SelectedItem = box.Items.Cast<object>().Single(item => item.ToString() == text);
+        }
+
+        private static string[] Entries(object page, string combo)
+        {
+            return Get<ComboBox>(page, combo).Items.Cast<object>().Select(item => item.ToString()).ToArray();
+        }
+
+        private static AddressControl Page(TabControl pages, sceAddressTypes type)
+        {
+            return pages.TabPages.OfType<AddressTabPage>().Single(page => page.Address.Type == type).AddressControl;
+        }
+
+        private static AddAddressControl AddPage(TabControl pages)
+        {
+            return pages.TabPages.Cast<TabPage>().Select(page => page.Controls[0]).OfType<AddAddressControl>().SingleOrDefault();
+        }
+
+        private static void Create(AddAddressControl add, string type)
+        {
+            Choose(add, "cbAddressType", type);
+            Raise(add, "btnCreate_Click");
+        }
+
+        /// <summary>
+        /// Hosts the stand-in server with its seed on a free port and points the plug-in's client
+        /// at it through a copy of the plug-in's endpoint file.
+        /// </summary>
+        private sealed class Server : IDisposable
+        {
+            public readonly Store Store = Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "seed.xml"));
+            private readonly ServiceHost host;
+            private static readonly FieldInfo client = typeof(Plugin).GetField("_ProcessFlowServer", BindingFlags.Static | BindingFlags.NonPublic);
+
+            public Server(string folder)
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/ProcessFlow";
+                listener.Stop();
+                var binding = new BasicHttpBinding { MaxBufferSize = 67108864, MaxReceivedMessageSize = 67108864 };
+                binding.ReaderQuotas.MaxArrayLength = 67108864;
+                binding.ReaderQuotas.MaxStringContentLength = 67108864;
+                host = new ServiceHost(new ProcessFlowService(Store), new Uri(address));
+                host.AddServiceEndpoint(typeof(IService), binding, "");
+                RunOnOwnThread(host.Open);
+
+                string config = Path.Combine(folder, "dorviMex.dll.config");
+                File.WriteAllText(config, Regex.Replace(File.ReadAllText(Plugin.Folder + Plugin.Name + ".dll.config"), "http://127\\.0\\.0\\.1:\\d+/ProcessFlow", address));
+                client.SetValue(null, new CustomProcessFlowClient(config));
+            }
+
+            public void Dispose()
+            {
+                ((CustomProcessFlowClient)client.GetValue(null)).Abort();
+                client.SetValue(null, null);
+                // Mono's ServiceHost leaves a completed TransactionScope on the thread that opens
+                // or closes it, which breaks a later SQLite connection there.
+                RunOnOwnThread(host.Close);
+            }
+
+            private static void RunOnOwnThread(System.Threading.ThreadStart action)
+            {
+                var thread = new System.Threading.Thread(action);
+                thread.Start();
+                thread.Join();
+            }
+        }
+
+        [Fact]
+        public void ANewAddressWithItsContactIsSavedToTheServerAndTheContactDeletedAgain()
+        {
+            SceApplication app = Start("Sample.xml");
+            using (var server = new Server(folder))
+            {
+                TabControl pages;
+                MainHeader header = OpenAddresses(out pages);
+                Assert.Equal(new[] { "Client", "New Address" }, pages.TabPages.Cast<TabPage>().Select(page => page.Text));
+                Create(AddPage(pages), "Owner");
+                AddressControl owner = Page(pages, sceAddressTypes.Owner);
+                Enter(owner, "tbName1", "Muster GmbH");
+                Enter(owner, "tbStreet", "Hauptstr.");
+                Enter(owner, "tbStreetNumber", "1");
+                Enter(owner, "tbZipcode", "10115");
+                Enter(owner, "tbCity", "Berlin");
+                Choose(owner, "cbCountry", "Deutschland");
+                ContactsControl sales = ((ContactTabPage)owner.ContactTabControl.TabPages[0]).ContactControl;
+                Enter(sales, "tbFirstname", "Anna");
+                Enter(sales, "tbLastname", "Schmidt");
+                Enter(sales, "tbTel", "+49 30 1234");
+                Raise(header, "btnSave_Click");
+
+                // Reopened, the dialog shows what the server returns; the project has it as well.
+                header = OpenAddresses(out pages);
+                sceAddress saved = Page(pages, sceAddressTypes.Owner).Address;
+                Assert.Equal(new[] { "Muster GmbH", "Hauptstr. 1", "10115 Berlin", "de Deutschland" },
+                    new[] { saved.Name1, saved.Street + " " + saved.StreetNo, saved.PostalCode + " " + saved.Location, saved.CountryCode + " " + saved.Country });
+                sceContact contact = saved.Contacts.Single();
+                Assert.Equal("Anna Schmidt +49 30 1234", contact.Firstname + " " + contact.Lastname + " " + contact.Communications.Single().Value);
+                Assert.Equal(sceContactTypes.Staffer_Sales, contact.Type);
+                Assert.Equal("Schmidt", sceStructure.Read(app).Head.AddressData.Addresses.Single(a => a.Type == sceAddressTypes.Owner).Contacts.Single().Lastname);
+
+                // the delete button, once confirmed
+                contact.Delete();
+                Raise(header, "btnSave_Click");
+
+                Assert.Empty(server.Store.FindDocument(1).Addresses.Single(a => a.Type == sceAddressTypes.Owner).Contacts);
+                Assert.Empty(sceStructure.Read(app).Head.AddressData.Addresses.Single(a => a.Type == sceAddressTypes.Owner).Contacts);
+            }
+        }
+
+        [Fact]
+        public void OnlyFreeTypesAreOfferedAndTheAddPagesGoWhenNoneIsLeft()
+        {
+            Start("Local.xml");
+            TabControl pages;
+            using (MainHeader header = OpenAddresses(out pages))
+            {
+                Assert.Equal(7, Entries(AddPage(pages), "cbAddressType").Length);
+                Create(AddPage(pages), "Client");
+                AddressControl client = Page(pages, sceAddressTypes.Client);
+                Enter(client, "tbName1", "Muster GmbH");
+
+                // A new address gets a sales contact; the contact page offers the two other types.
+                TabPage addContact = client.ContactTabControl.TabPages.Cast<TabPage>().Last();
+                var contactTypes = (AddAddressContactControl)addContact.Controls[0];
+                Assert.Equal(new[] { "Customer Service Representative", "Extra" }, Entries(contactTypes, "cbContactType"));
+                Choose(contactTypes, "cbContactType", "Extra");
+                Raise(contactTypes, "btnCreate_Click");
+                contactTypes = (AddAddressContactControl)client.ContactTabControl.TabPages.Cast<TabPage>().Last().Controls[0];
+                Choose(contactTypes, "cbContactType", "Customer Service Representative");
+                Raise(contactTypes, "btnCreate_Click");
+                Assert.Equal(new[] { "Sales Representative", "Extra", "Customer Service Representative" },
+                    client.ContactTabControl.TabPages.Cast<TabPage>().Select(page => page.Text));
+
+                // An owner copied from the client is a new address with new copies of its contacts.
+                AddAddressControl add = AddPage(pages);
+                Assert.DoesNotContain("Client", Entries(add, "cbAddressType"));
+                Choose(add, "cbTemplateAddress", "Client");
+                Create(add, "Owner");
+                sceAddress owner = Page(pages, sceAddressTypes.Owner).Address;
+                Assert.Equal("Muster GmbH", owner.Name1);
+                Assert.Equal(sceObjectStates.Added, owner.Context.State);
+                Assert.All(owner.Contacts, contact => Assert.Equal(sceObjectStates.Added, contact.Context.State));
+                Assert.Equal(new[] { "Carrier", "Owner", "Payer", "End Customer", "Invoice Recipient", "Goods Recipient" }, Entries(Page(pages, sceAddressTypes.Owner), "cbAddressType"));
+
+                foreach (string type in new[] { "Carrier", "Payer", "End Customer", "Invoice Recipient", "Goods Recipient" })
+                {
+                    Create(AddPage(pages), type);
+                }
+                Assert.Null(AddPage(pages));
+                Assert.Equal(new[] { "Client" }, Entries(client, "cbAddressType"));
+            }
+        }
+
+        [Fact]
+        public void AVendorsCustomerNumberRowStaysBelowTheIdentificationNumberWhenThePageIsLoadedAgain()
+        {
+            Start("Local.xml");
+            TabControl pages;
+            using (MainHeader header = OpenAddresses(out pages))
+            {
+                Create(AddPage(pages), "Client");
+                AddressControl client = Page(pages, sceAddressTypes.Client);
+                // the vendor grid gives vendor M01 the client's address, and is left
+                Get<sceDocument>(header, "sceDoc").Head.VendorCommunicationData.AddVendorCommunication("M01", sceAddressTypes.Client);
+                MethodInfo loadAddresses = typeof(MainHeader).GetMethod("LoadAddresses", BindingFlags.Instance | BindingFlags.NonPublic);
+                loadAddresses.Invoke(header, null);
+
+                TableLayoutPanel layout = Get<TableLayoutPanel>(client, "layoutAddress");
+                var number = (TextBox)layout.Controls.Find("tbSpecialNumberM01", false).Single();
+                number.Text = "K-4711";
+                Raise(client, "tbVendorCustNo_LostFocus", number);
+                Assert.Equal("K-4711", client.Address.SpecialAddressNumbers["M01"]);
+
+                client.Address.SpecialAddressNumbers["M01"] = "K-4712";
+                loadAddresses.Invoke(header, null);
+                loadAddresses.Invoke(header, null);
+                Assert.Equal("K-4712", number.Text);
+                Assert.Equal(new[] { 1, 2, 3 }, new[] { "tbIdentificationNumber", "tbSpecialNumberM01", "cbTitle" }
+                    .Select(name => layout.GetRow(layout.Controls.Cast<Control>().Single(c => c.Name.StartsWith(name)))));
+            }
+        }
+
+        [Fact]
+        public void AStoredAddressIsCopiedIntoThePageAndTheDialogIsEnabledAgain()
+        {
+            Start("Local.xml");
+            var stored = new sceAddress(sceAddressTypes.Client) { Name1 = "Muster GmbH", Street = "Hauptstr.", StreetNo = "1", PostalCode = "10115", Location = "Berlin", CountryCode = "de" };
+            stored.AddContact(new sceContact(sceContactTypes.Staffer_Sales) { Lastname = "Schmidt" });
+            stored.AddContact(new sceContact(sceContactTypes.Extra) { Lastname = "Meier" });
+            var database = new sceUserDatabase();
+            database.CreateAddress(stored);
+            database.Disconnect();
+            TabControl pages;
+            using (MainHeader header = OpenAddresses(out pages))
+            {
+                Create(AddPage(pages), "Client");
+                AddressControl client = Page(pages, sceAddressTypes.Client);
+
+                Raise(client, "btnLoadData_Click");
+                Assert.False(header.Enabled);
+                frmLoadAddress load = Application.OpenForms.OfType<frmLoadAddress>().Single();
+                ListBox list = Get<ListBox>(load, "lbAddresses");
+                Assert.Equal(new[] { "Client: Muster GmbH, Berlin" }, list.Items.Cast<object>().Select(item => item.ToString()));
+                list.SelectedIndex = 0;
+                Raise(load, "btnAccept_Click");
+
+                Assert.True(header.Enabled);
+                Assert.True(load.IsDisposed);
+                Assert.Equal(new[] { "Muster GmbH", "Hauptstr.", "10115", "Berlin", "Deutschland" },
+                    new[] { "tbName1", "tbStreet", "tbZipcode", "tbCity", "cbCountry" }.Select(name => Get<Control>(client, name).Text));
+                Assert.Equal(stored.DatabaseID, client.Address.DatabaseID);
+                // The page's own sales contact stays; the stored contact of a type it lacks is added.
+                Assert.Equal(new[] { "Sales Representative", "Extra" }, client.ContactTabControl.TabPages.OfType<ContactTabPage>().Select(page => page.Text));
+                Assert.Equal("Meier", client.Address.Contacts[1].Lastname);
+                Assert.Equal(sceObjectStates.Added, client.Address.Contacts[1].Context.State);
+            }
+        }
+    }
+}
