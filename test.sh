@@ -12,11 +12,12 @@ fi
 dotnet build Enterprise.sln -c Release -nologo -v q
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+log=$(mktemp)
 set +e
-MONO_IOMAP=all xvfb-run -a mono "$runner" tests/bin/Release/net48/Enterprise.Tests.dll -noshadow -parallel none 2>&1 | tee /tmp/enterprise-tests.log
+MONO_IOMAP=all xvfb-run -a mono "$runner" tests/bin/Release/net48/Enterprise.Tests.dll -noshadow -parallel none 2>&1 | tee "$log"
 code=${PIPESTATUS[0]}
 set -e
-summary=$(grep -E "Total: [0-9]+" /tmp/enterprise-tests.log | tail -1)
+summary=$(grep -E "Total: [0-9]+" "$log" | tail -1)
 total=$(echo "$summary" | sed -E 's/.*Total: ([0-9]+).*/\1/')
 failed=$(echo "$summary" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
 errors=$(echo "$summary" | sed -E 's/.*Errors: ([0-9]+).*/\1/')

@@ -102,22 +102,37 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void TheHelpActionOnlyLogsWhenNoOpenerTakesTheAddress()
+        public void TheHelpActionHandsTheTutorialAddressToTheOpenerAndOnlyLogsWhenThereIsNone()
         {
+            string opened = Path.Combine(folder, "opened.txt");
+            string opener = Path.Combine(folder, "xdg-open");
+            File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" > " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
             var config = new LoggingConfiguration();
             var log = new MemoryTarget { Layout = "${logger} ${message}" };
             config.AddRuleForAllLevels(log);
             LogManager.Configuration = config;
             try
             {
+                Environment.SetEnvironmentVariable("PATH", folder);
                 new HelpAction().Activated();
+                for (int i = 0; i < 50 && !File.Exists(opened); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal("https://help.example.com/header-plugin/tutorial", File.ReadAllText(opened).Trim());
+                Assert.DoesNotContain("dorviMex:HelpAction Error while open online tutorial", log.Logs);
+
+                File.Delete(opener);
+                new HelpAction().Activated();
+                Assert.Contains("dorviMex:HelpAction Error while open online tutorial", log.Logs);
             }
             finally
             {
+                Environment.SetEnvironmentVariable("PATH", path);
                 LogManager.Configuration = null;
             }
-
-            Assert.Contains("dorviMex:HelpAction Error while open online tutorial", log.Logs);
         }
 
         [Fact]

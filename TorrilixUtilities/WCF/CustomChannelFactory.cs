@@ -6,6 +6,8 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Configuration;
 using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
+using System.Threading;
 
 namespace Torrilix.Utilities.WCF
 {
@@ -29,6 +31,7 @@ namespace Torrilix.Utilities.WCF
         public CustomChannelFactory(string endpointConfigurationName, string configurationFilePath)
             : base(LoadEndpoint(endpointConfigurationName, configurationFilePath))
         {
+            Endpoint.Behaviors.Add(new WithoutSynchronizationContext());
         }
 
         private static ServiceEndpoint LoadEndpoint(string endpointConfigurationName, string configurationFilePath)
@@ -98,6 +101,47 @@ namespace Torrilix.Utilities.WCF
                 settings.ApplyConfiguration(binding);
             }
             return binding;
+        }
+    }
+
+    /// <summary>
+    /// Runs each call of a channel without the caller's synchronization context. Mono's HTTP
+    /// client resumes parts of a request on the context it was started on, so a call made from
+    /// a WinForms UI thread, which is blocked until the reply is in, can wait on itself until it
+    /// times out.
+    /// </summary>
+    internal class WithoutSynchronizationContext : IEndpointBehavior, IClientMessageInspector
+    {
+        public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime clientRuntime)
+        {
+            clientRuntime.MessageInspectors.Add(this);
+        }
+
+        /// <summary>
+        /// Takes the caller's context away for the request; the reply hands it back.
+        /// </summary>
+        public object BeforeSendRequest(ref Message request, IClientChannel channel)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            return context;
+        }
+
+        public void AfterReceiveReply(ref Message reply, object correlationState)
+        {
+            SynchronizationContext.SetSynchronizationContext((SynchronizationContext)correlationState);
+        }
+
+        public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection bindingParameters)
+        {
+        }
+
+        public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
+        {
+        }
+
+        public void Validate(ServiceEndpoint endpoint)
+        {
         }
     }
 }

@@ -342,7 +342,13 @@ namespace RalveVio.ProcessFlow.UI.Controls
                 }
                 //********
                 //Execute
-                System.Diagnostics.Process.Start(strFilenamePath);
+                // Mono's shell execute on Unix tries to run the document itself and then fails with
+                // "Access denied" without calling the desktop opener, so there the file goes to
+                // xdg-open directly.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + Path.GetFullPath(strFilenamePath) + "\"");
+                else
+                    System.Diagnostics.Process.Start(strFilenamePath);
             }
             catch (Exception ex)
             {

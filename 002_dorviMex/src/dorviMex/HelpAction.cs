@@ -34,9 +34,13 @@ namespace dorviMex
             logger.Debug("HelpAction activated");
             try
             {
-                // Opens the address with the shell's default handler; a missing or invalid URL is
-                // only logged.
-                System.Diagnostics.Process.Start(Properties.Settings.Default.TutorialUrl);
+                // Opens the address with the shell's default handler; a missing or invalid URL, or
+                // no handler, is only logged. Mono's shell execute on Unix never calls the desktop
+                // opener, so there the address goes to xdg-open directly.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + Properties.Settings.Default.TutorialUrl + "\"");
+                else
+                    System.Diagnostics.Process.Start(Properties.Settings.Default.TutorialUrl);
             }
             catch (Exception exc)
             {

@@ -65,6 +65,9 @@ namespace dorviMex.GUI.Forms
 
             if (bCanSave)
             {
+                // The history entries this save adds are taken back when it fails, so a later save
+                // does not record the same changes twice.
+                int iHistoryCount = sceDoc.Head.HistoryData.HistoryEntries.Count;
                 try
                 {
                     if (bLoadedTexts)
@@ -543,6 +546,7 @@ namespace dorviMex.GUI.Forms
                             {
                                 MessageBox.Show(Language.MBoxCouldNotSave, Language.ErrorTitleGeneric, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 bCloseForm = false;
+                                sceDoc.Head.HistoryData.HistoryEntries.RemoveRange(iHistoryCount, sceDoc.Head.HistoryData.HistoryEntries.Count - iHistoryCount);
                             }
                         }
                     }
@@ -565,6 +569,7 @@ namespace dorviMex.GUI.Forms
 
                     // Any failure keeps the form open so the user's edits are not lost.
                     bCloseForm = false;
+                    sceDoc.Head.HistoryData.HistoryEntries.RemoveRange(iHistoryCount, sceDoc.Head.HistoryData.HistoryEntries.Count - iHistoryCount);
                 }
 
                 if (bCloseForm)

@@ -434,6 +434,8 @@ namespace dorviMex.GUI.Forms
 
                 SetLanguageDbTabVersioning();
 
+                bLoadedVersioning = true;
+
                 WorkflowMetaGetData metaData = new WorkflowMetaGetData();
                 // The document metadata hangs under the workflow metadata and points back to it.
                 // With VersionQuery set, the documents of the workflow are requested as versions,

@@ -198,19 +198,11 @@ namespace dorviMex.GUI.Forms
 
         private void gridPhases_AddingDataRow(object sender, Xceed.Grid.AddingDataRowEventArgs e)
         {
-            if (sender is Xceed.Grid.DataRow)
+            Xceed.Grid.DataRow row = e.DataRow;
+            Torrilix.Utilities.VCS.SCE.scePhase phase = (Torrilix.Utilities.VCS.SCE.scePhase)row.SourceObject;
+            if (phase.Context.State == Torrilix.Utilities.VCS.SCE.sceObjectStates.DELETED)
             {
-                Xceed.Grid.DataRow row = (Xceed.Grid.DataRow)sender;
-                Torrilix.Utilities.VCS.SCE.scePhase phase = (Torrilix.Utilities.VCS.SCE.scePhase)row.SourceObject;
-                if (phase.Context.State == Torrilix.Utilities.VCS.SCE.sceObjectStates.DELETED)
-                {
-                    row.Visible = false;
-                    return;
-                }
-                else if (phase.Context.State == Torrilix.Utilities.VCS.SCE.sceObjectStates.UNCHANGED)
-                {
-                    row.Remove();
-                }
+                row.Visible = false;
             }
         }
 

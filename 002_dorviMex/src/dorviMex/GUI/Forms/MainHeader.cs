@@ -36,7 +36,7 @@ namespace dorviMex.GUI.Forms
                         dgvtext2.Value = row[2];
                         dgvR.Cells.Add(dgvtext2);
 
-                        DataGridViewComboBoxCell dgvcombo = new DataGridViewComboBoxCell();
+                        DataGridViewComboBoxCell dgvcombo = new Libraries.ExtendedControls.DataGridViewComboBoxCellExtended();
                         try
                         {
                             KeyValueItem doible = null;
@@ -103,7 +103,7 @@ namespace dorviMex.GUI.Forms
                             }
                             if (doible != null)
                             {
-                                dgvcombo.Value = doible;
+                                dgvcombo.Value = doible.Key;
                             }
                         }
                         catch (Exception ex)
@@ -144,7 +144,7 @@ namespace dorviMex.GUI.Forms
                     dgvTextTable.CellEnter += new DataGridViewCellEventHandler(dgvTextTable_CellEnter);
                     dgvTextTable.EditingControlShowing += new DataGridViewEditingControlShowingEventHandler(dgvTextTable_EditingControlShowing);
                     dgvTextTable.CellValueChanged += new DataGridViewCellEventHandler(dgvTextTable_CellValueChanged);
-                    tbTextDetails.KeyPress += new KeyPressEventHandler(tbTextDetails_KeyPress);
+                    tbTextDetails.KeyUp += new KeyEventHandler(tbTextDetails_KeyUp);
 
                     bLoadedTexts = true;
                 }
@@ -214,10 +214,10 @@ namespace dorviMex.GUI.Forms
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void tbTextDetails_KeyPress(object sender, KeyPressEventArgs e)
+        private void tbTextDetails_KeyUp(object sender, KeyEventArgs e)
         {
-            // Each key press copies the large text box into the cell it was opened for, which
-            // keeps the grid in step with the box.
+            // Each key, once the box has taken it, copies the large text box into the cell it was
+            // opened for, which keeps the grid in step with the box.
             if (tbTextDetails.Tag is DataGridViewCell)
             {
                 ((DataGridViewCell)tbTextDetails.Tag).Value = tbTextDetails.Text;

@@ -1,0 +1,332 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceModel;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using dorviMex;
+using dorviMex.GUI.Forms;
+using dorviMex.Libraries;
+using ProcessFlowServer;
+using SceHost;
+using Torrilix.Utilities.VCS.SCE;
+using Torrilix.Utilities.VCS.SCE.ProcessFlow;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The header dialog's project tab, phases grid, texts tab and save, run as SceHost runs them:
+    /// the plug-in initialized over a temporary copy of a sample project and, for the project with
+    /// a server document, the stand-in server hosted on a free port that the plug-in's client is
+    /// pointed at. The form is shown under Xvfb; its controls and handlers are reached by name.
+    /// </summary>
+    public class HeaderDialogTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "header-dialog-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly string previousConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly List<Form> forms = new List<Form>();
+        private SceApplication app;
+        private Store store;
+        private ServiceHost host;
+
+        public HeaderDialogTests()
+        {
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(folder, "config"));
+        }
+
+        public void Dispose()
+        {
+            foreach (Form form in forms)
+            {
+                form.Dispose();
+            }
+            SetPluginClient(null);
+            if (host != null)
+            {
+                RunOnOwnThread(host.Close);
+            }
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfigHome);
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// Opens a copy of the named sample project with the plug-in initialized; for Sample.xml
+        /// the server is started first and the plug-in's client pointed at it.
+        /// </summary>
+        private void OpenProject(string name)
+        {
+            if (name == "Sample.xml")
+            {
+                StartServer();
+            }
+            string project = Path.Combine(folder, name);
+            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", name), project);
+            app = new SceApplication();
+            new Plugin().Initialize(app);
+            app.ProjectManager.Open(project);
+        }
+
+        private void StartServer()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string address = "http://127.0.0.1:" + port + "/ProcessFlow";
+
+            store = Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "seed.xml"));
+            host = new ServiceHost(new ProcessFlowService(store), new Uri(address));
+            host.AddServiceEndpoint(typeof(ProcessFlowServer.IService), new BasicHttpBinding(), "");
+            RunOnOwnThread(host.Open);
+
+            // the plug-in's own endpoint file with the address of this server
+            string config = Path.Combine(folder, "dorviMex.dll.config");
+            string text = System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dorviMex.dll.config"));
+            System.IO.File.WriteAllText(config, Regex.Replace(text, "http://127\\.0\\.0\\.1:[0-9]+/ProcessFlow", address));
+            SetPluginClient(new CustomProcessFlowClient(config));
+        }
+
+        private static void SetPluginClient(CustomProcessFlowClient client)
+        {
+            typeof(Plugin).GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, client);
+        }
+
+        /// <summary>
+        /// Opens the header dialog as the header action does (modeless here), which loads the
+        /// project tab.
+        /// </summary>
+        private MainHeader ShowHeader()
+        {
+            MainHeader form = new MainHeader();
+            forms.Add(form);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        private static T Get<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        private static void Call(object form, string name, params object[] args)
+        {
+            form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+        }
+
+        private static sceDocument Header(MainHeader form)
+        {
+            return Get<sceDocument>(form, "sceDoc");
+        }
+
+        private static Document ServerDocument(Store store)
+        {
+            return new ProcessFlowService(store).GetDocumentById(1, new DocumentMetaGetData { Texts = new sceTextMetaGetData(), Phases = new scePhaseMetaGetData() });
+        }
+
+        /// <summary>
+        /// The edits of the walk-through: name, valid-until, a phase "Phase 2" with 3
+        /// workstations typed into the insertion row, and a German text for the first text row.
+        /// </summary>
+        private static void EditAsAUser(MainHeader form)
+        {
+            Get<TextBox>(form, "tbProjectName").Text = "Riverside offices B";
+            Get<CheckBox>(form, "cbValidUntilEnabled").Checked = true;
+            Get<DateTimePicker>(form, "dtpValidUntil").Value = new DateTime(2026, 6, 30);
+            Xceed.Grid.InsertionRow insertion = Get<Xceed.Grid.InsertionRow>(form, "insertionRow1");
+            insertion.Cells["Name"].Value = "Phase 2";
+            insertion.Cells["Quantity"].Value = 3;
+            insertion.Cells["QuantityUnit"].Value = scePhaseQuantityUnit.Workstations;
+            insertion.EndEdit();
+
+            Call(form, "tpTexts_Enter", null, EventArgs.Empty);
+            Get<DataGridView>(form, "dgvTextTable")[3, 0].Value = "Zahlbar sofort";
+        }
+
+        [Fact]
+        public void TheProjectTabShowsTheHeaderAndThePhasesGridAddsAndDeletesPhases()
+        {
+            OpenProject("Sample.xml");
+            MainHeader form = ShowHeader();
+
+            Assert.Equal("P-2024-017", Get<TextBox>(form, "tbProjectNo").Text);
+            Assert.Equal("Riverside offices", Get<TextBox>(form, "tbProjectName").Text);
+            Assert.NotEqual("", Get<Label>(form, "lblCreatedOnValue").Text);
+            Assert.True(Get<CheckBox>(form, "cbValidUntilEnabled").Checked);
+            Assert.Equal(new DateTime(2025, 12, 31), Get<DateTimePicker>(form, "dtpValidUntil").Value.Date);
+            Assert.Equal("EUR", Get<ComboBox>(form, "cbDocumentCurrency").Text);
+            Assert.Contains(19m, Get<ComboBox>(form, "cbVAT").Items.Cast<object>().Select(Convert.ToDecimal));
+            Assert.False(Get<CheckBox>(form, "cbArchived").Checked);
+
+            Xceed.Grid.GridControl grid = Get<Xceed.Grid.GridControl>(form, "gridPhases");
+            BindingList<scePhase> phases = Header(form).Head.PhasesData.Phases;
+            Xceed.Grid.InsertionRow insertion = Get<Xceed.Grid.InsertionRow>(form, "insertionRow1");
+            insertion.Cells["Name"].Value = "Phase 2";
+            insertion.Cells["QuantityUnit"].Value = scePhaseQuantityUnit.Other;
+            insertion.EndEdit();
+
+            // the typed phase stays as a new phase next to the unchanged one
+            Assert.Equal(new[] { "Ground floor", "Phase 2" }, grid.DataRows.Cast<Xceed.Grid.DataRow>().Where(r => r.Visible).Select(r => ((scePhase)r.SourceObject).Name));
+            Assert.Equal(sceObjectStates.Added, phases[1].Context.State);
+            Assert.Equal(scePhaseQuantityUnit.Other, phases[1].QuantityUnit);
+
+            // Delete hides a stored phase and marks it deleted; a new one leaves the list
+            foreach (Xceed.Grid.DataRow row in grid.DataRows.Cast<Xceed.Grid.DataRow>().ToList())
+            {
+                Call(form, "gridPhases_DataRowTemplate_KeyDown", row, new KeyEventArgs(Keys.Delete));
+            }
+            Assert.Equal(new[] { "Ground floor" }, phases.Select(p => p.Name));
+            Assert.Equal(sceObjectStates.Deleted, phases[0].Context.State);
+            Assert.False(grid.DataRows.Cast<Xceed.Grid.DataRow>().Single().Visible);
+
+            // a deleted phase that joins the list later (as a save marks removed server phases)
+            // gets no visible row
+            scePhase removed = new scePhase();
+            removed.Context.State = sceObjectStates.Deleted;
+            phases.Add(removed);
+            Assert.False(grid.DataRows.Cast<Xceed.Grid.DataRow>().Single(r => r.SourceObject == removed).Visible);
+        }
+
+        [Fact]
+        public void TheTextsTabListsTheBasketTextsPerLanguageAndRecordsEditsInTheGridAndTheDetailBox()
+        {
+            OpenProject("Local.xml");
+            MainHeader form = ShowHeader();
+            Get<TabControl>(form, "tabMain").SelectedTab = Get<TabPage>(form, "tpTexts");
+            Call(form, "tpTexts_Enter", null, EventArgs.Empty);
+            DataGridView texts = Get<DataGridView>(form, "dgvTextTable");
+            TextBox details = Get<TextBox>(form, "tbTextDetails");
+            Dictionary<string, Texts> changed = Get<Dictionary<string, Texts>>(form, "ChangedTexts");
+
+            Assert.Equal(new[] { "T01", "T02", "T03" }, texts.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+            // the effective product-data language is preselected; languages with text are marked
+            DataGridViewComboBoxCell language = (DataGridViewComboBoxCell)texts[2, 2];
+            Assert.Equal("de", language.Value);
+            Assert.Equal("->Deutsch", language.FormattedValue);
+            Assert.Equal(new[] { "->Deutsch", "Englisch", "Französisch" }, language.Items.Cast<KeyValueItem>().Select(i => i.Value));
+            Assert.Equal("Dieses Angebot gilt 30 Tage.", texts[3, 2].Value);
+
+            // switching the language shows that language's text, and the choice is stored as its code
+            texts.CurrentCell = texts[2, 0];
+            ComboBox combo = (ComboBox)texts.EditingControl;
+            Assert.Equal("de", ((KeyValueItem)combo.SelectedItem).Key);
+            combo.SelectedIndex = 1;
+            Assert.Equal("30 days net, 2 % discount within 10 days.", texts[3, 0].Value);
+            Assert.True(texts.EndEdit());
+            Assert.Equal("en", texts[2, 0].Value);
+
+            // typing in the detail box records the whole text for the row's language: the last
+            // key is released after the box took it
+            Call(form, "dgvTextTable_CellEnter", texts, new DataGridViewCellEventArgs(3, 0));
+            details.Text = "Net 14 days";
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { new KeyEventArgs(Keys.S) });
+            Assert.Equal("Net 14 days", changed["T01en"].Text);
+
+            // an edit in the grid is recorded too and marks the language
+            texts[3, 2].Value = "";
+            texts[3, 1].Value = "Lieferung frei Haus";
+            Assert.Equal("Lieferung frei Haus", changed["T02de"].Text);
+            Assert.Equal("", changed["T03de"].Text);
+            Assert.Equal("Deutsch", language.FormattedValue);
+        }
+
+        [Fact]
+        public void SavingADocumentSendsTheChangesToTheServerWritesTheProjectAndRecordsTheHistory()
+        {
+            OpenProject("Sample.xml");
+            MainHeader form = ShowHeader();
+            EditAsAUser(form);
+            Get<ComboBox>(form, "cbVAT").Text = "16";
+            Get<CheckBox>(form, "cbArchived").Checked = true;
+
+            Get<Button>(form, "btnSave").PerformClick();
+
+            Assert.True(form.IsDisposed);
+            Document server = ServerDocument(store);
+            Assert.Equal("Riverside offices B", server.ProjectName);
+            Assert.Equal(new DateTime(2026, 6, 30), server.ValidUntil.Value.Date);
+            Assert.Equal(16m, server.VAT);
+            Assert.True(store.FindWorkflow(1).Archived);
+            Assert.Equal(new[] { "Ground floor", "Phase 2" }, server.Phases.Select(p => p.Name));
+            Assert.Equal(3, server.Phases[1].Quantity);
+            Assert.Equal("Zahlbar sofort", server.HeaderTexts.Single(t => t.ID == "T01").TextTranslations.Single(t => t.LanguageIsoCode == "de").Value);
+
+            // the project file holds the header, and the reopened dialog shows the changes
+            sceDocument stored = sceStructure.Read(app);
+            Assert.Equal("Riverside offices B", stored.Head.Project.ProjectName);
+            Assert.Equal(new[] { "Ground floor", "Phase 2" }, stored.Head.PhasesData.Phases.Select(p => p.Name));
+            MainHeader again = ShowHeader();
+            Assert.Equal("Riverside offices B", Get<TextBox>(again, "tbProjectName").Text);
+            Assert.Equal(new DateTime(2026, 6, 30), Get<DateTimePicker>(again, "dtpValidUntil").Value.Date);
+            Assert.Equal(new[] { "Ground floor", "Phase 2" }, Get<Xceed.Grid.GridControl>(again, "gridPhases").DataRows.Cast<Xceed.Grid.DataRow>().Select(r => ((scePhase)r.SourceObject).Name));
+            Call(again, "tpTexts_Enter", null, EventArgs.Empty);
+            Assert.Equal("Zahlbar sofort", Get<DataGridView>(again, "dgvTextTable")[3, 0].Value);
+
+            // the save's entries: the project changed, the phase and the text added
+            IEnumerable<string> entries = Header(again).Head.HistoryData.HistoryEntries
+                .Where(h => h.ProcessFlowId >= 1000)
+                .Select(h => h.Area + " " + h.Action + " " + h.TargetElementString);
+            Assert.Equal(new[]
+            {
+                "sceHistoryProject sceHistoryChanged Riverside offices B",
+                "sceHistoryFinance sceHistoryChanged EUR 16",
+                "sceHistoryPhases sceHistoryAdded Phase 2",
+                "sceHistoryTexts sceHistoryAdded T01",
+                "sceHistoryTexts sceHistoryAdded Zahlbar sofort",
+            }, entries);
+        }
+
+        [Fact]
+        public void SavingAProjectWithoutADocumentKeepsTheChangesInTheProjectOnly()
+        {
+            OpenProject("Local.xml");
+            MainHeader form = ShowHeader();
+            EditAsAUser(form);
+
+            Get<Button>(form, "btnSave").PerformClick();
+
+            Assert.True(form.IsDisposed);
+            Assert.Null(Plugin.CurrentDocument);
+            sceDocument stored = sceStructure.Read(app);
+            Assert.Equal("Riverside offices B", stored.Head.Project.ProjectName);
+            Assert.Equal(new DateTime(2026, 6, 30), stored.Head.Project.ValidUntil.Value.Date);
+            scePhase phase = stored.Head.PhasesData.Phases.Single();
+            Assert.Equal("Phase 2 3 Workstations", phase.Name + " " + phase.Quantity + " " + phase.QuantityUnit);
+            Assert.Equal("Zahlbar sofort", stored.Head.HeaderTextData.Texts.Single(t => t.ID == "T01").TextTranslations.Single(t => t.LanguageIsoCode == "de").Value);
+            Assert.Contains(stored.Head.HistoryData.HistoryEntries, h => h.Area == sceHistoryArea.sceHistoryPhases && h.Action == sceHistoryAction.sceHistoryAdded);
+        }
+
+        [Fact]
+        public void TheReadOnlyModeLeftByTheProcessFlowClientIsShownInTheCaption()
+        {
+            OpenProject("Local.xml");
+            string caption = ShowHeader().Text;
+            var communication = new scePluginCommunication(Plugin.Name);
+            communication.SetInstanceData(sceCommunicationStandards.InReadonlyMode, "True");
+            try
+            {
+                Assert.True(Plugin.InReadonlyMode);
+                Assert.StartsWith(caption + " (", ShowHeader().Text);
+            }
+            finally
+            {
+                communication.SetInstanceData(sceCommunicationStandards.InReadonlyMode, null);
+            }
+            Assert.False(Plugin.InReadonlyMode);
+        }
+
+        private static void RunOnOwnThread(System.Threading.ThreadStart action)
+        {
+            var thread = new System.Threading.Thread(action);
+            thread.Start();
+            thread.Join();
+        }
+    }
+}

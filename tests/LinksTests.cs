@@ -1,0 +1,282 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Resources;
+using System.ServiceModel;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using dorbeLio;
+using dorviMex;
+using dorviMex.GUI.Forms;
+using ProcessFlowServer;
+using RalveVio.ProcessFlow.UI.Controls;
+using SceHost;
+using Torrilix.Utilities.VCS.SCE.ProcessFlow;
+using Xunit;
+using File = Torrilix.Utilities.VCS.SCE.ProcessFlow.File;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The links tab: 001's files table in the header dialog, with the stand-in server hosted in
+    /// the test on a free port and both WCF clients (the plug-in's and 001's) pointed at it.
+    /// </summary>
+    public class LinksTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "links-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly string path = Environment.GetEnvironmentVariable("PATH");
+        private Store store;
+        private ServiceHost host;
+
+        public LinksTests()
+        {
+            Directory.CreateDirectory(folder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
+        }
+
+        public void Dispose()
+        {
+            SetClient(typeof(Plugin), null);
+            SetClient(typeof(RalveVio.ProcessFlow.UI.Libs.Helper), null);
+            if (host != null)
+            {
+                RunOnOwnThread(host.Close);
+            }
+            Environment.SetEnvironmentVariable("PATH", path);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// Hosts the stand-in server with its seed and gives both clients a config file with its
+        /// address.
+        /// </summary>
+        private void StartServer()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/ProcessFlow";
+            listener.Stop();
+            store = Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "seed.xml"));
+            host = new ServiceHost(new ProcessFlowService(store), new Uri(address));
+            host.AddServiceEndpoint(typeof(IService), new BasicHttpBinding(), "");
+            // Mono's ServiceHost leaves a broken TransactionScope on the thread that opens it.
+            RunOnOwnThread(host.Open);
+
+            string config = Path.Combine(folder, "client.config");
+            string text = System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dorviMex.dll.config"));
+            System.IO.File.WriteAllText(config, Regex.Replace(text, "http://127\\.0\\.0\\.1:\\d+/ProcessFlow", address));
+            SetClient(typeof(Plugin), new dorviMex.Libraries.CustomProcessFlowClient(config));
+            SetClient(typeof(RalveVio.ProcessFlow.UI.Libs.Helper), new RalveVio.ProcessFlow.UI.Libs.CustomProcessFlowClient(config));
+        }
+
+        private static void SetClient(Type owner, object client)
+        {
+            owner.GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, client);
+        }
+
+        private static void RunOnOwnThread(ThreadStart action)
+        {
+            var thread = new Thread(action);
+            thread.Start();
+            thread.Join();
+        }
+
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        private static void Handler(MainHeader header, string name)
+        {
+            typeof(MainHeader).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(header, new object[] { null, EventArgs.Empty });
+        }
+
+        private static Xceed.Grid.GridControl Grid(FilesTable table)
+        {
+            return (Xceed.Grid.GridControl)Field(table, "gridFiles");
+        }
+
+        [Fact]
+        public void FilesAddedAndDeletedOnTheLinksTabAreStoredOnTheServerWhenTheHeaderIsSaved()
+        {
+            StartServer();
+            string project = Path.Combine(folder, "Sample.xml");
+            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", "Sample.xml"), project);
+            var app = new SceApplication();
+            new Plugin().Initialize(app);
+            app.ProjectManager.Open(project);
+            byte[] content = Encoding.ASCII.GetBytes("%PDF-1.4 quote");
+
+            using (var header = new MainHeader())
+            {
+                Handler(header, "tpLinks_Enter");
+                FilesTable table = (FilesTable)Field(header, "FilesControl");
+                // what the add button's file dialog makes of a chosen file
+                var added = new FileDocument { Document = Plugin.CurrentDocument, Filename = "quote.pdf", Filetype = FileTypes.PDF, Content = content };
+                added.Context.State = ObjectStates.Added;
+                table.AddFile(added);
+                Grid(table).DataRows.Single(r => ((File)r.SourceObject).Filename == "floorplan.png").IsSelected = true;
+                Handler(header, "btnAttachmentDelete_Click");
+
+                typeof(MainHeader).GetMethod("btnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(bool) }, null).Invoke(header, new object[] { false });
+            }
+
+            File stored = Assert.Single(store.FindDocument(1).Files);
+            Assert.Equal("quote.pdf", stored.Filename);
+            Assert.Equal(content, stored.Content);
+            Assert.Equal(content.Length, stored.Size);
+            Assert.Equal(Store.HashOf(content), stored.Hash);
+            Plugin.AttachDocument();
+            Assert.Equal(new[] { "quote.pdf" }, Plugin.CurrentDocument.Files.Select(f => f.Filename));
+        }
+
+        [Fact]
+        public void TheFilesTableShowsOneRowPerFileWithItsNameSizeTextAndTheIconOfItsType()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            try
+            {
+                // the size text comes from the content when it is loaded, else from Size
+                var files = new File[]
+                {
+                    new FileDocument { Filename = "empty.pdf", Filetype = FileTypes.PDF, Size = 0 },
+                    new FileDocument { Filename = "photo.png", Filetype = FileTypes.Png, Size = 1, Content = new byte[500] },
+                    new FileDocument { Filename = "plan.jpg", Filetype = FileTypes.Jpg, Size = 4772 },
+                    new FileDocument { Filename = "model.dwg", Filetype = FileTypes.Unknown, Size = 3670016 },
+                };
+                using (var table = new FilesTable(files))
+                {
+                    Xceed.Grid.Collections.DataRowList rows = Grid(table).DataRows;
+
+                    Assert.Equal(new[] { "empty.pdf", "photo.png", "plan.jpg", "model.dwg" }, rows.Select(r => r.Cells["Filename"].Value));
+                    Assert.Equal(new[] { "0 Bytes", "500 Bytes", "4.66 KB", "3.5 MB" }, rows.Select(r => r.Cells["SizeString"].Value));
+                    Assert.Equal(new[] { "page_white_acrobat", "page_white_picture", "page_white_picture", "page_white" },
+                        rows.Select(r => IconName((Bitmap)r.Cells["FiletypeIcon"].Value)));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        /// <summary>
+        /// The name of the 001 file icon with the same pixels.
+        /// </summary>
+        private static string IconName(Bitmap icon)
+        {
+            var resources = new ResourceManager("RalveVio.ProcessFlow.UI.Properties.Resources", typeof(FilesTable).Assembly);
+            return new[] { "page_white", "page_white_acrobat", "page_white_picture" }
+                .Single(name => Pixels((Bitmap)resources.GetObject(name)) == Pixels(icon));
+        }
+
+        private static string Pixels(Bitmap bitmap)
+        {
+            var text = new StringBuilder();
+            for (int y = 0; y < bitmap.Height; y++)
+            {
+                for (int x = 0; x < bitmap.Width; x++)
+                {
+                    text.Append(bitmap.GetPixel(x, y).ToArgb()).Append(' ');
+                }
+            }
+            return text.ToString();
+        }
+
+        [Fact]
+        public void DeletingSelectedFilesMarksStoredOnesDeletedAndDropsAddedOnes()
+        {
+            var stored = new FileDocument { FileId = 51, Filename = "floorplan.png" };
+            var kept = new FileDocument { FileId = 52, Filename = "kept.png" };
+            var added = new FileDocument { Filename = "new.pdf" };
+            added.Context.State = ObjectStates.Added;
+            using (var table = new FilesTable(new File[] { stored, kept, added }))
+            {
+                foreach (Xceed.Grid.DataRow row in Grid(table).DataRows.Where(r => r.SourceObject != kept))
+                {
+                    row.IsSelected = true;
+                }
+
+                BindingList<File> deleted = table.DeleteSelected(false);
+
+                Assert.Same(stored, Assert.Single(deleted));
+                Assert.Equal(ObjectStates.Deleted, stored.Context.State);
+                Assert.Equal(new File[] { kept }, table.Files);
+                Assert.Equal(1, Grid(table).DataRows.Count);
+            }
+        }
+
+        [Fact]
+        public void ADoubleClickOpensATempCopyThatIsReusedWhileItsMD5MatchesAndFetchedOtherwise()
+        {
+            StartServer();
+            // an opener on the PATH that records the file it is given
+            string opened = Path.Combine(folder, "opened.txt");
+            string opener = Path.Combine(folder, "xdg-open");
+            System.IO.File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" >> " + opened + "\n");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("chmod", "+x " + opener) { UseShellExecute = false }).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            File serverFile = store.FindDocument(1).Files.Single(f => f.FileId == 51);
+            string copy = Path.Combine(folder, "Torrilix", "SCE", "Attachments_Temp", "51_floorplan.png");
+            var file = new FileDocument { FileId = 51, Filename = "floorplan.png", Filetype = FileTypes.Png, Size = serverFile.Size, Hash = serverFile.Hash };
+
+            using (var table = new FilesTable(new File[] { file }))
+            {
+                object cell = Grid(table).DataRows[0].Cells["Filename"];
+                MethodInfo doubleClick = cell.GetType().GetMethod("RaiseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                Action open = () =>
+                {
+                    file.Content = null;
+                    System.IO.File.Delete(opened);
+                    doubleClick.Invoke(cell, new object[] { EventArgs.Empty });
+                    for (int i = 0; i < 100 && !System.IO.File.Exists(opened); i++)
+                    {
+                        Thread.Sleep(50);
+                    }
+                    Assert.Equal(Path.GetFullPath(copy), System.IO.File.ReadAllText(opened).Trim());
+                };
+
+                // no copy yet: fetched from the server
+                open();
+                Assert.Equal(serverFile.Content, System.IO.File.ReadAllBytes(copy));
+
+                // a copy whose MD5 is the file's hash is opened as it is
+                byte[] local = Encoding.ASCII.GetBytes("local copy");
+                System.IO.File.WriteAllBytes(copy, local);
+                file.Hash = Store.HashOf(local);
+                open();
+                Assert.Equal(local, System.IO.File.ReadAllBytes(copy));
+
+                // a copy that differs from the hash is fetched again
+                file.Hash = serverFile.Hash;
+                open();
+                Assert.Equal(serverFile.Content, System.IO.File.ReadAllBytes(copy));
+            }
+        }
+
+        [Fact]
+        public void TheFileSizeLimitReachesThePluginThroughTheMediator()
+        {
+            new Plugin().Initialize(new SceApplication());
+            var client = new ColleagueProcessFlowClient(Mediator.Instance);
+            Mediator.Instance.ColleagueProcessFlowClient = client;
+
+            client.SendCustom("20000000");
+            Assert.Equal(20000000, Plugin.ClientConfiguration.ClientFileSizeLimit);
+
+            // a message that is no number gives -1, which refuses every file
+            client.SendCustom("unknown");
+            Assert.Equal(-1, Plugin.ClientConfiguration.ClientFileSizeLimit);
+        }
+    }
+}
