@@ -1,17 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.ServiceModel;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using dorviMex;
 using dorviMex.GUI.Controls;
 using dorviMex.GUI.Forms;
 using dorviMex.Libraries;
-using ProcessFlowServer;
 using SceHost;
 using Torrilix.Utilities.VCS.SCE;
 using Xunit;
@@ -114,56 +109,11 @@ namespace Enterprise.Tests
             Raise(add, "btnCreate_Click");
         }
 
-        /// <summary>
-        /// Hosts the stand-in server with its seed on a free port and points the plug-in's client
-        /// at it through a copy of the plug-in's endpoint file.
-        /// </summary>
-        private sealed class Server : IDisposable
-        {
-            public readonly Store Store = Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "seed.xml"));
-            private readonly ServiceHost host;
-            private static readonly FieldInfo client = typeof(Plugin).GetField("_ProcessFlowServer", BindingFlags.Static | BindingFlags.NonPublic);
-
-            public Server(string folder)
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/ProcessFlow";
-                listener.Stop();
-                var binding = new BasicHttpBinding { MaxBufferSize = 67108864, MaxReceivedMessageSize = 67108864 };
-                binding.ReaderQuotas.MaxArrayLength = 67108864;
-                binding.ReaderQuotas.MaxStringContentLength = 67108864;
-                host = new ServiceHost(new ProcessFlowService(Store), new Uri(address));
-                host.AddServiceEndpoint(typeof(IService), binding, "");
-                RunOnOwnThread(host.Open);
-
-                string config = Path.Combine(folder, "dorviMex.dll.config");
-                File.WriteAllText(config, Regex.Replace(File.ReadAllText(Plugin.Folder + Plugin.Name + ".dll.config"), "http://127\\.0\\.0\\.1:\\d+/ProcessFlow", address));
-                client.SetValue(null, new CustomProcessFlowClient(config));
-            }
-
-            public void Dispose()
-            {
-                ((CustomProcessFlowClient)client.GetValue(null)).Abort();
-                client.SetValue(null, null);
-                // Mono's ServiceHost leaves a completed TransactionScope on the thread that opens
-                // or closes it, which breaks a later SQLite connection there.
-                RunOnOwnThread(host.Close);
-            }
-
-            private static void RunOnOwnThread(System.Threading.ThreadStart action)
-            {
-                var thread = new System.Threading.Thread(action);
-                thread.Start();
-                thread.Join();
-            }
-        }
-
         [Fact]
         public void ANewAddressWithItsContactIsSavedToTheServerAndTheContactDeletedAgain()
         {
             SceApplication app = Start("Sample.xml");
-            using (var server = new Server(folder))
+            using (var server = new TestServer(folder))
             {
                 TabControl pages;
                 MainHeader header = OpenAddresses(out pages);

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
-using System.ServiceModel;
 using System.Threading;
 using System.Windows.Forms;
 using dorbeLio;
@@ -21,6 +16,7 @@ using Torrilix.Utilities.VCS.SCE;
 using Torrilix.Utilities.VCS.SCE.ProcessFlow;
 using Xceed.Grid;
 using Xunit;
+using static Enterprise.Tests.FormAccess;
 using File = System.IO.File;
 
 namespace Enterprise.Tests
@@ -34,42 +30,19 @@ namespace Enterprise.Tests
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "assignments-versioning-tests-" + Guid.NewGuid().ToString("N"));
         private readonly string previousConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private readonly Store store = Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "seed.xml"));
-        private readonly ServiceHost host;
-        private readonly string clientConfig;
+        private readonly TestServer server;
         private readonly List<string> messages = new List<string>();
 
         public AssignmentsVersioningTests()
         {
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(folder, "config"));
-
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/ProcessFlow";
-            listener.Stop();
-            host = new ServiceHost(new ProcessFlowService(store), new Uri(address));
-            host.AddServiceEndpoint(typeof(ProcessFlowServer.IService), new BasicHttpBinding(), "");
-            // Mono's ServiceHost leaves a broken TransactionScope on the thread that opens or
-            // closes it, so a thread of its own does it.
-            RunOnOwnThread(host.Open);
-
-            // The plug-in's own endpoint file, pointing at this server.
-            clientConfig = Path.Combine(folder, "dorviMex.dll.config");
-            File.WriteAllText(clientConfig, System.Text.RegularExpressions.Regex.Replace(
-                File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dorviMex.dll.config")),
-                "http://127\\.0\\.0\\.1:\\d+/ProcessFlow", address));
+            server = new TestServer(folder);
         }
 
         public void Dispose()
         {
-            CustomProcessFlowClient client = (CustomProcessFlowClient)ClientField.GetValue(null);
-            if (client != null)
-            {
-                client.Abort();
-                ClientField.SetValue(null, null);
-            }
-            RunOnOwnThread(host.Close);
+            server.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfigHome);
             Directory.Delete(folder, true);
         }
@@ -125,7 +98,7 @@ namespace Enterprise.Tests
         {
             OnUiThread(() =>
             {
-                List<DocumentAssignment> assignments = store.FindDocument(1).Assignments.ToList();
+                List<DocumentAssignment> assignments = server.Store.FindDocument(1).Assignments.ToList();
                 assignments[0].Right = AssignmentRights.Viewer;
                 assignments[1].Assignment.Transaction.Status = AssignmentTransactionStatuses.Requested;
                 Open(1);
@@ -166,8 +139,8 @@ namespace Enterprise.Tests
                     Call(form, "tbVersionComment_Validated", null, EventArgs.Empty);
                     Call(form, "btnSave_Click", true);
                 }
-                Assert.Equal("Final", store.FindDocument(1).RevisionName);
-                Assert.Equal("agreed", store.FindDocument(1).RevisionComment);
+                Assert.Equal("Final", server.Store.FindDocument(1).RevisionName);
+                Assert.Equal("agreed", server.Store.FindDocument(1).RevisionComment);
 
                 // Read-only mode opens and creates without asking to save the header first.
                 new scePluginCommunication(Plugin.Name).SetInstanceData(sceCommunicationStandards.InReadonlyMode, "true");
@@ -224,11 +197,6 @@ namespace Enterprise.Tests
             });
         }
 
-        private static FieldInfo ClientField
-        {
-            get { return typeof(Plugin).GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static); }
-        }
-
         /// <summary>
         /// Starts the plug-in on a copy of the Sample project linked to the given server document,
         /// with its server client on this test's server and SceHost's ProcessFlow client side
@@ -241,7 +209,6 @@ namespace Enterprise.Tests
                 .Replace("<ExternalReferenceNumber>1<", "<ExternalReferenceNumber>" + documentId + "<"));
             SceApplication application = new SceApplication();
             new Plugin().Initialize(application);
-            ClientField.SetValue(null, new CustomProcessFlowClient(clientConfig));
             ((SceProjectManager)application.ProjectManager).Open(file);
 
             ColleagueProcessFlowClient processFlowClient = new ColleagueProcessFlowClient(Mediator.Instance);
@@ -270,52 +237,6 @@ namespace Enterprise.Tests
             return grid.GetSortedDataRows(false)
                 .Select(r => string.Join(" ", columns.Select(c => Convert.ToString(r.Cells[c].Value))))
                 .ToArray();
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static void Call(object owner, string name, params object[] arguments)
-        {
-            owner.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
-                .Single(m => m.Name == name && m.GetParameters().Length == arguments.Length && (arguments.Length != 1 || m.GetParameters()[0].ParameterType == arguments[0].GetType()))
-                .Invoke(owner, arguments);
-        }
-
-        private static void RunOnOwnThread(ThreadStart action)
-        {
-            Thread thread = new Thread(action);
-            thread.Start();
-            thread.Join();
-        }
-
-        private static void OnUiThread(Action test)
-        {
-            Exception failure = null;
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    test();
-                }
-                catch (TargetInvocationException ex)
-                {
-                    failure = ex.InnerException;
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (failure != null)
-            {
-                ExceptionDispatchInfo.Capture(failure).Throw();
-            }
         }
     }
 }

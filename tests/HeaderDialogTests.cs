@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.ServiceModel;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using dorviMex;
 using dorviMex.GUI.Forms;
@@ -32,8 +28,7 @@ namespace Enterprise.Tests
         private readonly string previousConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly List<Form> forms = new List<Form>();
         private SceApplication app;
-        private Store store;
-        private ServiceHost host;
+        private TestServer server;
 
         public HeaderDialogTests()
         {
@@ -47,10 +42,9 @@ namespace Enterprise.Tests
             {
                 form.Dispose();
             }
-            SetPluginClient(null);
-            if (host != null)
+            if (server != null)
             {
-                RunOnOwnThread(host.Close);
+                server.Dispose();
             }
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfigHome);
             Directory.Delete(folder, true);
@@ -64,38 +58,13 @@ namespace Enterprise.Tests
         {
             if (name == "Sample.xml")
             {
-                StartServer();
+                server = new TestServer(folder);
             }
             string project = Path.Combine(folder, name);
             System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", name), project);
             app = new SceApplication();
             new Plugin().Initialize(app);
             app.ProjectManager.Open(project);
-        }
-
-        private void StartServer()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            string address = "http://127.0.0.1:" + port + "/ProcessFlow";
-
-            store = Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "seed.xml"));
-            host = new ServiceHost(new ProcessFlowService(store), new Uri(address));
-            host.AddServiceEndpoint(typeof(ProcessFlowServer.IService), new BasicHttpBinding(), "");
-            RunOnOwnThread(host.Open);
-
-            // the plug-in's own endpoint file with the address of this server
-            string config = Path.Combine(folder, "dorviMex.dll.config");
-            string text = System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dorviMex.dll.config"));
-            System.IO.File.WriteAllText(config, Regex.Replace(text, "http://127\\.0\\.0\\.1:[0-9]+/ProcessFlow", address));
-            SetPluginClient(new CustomProcessFlowClient(config));
-        }
-
-        private static void SetPluginClient(CustomProcessFlowClient client)
-        {
-            typeof(Plugin).GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, client);
         }
 
         /// <summary>
@@ -249,14 +218,14 @@ namespace Enterprise.Tests
             Get<Button>(form, "btnSave").PerformClick();
 
             Assert.True(form.IsDisposed);
-            Document server = ServerDocument(store);
-            Assert.Equal("Riverside offices B", server.ProjectName);
-            Assert.Equal(new DateTime(2026, 6, 30), server.ValidUntil.Value.Date);
-            Assert.Equal(16m, server.VAT);
-            Assert.True(store.FindWorkflow(1).Archived);
-            Assert.Equal(new[] { "Ground floor", "Phase 2" }, server.Phases.Select(p => p.Name));
-            Assert.Equal(3, server.Phases[1].Quantity);
-            Assert.Equal("Zahlbar sofort", server.HeaderTexts.Single(t => t.ID == "T01").TextTranslations.Single(t => t.LanguageIsoCode == "de").Value);
+            Document onServer = ServerDocument(server.Store);
+            Assert.Equal("Riverside offices B", onServer.ProjectName);
+            Assert.Equal(new DateTime(2026, 6, 30), onServer.ValidUntil.Value.Date);
+            Assert.Equal(16m, onServer.VAT);
+            Assert.True(server.Store.FindWorkflow(1).Archived);
+            Assert.Equal(new[] { "Ground floor", "Phase 2" }, onServer.Phases.Select(p => p.Name));
+            Assert.Equal(3, onServer.Phases[1].Quantity);
+            Assert.Equal("Zahlbar sofort", onServer.HeaderTexts.Single(t => t.ID == "T01").TextTranslations.Single(t => t.LanguageIsoCode == "de").Value);
 
             // the project file holds the header, and the reopened dialog shows the changes
             sceDocument stored = sceStructure.Read(app);
@@ -320,13 +289,6 @@ namespace Enterprise.Tests
                 communication.SetInstanceData(sceCommunicationStandards.InReadonlyMode, null);
             }
             Assert.False(Plugin.InReadonlyMode);
-        }
-
-        private static void RunOnOwnThread(System.Threading.ThreadStart action)
-        {
-            var thread = new System.Threading.Thread(action);
-            thread.Start();
-            thread.Join();
         }
     }
 }

@@ -4,13 +4,9 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Resources;
-using System.ServiceModel;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using dorbeLio;
 using dorviMex;
@@ -33,8 +29,7 @@ namespace Enterprise.Tests
         private readonly string folder = Path.Combine(Path.GetTempPath(), "links-tests-" + Guid.NewGuid().ToString("N"));
         private readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly string path = Environment.GetEnvironmentVariable("PATH");
-        private Store store;
-        private ServiceHost host;
+        private TestServer server;
 
         public LinksTests()
         {
@@ -44,50 +39,13 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
-            SetClient(typeof(Plugin), null);
-            SetClient(typeof(RalveVio.ProcessFlow.UI.Libs.Helper), null);
-            if (host != null)
+            if (server != null)
             {
-                RunOnOwnThread(host.Close);
+                server.Dispose();
             }
             Environment.SetEnvironmentVariable("PATH", path);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
             Directory.Delete(folder, true);
-        }
-
-        /// <summary>
-        /// Hosts the stand-in server with its seed and gives both clients a config file with its
-        /// address.
-        /// </summary>
-        private void StartServer()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/ProcessFlow";
-            listener.Stop();
-            store = Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "seed.xml"));
-            host = new ServiceHost(new ProcessFlowService(store), new Uri(address));
-            host.AddServiceEndpoint(typeof(IService), new BasicHttpBinding(), "");
-            // Mono's ServiceHost leaves a broken TransactionScope on the thread that opens it.
-            RunOnOwnThread(host.Open);
-
-            string config = Path.Combine(folder, "client.config");
-            string text = System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dorviMex.dll.config"));
-            System.IO.File.WriteAllText(config, Regex.Replace(text, "http://127\\.0\\.0\\.1:\\d+/ProcessFlow", address));
-            SetClient(typeof(Plugin), new dorviMex.Libraries.CustomProcessFlowClient(config));
-            SetClient(typeof(RalveVio.ProcessFlow.UI.Libs.Helper), new RalveVio.ProcessFlow.UI.Libs.CustomProcessFlowClient(config));
-        }
-
-        private static void SetClient(Type owner, object client)
-        {
-            owner.GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, client);
-        }
-
-        private static void RunOnOwnThread(ThreadStart action)
-        {
-            var thread = new Thread(action);
-            thread.Start();
-            thread.Join();
         }
 
         private static object Field(object owner, string name)
@@ -108,7 +66,7 @@ namespace Enterprise.Tests
         [Fact]
         public void FilesAddedAndDeletedOnTheLinksTabAreStoredOnTheServerWhenTheHeaderIsSaved()
         {
-            StartServer();
+            server = new TestServer(folder);
             string project = Path.Combine(folder, "Sample.xml");
             System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", "Sample.xml"), project);
             var app = new SceApplication();
@@ -130,7 +88,7 @@ namespace Enterprise.Tests
                 typeof(MainHeader).GetMethod("btnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(bool) }, null).Invoke(header, new object[] { false });
             }
 
-            File stored = Assert.Single(store.FindDocument(1).Files);
+            File stored = Assert.Single(server.Store.FindDocument(1).Files);
             Assert.Equal("quote.pdf", stored.Filename);
             Assert.Equal(content, stored.Content);
             Assert.Equal(content.Length, stored.Size);
@@ -219,14 +177,14 @@ namespace Enterprise.Tests
         [Fact]
         public void ADoubleClickOpensATempCopyThatIsReusedWhileItsMD5MatchesAndFetchedOtherwise()
         {
-            StartServer();
+            server = new TestServer(folder);
             // an opener on the PATH that records the file it is given
             string opened = Path.Combine(folder, "opened.txt");
             string opener = Path.Combine(folder, "xdg-open");
             System.IO.File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" >> " + opened + "\n");
             System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("chmod", "+x " + opener) { UseShellExecute = false }).WaitForExit();
             Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
-            File serverFile = store.FindDocument(1).Files.Single(f => f.FileId == 51);
+            File serverFile = server.Store.FindDocument(1).Files.Single(f => f.FileId == 51);
             string copy = Path.Combine(folder, "Torrilix", "SCE", "Attachments_Temp", "51_floorplan.png");
             var file = new FileDocument { FileId = 51, Filename = "floorplan.png", Filetype = FileTypes.Png, Size = serverFile.Size, Hash = serverFile.Hash };
 

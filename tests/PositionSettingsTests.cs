@@ -1,15 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.ServiceModel;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using dorviMex.GUI.Forms;
 using dorviMex.Libraries;
-using ProcessFlowServer;
 using SceHost;
 using Torrilix.Utilities.VCS.SCE;
 using Torrilix.Utilities.VCS.SCE.ProcessFlow;
@@ -31,28 +26,13 @@ namespace Enterprise.Tests
         private readonly string folder = Path.Combine(Path.GetTempPath(), "position-settings-tests-" + Guid.NewGuid().ToString("N"));
         private readonly string previousConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly DateTime start = DateTime.Now.AddSeconds(-1);
-        private readonly ServiceHost host;
-        private readonly CustomProcessFlowClient client;
+        private readonly TestServer server;
 
         public PositionSettingsTests()
         {
             Directory.CreateDirectory(folder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
-
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string address = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/ProcessFlow";
-            listener.Stop();
-            host = new ServiceHost(new ProcessFlowService(Store.Load(Path.Combine(BaseDirectory, "Data", "seed.xml"))), new Uri(address));
-            host.AddServiceEndpoint(typeof(IService), new BasicHttpBinding(), "");
-            RunOnOwnThread(host.Open);
-
-            // the plug-in's own endpoint file, pointed at this server
-            string config = Path.Combine(folder, "dorviMex.dll.config");
-            File.WriteAllText(config, Regex.Replace(File.ReadAllText(Path.Combine(BaseDirectory, "dorviMex.dll.config")),
-                @"http://127\.0\.0\.1:\d+/ProcessFlow", address));
-            client = new CustomProcessFlowClient(config);
-            typeof(dorviMex.Plugin).GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, client);
+            server = new TestServer(folder);
 
             string project = Path.Combine(folder, "Sample.xml");
             File.Copy(Path.Combine(BaseDirectory, "Projects", "Sample.xml"), project);
@@ -63,9 +43,7 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
-            client.Abort();
-            typeof(dorviMex.Plugin).GetField("_ProcessFlowServer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            RunOnOwnThread(host.Close);
+            server.Dispose();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previousConfigHome);
             Directory.Delete(folder, true);
         }
@@ -275,13 +253,6 @@ namespace Enterprise.Tests
             MethodInfo info = owner.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
                 .Single(m => m.Name == method && m.GetParameters().Length == (arguments.Length == 0 ? 2 : arguments.Length));
             info.Invoke(owner, arguments.Length == 0 ? new object[] { null, EventArgs.Empty } : arguments);
-        }
-
-        private static void RunOnOwnThread(System.Threading.ThreadStart action)
-        {
-            var thread = new System.Threading.Thread(action);
-            thread.Start();
-            thread.Join();
         }
     }
 }

@@ -246,9 +246,7 @@ namespace Enterprise.Tests
             serverBinding.ReaderQuotas.MaxArrayLength = 8 * 1024 * 1024;
             var host = new ServiceHost(typeof(EchoService), new Uri(address));
             host.AddServiceEndpoint(typeof(IEcho), serverBinding, "");
-            // Mono's ServiceHost leaves a completed TransactionScope on the thread that opens or
-            // closes it, which breaks a later SQLite connection there, so a thread of its own does it.
-            RunOnOwnThread(host.Open);
+            TestServer.RunOnOwnThread(host.Open);
             string config = Path.Combine(Path.GetTempPath(), "TorrilixUtilitiesTests." + Guid.NewGuid().ToString("N") + ".dll.config");
             System.IO.File.WriteAllText(config,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><system.serviceModel>"
@@ -275,16 +273,9 @@ namespace Enterprise.Tests
             }
             finally
             {
-                RunOnOwnThread(host.Close);
+                TestServer.RunOnOwnThread(host.Close);
                 System.IO.File.Delete(config);
             }
-        }
-
-        private static void RunOnOwnThread(System.Threading.ThreadStart action)
-        {
-            var thread = new System.Threading.Thread(action);
-            thread.Start();
-            thread.Join();
         }
     }
 }

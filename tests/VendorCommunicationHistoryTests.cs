@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using dorviMex.GUI.Controls;
@@ -15,6 +13,7 @@ using Torrilix.Utilities.VCS.SCE;
 using Torrilix.Utilities.WinControls;
 using Xceed.Grid;
 using Xunit;
+using static Enterprise.Tests.FormAccess;
 
 namespace Enterprise.Tests
 {
@@ -248,45 +247,6 @@ namespace Enterprise.Tests
         private static string[] Column(DataGridView grid, int column)
         {
             return grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].Value)).ToArray();
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static void Call(object owner, string name, params object[] arguments)
-        {
-            owner.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
-                .Single(m => m.Name == name && m.GetParameters().Length == arguments.Length && (arguments.Length != 1 || m.GetParameters()[0].ParameterType == arguments[0].GetType()))
-                .Invoke(owner, arguments);
-        }
-
-        private static void OnUiThread(Action test)
-        {
-            Exception failure = null;
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    test();
-                }
-                catch (TargetInvocationException ex)
-                {
-                    failure = ex.InnerException;
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (failure != null)
-            {
-                ExceptionDispatchInfo.Capture(failure).Throw();
-            }
         }
     }
 }

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Torrilix.Utilities.XceedComponents;
 using Xceed.Grid;
 using Xunit;
+using static Enterprise.Tests.FormAccess;
 
 namespace Enterprise.Tests
 {
@@ -184,30 +184,6 @@ namespace Enterprise.Tests
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
-            }
-        }
-
-        /// <summary>Runs a WinForms test on its own STA thread and rethrows what it threw.</summary>
-        static void OnUiThread(Action test)
-        {
-            Exception failure = null;
-            Thread thread = new Thread(() =>
-            {
-                try
-                {
-                    test();
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (failure != null)
-            {
-                ExceptionDispatchInfo.Capture(failure).Throw();
             }
         }
     }
