@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Torrilix.Utilities.VCS.SCE;
 using dorviMex.GUI.Controls;
@@ -92,12 +93,7 @@ namespace dorviMex.GUI.Forms
 
             foreach (sceContact storedContact in stored.Contacts)
             {
-                bool bTypeExists = false;
-                foreach (sceContact contact in address.Contacts)
-                {
-                    bTypeExists = bTypeExists || contact.Type == storedContact.Type;
-                }
-                if (!bTypeExists)
+                if (!address.Contacts.Any(c => c.Type == storedContact.Type))
                 {
                     sceContact contact = address.AddContact(storedContact.Clone());
                     contact.Context.State = sceObjectStates.New;
