@@ -43,6 +43,7 @@ namespace dorviMex
                 MainHeader mainHeader;
                 mainHeader = new MainHeader();
                 mainHeader.ShowDialog();
+                mainHeader.Dispose();
             }
             catch (Exception exc)
             {

@@ -482,6 +482,7 @@ namespace dorviMex.GUI.Forms
                 // the new rule count.
                 this.lbFlags.Items[this.lbFlags.SelectedIndex] = new KeyValueItem(oFlag, oFlag.Name + " (" + oFlag.Rules.Count + ")");
             }
+            frmFlagRule.Dispose();
         }
 
         private void btnRemoveFlagRule_Click(object sender, EventArgs e)

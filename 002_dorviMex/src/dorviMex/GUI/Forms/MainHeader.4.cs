@@ -319,6 +319,7 @@ namespace dorviMex.GUI.Forms
         {
             frmAssignmentRightsHistory frmAssignmentRightsHistory = new frmAssignmentRightsHistory();
             frmAssignmentRightsHistory.ShowDialog();
+            frmAssignmentRightsHistory.Dispose();
         }
 
         #region btnUp_Click
