@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using dorviMex;
 using dorviMex.GUI.Controls;
@@ -10,6 +9,7 @@ using dorviMex.Libraries;
 using SceHost;
 using Torrilix.Utilities.VCS.SCE;
 using Xunit;
+using static Enterprise.Tests.FormAccess;
 
 namespace Enterprise.Tests
 {
@@ -54,20 +54,9 @@ namespace Enterprise.Tests
         private static MainHeader OpenAddresses(out TabControl pages)
         {
             var header = new MainHeader();
-            Raise(header, "tpAddresses_Enter");
-            pages = Get<TabControl>(header, "tabAddresses");
+            Call(header, "tpAddresses_Enter", null, EventArgs.Empty);
+            pages = Field<TabControl>(header, "tabAddresses");
             return header;
-        }
-
-        private static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
-        }
-
-        private static void Raise(object owner, string handler, object sender = null)
-        {
-            owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(EventArgs) }, null)
-                .Invoke(owner, new[] { sender, EventArgs.Empty });
         }
 
         /// <summary>
@@ -75,8 +64,8 @@ namespace Enterprise.Tests
         /// </summary>
         private static void Enter(object page, string box, string text)
         {
-            Get<Control>(page, box).Text = text;
-            Raise(page, box + "_Validated");
+            Field<Control>(page, box).Text = text;
+            Call(page, box + "_Validated", null, EventArgs.Empty);
         }
 
         /// <summary>
@@ -84,13 +73,13 @@ namespace Enterprise.Tests
         /// </summary>
         private static void Choose(object page, string combo, string text)
         {
-            ComboBox box = Get<ComboBox>(page, combo);
+            ComboBox box = Field<ComboBox>(page, combo);
             box.SelectedItem = box.Items.Cast<object>().Single(item => item.ToString() == text);
         }
 
         private static string[] Entries(object page, string combo)
         {
-            return Get<ComboBox>(page, combo).Items.Cast<object>().Select(item => item.ToString()).ToArray();
+            return Field<ComboBox>(page, combo).Items.Cast<object>().Select(item => item.ToString()).ToArray();
         }
 
         private static AddressControl Page(TabControl pages, sceAddressTypes type)
@@ -106,7 +95,7 @@ namespace Enterprise.Tests
         private static void Create(AddAddressControl add, string type)
         {
             Choose(add, "cbAddressType", type);
-            Raise(add, "btnCreate_Click");
+            Call(add, "btnCreate_Click", null, EventArgs.Empty);
         }
 
         [Fact]
@@ -130,7 +119,7 @@ namespace Enterprise.Tests
                 Enter(sales, "tbFirstname", "Anna");
                 Enter(sales, "tbLastname", "Schmidt");
                 Enter(sales, "tbTel", "+49 30 1234");
-                Raise(header, "btnSave_Click");
+                Call(header, "btnSave_Click", null, EventArgs.Empty);
 
                 // Reopened, the dialog shows what the server returns; the project has it as well.
                 header = OpenAddresses(out pages);
@@ -144,7 +133,7 @@ namespace Enterprise.Tests
 
                 // the delete button, once confirmed
                 contact.Delete();
-                Raise(header, "btnSave_Click");
+                Call(header, "btnSave_Click", null, EventArgs.Empty);
 
                 Assert.Empty(server.Store.FindDocument(1).Addresses.Single(a => a.Type == sceAddressTypes.Owner).Contacts);
                 Assert.Empty(sceStructure.Read(app).Head.AddressData.Addresses.Single(a => a.Type == sceAddressTypes.Owner).Contacts);
@@ -168,10 +157,10 @@ namespace Enterprise.Tests
                 var contactTypes = (AddAddressContactControl)addContact.Controls[0];
                 Assert.Equal(new[] { "Customer Service Representative", "Extra" }, Entries(contactTypes, "cbContactType"));
                 Choose(contactTypes, "cbContactType", "Extra");
-                Raise(contactTypes, "btnCreate_Click");
+                Call(contactTypes, "btnCreate_Click", null, EventArgs.Empty);
                 contactTypes = (AddAddressContactControl)client.ContactTabControl.TabPages.Cast<TabPage>().Last().Controls[0];
                 Choose(contactTypes, "cbContactType", "Customer Service Representative");
-                Raise(contactTypes, "btnCreate_Click");
+                Call(contactTypes, "btnCreate_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Sales Representative", "Extra", "Customer Service Representative" },
                     client.ContactTabControl.TabPages.Cast<TabPage>().Select(page => page.Text));
 
@@ -205,19 +194,18 @@ namespace Enterprise.Tests
                 Create(AddPage(pages), "Client");
                 AddressControl client = Page(pages, sceAddressTypes.Client);
                 // the vendor grid gives vendor M01 the client's address, and is left
-                Get<sceDocument>(header, "sceDoc").Head.VendorCommunicationData.AddVendorCommunication("M01", sceAddressTypes.Client);
-                MethodInfo loadAddresses = typeof(MainHeader).GetMethod("LoadAddresses", BindingFlags.Instance | BindingFlags.NonPublic);
-                loadAddresses.Invoke(header, null);
+                Field<sceDocument>(header, "sceDoc").Head.VendorCommunicationData.AddVendorCommunication("M01", sceAddressTypes.Client);
+                Call(header, "LoadAddresses");
 
-                TableLayoutPanel layout = Get<TableLayoutPanel>(client, "layoutAddress");
+                TableLayoutPanel layout = Field<TableLayoutPanel>(client, "layoutAddress");
                 var number = (TextBox)layout.Controls.Find("tbSpecialNumberM01", false).Single();
                 number.Text = "K-4711";
-                Raise(client, "tbVendorCustNo_LostFocus", number);
+                Call(client, "tbVendorCustNo_LostFocus", number, EventArgs.Empty);
                 Assert.Equal("K-4711", client.Address.SpecialAddressNumbers["M01"]);
 
                 client.Address.SpecialAddressNumbers["M01"] = "K-4712";
-                loadAddresses.Invoke(header, null);
-                loadAddresses.Invoke(header, null);
+                Call(header, "LoadAddresses");
+                Call(header, "LoadAddresses");
                 Assert.Equal("K-4712", number.Text);
                 Assert.Equal(new[] { 1, 2, 3 }, new[] { "tbIdentificationNumber", "tbSpecialNumberM01", "cbTitle" }
                     .Select(name => layout.GetRow(layout.Controls.Cast<Control>().Single(c => c.Name.StartsWith(name)))));
@@ -240,18 +228,18 @@ namespace Enterprise.Tests
                 Create(AddPage(pages), "Client");
                 AddressControl client = Page(pages, sceAddressTypes.Client);
 
-                Raise(client, "btnLoadData_Click");
+                Call(client, "btnLoadData_Click", null, EventArgs.Empty);
                 Assert.False(header.Enabled);
                 frmLoadAddress load = Application.OpenForms.OfType<frmLoadAddress>().Single();
-                ListBox list = Get<ListBox>(load, "lbAddresses");
+                ListBox list = Field<ListBox>(load, "lbAddresses");
                 Assert.Equal(new[] { "Client: Muster GmbH, Berlin" }, list.Items.Cast<object>().Select(item => item.ToString()));
                 list.SelectedIndex = 0;
-                Raise(load, "btnAccept_Click");
+                Call(load, "btnAccept_Click", null, EventArgs.Empty);
 
                 Assert.True(header.Enabled);
                 Assert.True(load.IsDisposed);
                 Assert.Equal(new[] { "Muster GmbH", "Hauptstr.", "10115", "Berlin", "Deutschland" },
-                    new[] { "tbName1", "tbStreet", "tbZipcode", "tbCity", "cbCountry" }.Select(name => Get<Control>(client, name).Text));
+                    new[] { "tbName1", "tbStreet", "tbZipcode", "tbCity", "cbCountry" }.Select(name => Field<Control>(client, name).Text));
                 Assert.Equal(stored.DatabaseID, client.Address.DatabaseID);
                 // The page's own sales contact stays; the stored contact of a type it lacks is added.
                 Assert.Equal(new[] { "Sales Representative", "Extra" }, client.ContactTabControl.TabPages.OfType<ContactTabPage>().Select(page => page.Text));

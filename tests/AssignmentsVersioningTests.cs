@@ -143,7 +143,7 @@ namespace Enterprise.Tests
                 Assert.Equal("agreed", server.Store.FindDocument(1).RevisionComment);
 
                 // Read-only mode opens and creates without asking to save the header first.
-                new scePluginCommunication(Plugin.Name).SetInstanceData(sceCommunicationStandards.InReadonlyMode, "true");
+                HeaderDialogTests.LeaveReadonlyMode("true");
                 MainHeader reopened = Show("dbtpVersioning");
                 Assert.Equal("Final", Field<TextBox>(reopened, "tbVersionName").Text);
                 Assert.Equal("agreed", Field<TextBox>(reopened, "tbVersionComment").Text);
@@ -175,7 +175,7 @@ namespace Enterprise.Tests
         {
             OnUiThread(() =>
             {
-                new scePluginCommunication(Plugin.Name).SetInstanceData(sceCommunicationStandards.InReadonlyMode, "true");
+                HeaderDialogTests.LeaveReadonlyMode("true");
                 Open(2);
                 MainHeader form = Show("dbtpVersioning");
                 GridControl grid = Field<GridControl>(form, "gridVersions");

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using dorviMex;
 using dorviMex.GUI.Forms;
 using dorviMex.Libraries;
@@ -13,6 +13,7 @@ using SceHost;
 using Torrilix.Utilities.VCS.SCE;
 using Torrilix.Utilities.VCS.SCE.ProcessFlow;
 using Xunit;
+using static Enterprise.Tests.FormAccess;
 
 namespace Enterprise.Tests
 {
@@ -80,19 +81,20 @@ namespace Enterprise.Tests
             return form;
         }
 
-        private static T Get<T>(object form, string name)
+        /// <summary>
+        /// Leaves the read-only mode for the plug-in in its communication file, as SCE's
+        /// ProcessFlow client plug-in does for a document it opened.
+        /// </summary>
+        internal static void LeaveReadonlyMode(string value)
         {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        private static void Call(object form, string name, params object[] args)
-        {
-            form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+            string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Torrilix", "SCE", "PluginCommunication", Plugin.Name + ".xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            new XElement("InstanceData", new XElement("InReadonlyMode", value)).Save(file);
         }
 
         private static sceDocument Header(MainHeader form)
         {
-            return Get<sceDocument>(form, "sceDoc");
+            return Field<sceDocument>(form, "sceDoc");
         }
 
         private static Document ServerDocument(Store store)
@@ -106,17 +108,17 @@ namespace Enterprise.Tests
         /// </summary>
         private static void EditAsAUser(MainHeader form)
         {
-            Get<TextBox>(form, "tbProjectName").Text = "Riverside offices B";
-            Get<CheckBox>(form, "cbValidUntilEnabled").Checked = true;
-            Get<DateTimePicker>(form, "dtpValidUntil").Value = new DateTime(2026, 6, 30);
-            Xceed.Grid.InsertionRow insertion = Get<Xceed.Grid.InsertionRow>(form, "insertionRow1");
+            Field<TextBox>(form, "tbProjectName").Text = "Riverside offices B";
+            Field<CheckBox>(form, "cbValidUntilEnabled").Checked = true;
+            Field<DateTimePicker>(form, "dtpValidUntil").Value = new DateTime(2026, 6, 30);
+            Xceed.Grid.InsertionRow insertion = Field<Xceed.Grid.InsertionRow>(form, "insertionRow1");
             insertion.Cells["Name"].Value = "Phase 2";
             insertion.Cells["Quantity"].Value = 3;
             insertion.Cells["QuantityUnit"].Value = scePhaseQuantityUnit.Workstations;
             insertion.EndEdit();
 
             Call(form, "tpTexts_Enter", null, EventArgs.Empty);
-            Get<DataGridView>(form, "dgvTextTable")[3, 0].Value = "Zahlbar sofort";
+            Field<DataGridView>(form, "dgvTextTable")[3, 0].Value = "Zahlbar sofort";
         }
 
         [Fact]
@@ -125,18 +127,18 @@ namespace Enterprise.Tests
             OpenProject("Sample.xml");
             MainHeader form = ShowHeader();
 
-            Assert.Equal("P-2024-017", Get<TextBox>(form, "tbProjectNo").Text);
-            Assert.Equal("Riverside offices", Get<TextBox>(form, "tbProjectName").Text);
-            Assert.NotEqual("", Get<Label>(form, "lblCreatedOnValue").Text);
-            Assert.True(Get<CheckBox>(form, "cbValidUntilEnabled").Checked);
-            Assert.Equal(new DateTime(2025, 12, 31), Get<DateTimePicker>(form, "dtpValidUntil").Value.Date);
-            Assert.Equal("EUR", Get<ComboBox>(form, "cbDocumentCurrency").Text);
-            Assert.Contains(19m, Get<ComboBox>(form, "cbVAT").Items.Cast<object>().Select(Convert.ToDecimal));
-            Assert.False(Get<CheckBox>(form, "cbArchived").Checked);
+            Assert.Equal("P-2024-017", Field<TextBox>(form, "tbProjectNo").Text);
+            Assert.Equal("Riverside offices", Field<TextBox>(form, "tbProjectName").Text);
+            Assert.NotEqual("", Field<Label>(form, "lblCreatedOnValue").Text);
+            Assert.True(Field<CheckBox>(form, "cbValidUntilEnabled").Checked);
+            Assert.Equal(new DateTime(2025, 12, 31), Field<DateTimePicker>(form, "dtpValidUntil").Value.Date);
+            Assert.Equal("EUR", Field<ComboBox>(form, "cbDocumentCurrency").Text);
+            Assert.Contains(19m, Field<ComboBox>(form, "cbVAT").Items.Cast<object>().Select(Convert.ToDecimal));
+            Assert.False(Field<CheckBox>(form, "cbArchived").Checked);
 
-            Xceed.Grid.GridControl grid = Get<Xceed.Grid.GridControl>(form, "gridPhases");
+            Xceed.Grid.GridControl grid = Field<Xceed.Grid.GridControl>(form, "gridPhases");
             BindingList<scePhase> phases = Header(form).Head.PhasesData.Phases;
-            Xceed.Grid.InsertionRow insertion = Get<Xceed.Grid.InsertionRow>(form, "insertionRow1");
+            Xceed.Grid.InsertionRow insertion = Field<Xceed.Grid.InsertionRow>(form, "insertionRow1");
             insertion.Cells["Name"].Value = "Phase 2";
             insertion.Cells["QuantityUnit"].Value = scePhaseQuantityUnit.Other;
             insertion.EndEdit();
@@ -168,11 +170,11 @@ namespace Enterprise.Tests
         {
             OpenProject("Local.xml");
             MainHeader form = ShowHeader();
-            Get<TabControl>(form, "tabMain").SelectedTab = Get<TabPage>(form, "tpTexts");
+            Field<TabControl>(form, "tabMain").SelectedTab = Field<TabPage>(form, "tpTexts");
             Call(form, "tpTexts_Enter", null, EventArgs.Empty);
-            DataGridView texts = Get<DataGridView>(form, "dgvTextTable");
-            TextBox details = Get<TextBox>(form, "tbTextDetails");
-            Dictionary<string, Texts> changed = Get<Dictionary<string, Texts>>(form, "ChangedTexts");
+            DataGridView texts = Field<DataGridView>(form, "dgvTextTable");
+            TextBox details = Field<TextBox>(form, "tbTextDetails");
+            Dictionary<string, Texts> changed = Field<Dictionary<string, Texts>>(form, "ChangedTexts");
 
             Assert.Equal(new[] { "T01", "T02", "T03" }, texts.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
             // the effective product-data language is preselected; languages with text are marked
@@ -195,7 +197,7 @@ namespace Enterprise.Tests
             // key is released after the box took it
             Call(form, "dgvTextTable_CellEnter", texts, new DataGridViewCellEventArgs(3, 0));
             details.Text = "Net 14 days";
-            typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { new KeyEventArgs(Keys.S) });
+            Call(details, "OnKeyUp", new KeyEventArgs(Keys.S));
             Assert.Equal("Net 14 days", changed["T01en"].Text);
 
             // an edit in the grid is recorded too and marks the language
@@ -212,10 +214,10 @@ namespace Enterprise.Tests
             OpenProject("Sample.xml");
             MainHeader form = ShowHeader();
             EditAsAUser(form);
-            Get<ComboBox>(form, "cbVAT").Text = "16";
-            Get<CheckBox>(form, "cbArchived").Checked = true;
+            Field<ComboBox>(form, "cbVAT").Text = "16";
+            Field<CheckBox>(form, "cbArchived").Checked = true;
 
-            Get<Button>(form, "btnSave").PerformClick();
+            Field<Button>(form, "btnSave").PerformClick();
 
             Assert.True(form.IsDisposed);
             Document onServer = ServerDocument(server.Store);
@@ -232,11 +234,11 @@ namespace Enterprise.Tests
             Assert.Equal("Riverside offices B", stored.Head.Project.ProjectName);
             Assert.Equal(new[] { "Ground floor", "Phase 2" }, stored.Head.PhasesData.Phases.Select(p => p.Name));
             MainHeader again = ShowHeader();
-            Assert.Equal("Riverside offices B", Get<TextBox>(again, "tbProjectName").Text);
-            Assert.Equal(new DateTime(2026, 6, 30), Get<DateTimePicker>(again, "dtpValidUntil").Value.Date);
-            Assert.Equal(new[] { "Ground floor", "Phase 2" }, Get<Xceed.Grid.GridControl>(again, "gridPhases").DataRows.Cast<Xceed.Grid.DataRow>().Select(r => ((scePhase)r.SourceObject).Name));
+            Assert.Equal("Riverside offices B", Field<TextBox>(again, "tbProjectName").Text);
+            Assert.Equal(new DateTime(2026, 6, 30), Field<DateTimePicker>(again, "dtpValidUntil").Value.Date);
+            Assert.Equal(new[] { "Ground floor", "Phase 2" }, Field<Xceed.Grid.GridControl>(again, "gridPhases").DataRows.Cast<Xceed.Grid.DataRow>().Select(r => ((scePhase)r.SourceObject).Name));
             Call(again, "tpTexts_Enter", null, EventArgs.Empty);
-            Assert.Equal("Zahlbar sofort", Get<DataGridView>(again, "dgvTextTable")[3, 0].Value);
+            Assert.Equal("Zahlbar sofort", Field<DataGridView>(again, "dgvTextTable")[3, 0].Value);
 
             // the save's entries: the project changed, the phase and the text added
             IEnumerable<string> entries = Header(again).Head.HistoryData.HistoryEntries
@@ -259,7 +261,7 @@ namespace Enterprise.Tests
             MainHeader form = ShowHeader();
             EditAsAUser(form);
 
-            Get<Button>(form, "btnSave").PerformClick();
+            Field<Button>(form, "btnSave").PerformClick();
 
             Assert.True(form.IsDisposed);
             Assert.Null(Plugin.CurrentDocument);
@@ -277,18 +279,9 @@ namespace Enterprise.Tests
         {
             OpenProject("Local.xml");
             string caption = ShowHeader().Text;
-            var communication = new scePluginCommunication(Plugin.Name);
-            communication.SetInstanceData(sceCommunicationStandards.InReadonlyMode, "True");
-            try
-            {
-                Assert.True(Plugin.InReadonlyMode);
-                Assert.StartsWith(caption + " (", ShowHeader().Text);
-            }
-            finally
-            {
-                communication.SetInstanceData(sceCommunicationStandards.InReadonlyMode, null);
-            }
-            Assert.False(Plugin.InReadonlyMode);
+            LeaveReadonlyMode("True");
+            Assert.True(Plugin.InReadonlyMode);
+            Assert.StartsWith(caption + " (", ShowHeader().Text);
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Resources;
 using System.Text;
 using System.Threading;
@@ -16,6 +15,7 @@ using RalveVio.ProcessFlow.UI.Controls;
 using SceHost;
 using Torrilix.Utilities.VCS.SCE.ProcessFlow;
 using Xunit;
+using static Enterprise.Tests.FormAccess;
 using File = Torrilix.Utilities.VCS.SCE.ProcessFlow.File;
 
 namespace Enterprise.Tests
@@ -48,19 +48,9 @@ namespace Enterprise.Tests
             Directory.Delete(folder, true);
         }
 
-        private static object Field(object owner, string name)
-        {
-            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        private static void Handler(MainHeader header, string name)
-        {
-            typeof(MainHeader).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(header, new object[] { null, EventArgs.Empty });
-        }
-
         private static Xceed.Grid.GridControl Grid(FilesTable table)
         {
-            return (Xceed.Grid.GridControl)Field(table, "gridFiles");
+            return Field<Xceed.Grid.GridControl>(table, "gridFiles");
         }
 
         [Fact]
@@ -76,16 +66,16 @@ namespace Enterprise.Tests
 
             using (var header = new MainHeader())
             {
-                Handler(header, "tpLinks_Enter");
-                FilesTable table = (FilesTable)Field(header, "FilesControl");
+                Call(header, "tpLinks_Enter", null, EventArgs.Empty);
+                FilesTable table = Field<FilesTable>(header, "FilesControl");
                 // what the add button's file dialog makes of a chosen file
                 var added = new FileDocument { Document = Plugin.CurrentDocument, Filename = "quote.pdf", Filetype = FileTypes.PDF, Content = content };
                 added.Context.State = ObjectStates.Added;
                 table.AddFile(added);
                 Grid(table).DataRows.Single(r => ((File)r.SourceObject).Filename == "floorplan.png").IsSelected = true;
-                Handler(header, "btnAttachmentDelete_Click");
+                Call(header, "btnAttachmentDelete_Click", null, EventArgs.Empty);
 
-                typeof(MainHeader).GetMethod("btnSave_Click", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(bool) }, null).Invoke(header, new object[] { false });
+                Call(header, "btnSave_Click", false);
             }
 
             File stored = Assert.Single(server.Store.FindDocument(1).Files);
@@ -191,12 +181,11 @@ namespace Enterprise.Tests
             using (var table = new FilesTable(new File[] { file }))
             {
                 object cell = Grid(table).DataRows[0].Cells["Filename"];
-                MethodInfo doubleClick = cell.GetType().GetMethod("RaiseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance);
                 Action open = () =>
                 {
                     file.Content = null;
                     System.IO.File.Delete(opened);
-                    doubleClick.Invoke(cell, new object[] { EventArgs.Empty });
+                    Call(cell, "RaiseDoubleClick", EventArgs.Empty);
                     for (int i = 0; i < 100 && !System.IO.File.Exists(opened); i++)
                     {
                         Thread.Sleep(50);

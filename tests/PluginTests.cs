@@ -147,6 +147,8 @@ namespace Enterprise.Tests
             sceDocument header = sceStructure.Read(app);
             Assert.Equal("2011-0815", header.Head.Project.ProjectNumber);
             Assert.Equal(new[] { "Client", "Goods_recipient" }, header.Head.AddressData.Addresses.Select(a => a.Type.ToString()));
+            sceContact contact = header.Head.AddressData.Addresses[0].Contacts.Single();
+            Assert.Equal(new[] { sceComTypes.Phone + " 030 1234567", sceComTypes.Email + " anna.meyer@example.com" }, contact.Communications.Select(c => c.Type + " " + c.Value));
             Assert.Equal("Payable within 30 days.", header.Head.HeaderTextData.Texts.Single(t => t.ID == "T01").TextTranslations.Single(t => t.LanguageIsoCode == "en").Value);
 
             // The converted header is current now, and an empty one stays empty.

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using dorviMex.GUI.Forms;
 using dorviMex.Libraries;
@@ -9,6 +8,7 @@ using SceHost;
 using Torrilix.Utilities.VCS.SCE;
 using Torrilix.Utilities.VCS.SCE.ProcessFlow;
 using Xunit;
+using static Enterprise.Tests.FormAccess;
 using File = System.IO.File;
 
 namespace Enterprise.Tests
@@ -49,17 +49,17 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void AFlagAddedWithARuleMovedToTheTopWithTheSecondRenamedAndTheThirdDeletedComesBackFromTheServer()
+        public void AFlagAddedWithARuleMovedToTheTopWithTheSecondRenamedAndStoppingAndTheThirdDeletedComesBackFromTheServer()
         {
             using (MainHeader form = OpenPositionSettings())
             {
-                ListBox flags = Get<ListBox>(form, "lbFlags");
+                ListBox flags = Field<ListBox>(form, "lbFlags");
                 Assert.Equal(new[] { "Chairs (2)", "Tables (1)" }, Texts(flags));
                 Select(flags, 1);
                 Assert.Equal(new[] { "Series TB*" }, Rules(form));
 
-                Get<TextBox>(form, "tbNewFlag").Text = "Express";
-                Call(form, "btnAddFlag_Click");
+                Field<TextBox>(form, "tbNewFlag").Text = "Express";
+                Call(form, "btnAddFlag_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Express (0)" }, flags.SelectedItems.Cast<object>().Select(i => i.ToString()));
 
                 // the rule dialog offers every field with its text; field and condition are chosen there
@@ -71,27 +71,28 @@ namespace Enterprise.Tests
                     if (dialog != null)
                     {
                         timer.Stop();
-                        ComboBox fields = Get<ComboBox>(dialog, "cbFields");
+                        ComboBox fields = Field<ComboBox>(dialog, "cbFields");
                         offered = Texts(fields);
                         fields.SelectedItem = fields.Items.Cast<KeyValueItem>().Single(i => (DocumentFlagRuleFields)i.KeyObject == DocumentFlagRuleFields.ArticleNumber);
-                        Get<TextBox>(dialog, "tbCondition").Text = "4711*";
-                        Call(dialog, "btnAdd_Click");
+                        Field<TextBox>(dialog, "tbCondition").Text = "4711*";
+                        Call(dialog, "btnAdd_Click", null, EventArgs.Empty);
                     }
                 };
                 timer.Start();
-                Call(form, "btnAddFlagRule_Click");
+                Call(form, "btnAddFlagRule_Click", null, EventArgs.Empty);
                 timer.Dispose();
                 Assert.Equal(new[] { "Article Number", "Series" }, offered);
                 Assert.Equal(new[] { "Article Number 4711*" }, Rules(form));
 
-                Call(form, "btnUp_Click");
-                Call(form, "btnUp_Click");
+                Call(form, "btnUp_Click", null, EventArgs.Empty);
+                Call(form, "btnUp_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Express (1)" }, flags.SelectedItems.Cast<object>().Select(i => i.ToString()));
                 Select(flags, 1);
-                Get<TextBox>(form, "tbFlagDetailName").Text = "Seating";
-                Call(form, "tbFlagDetailName_Validated");
+                Field<TextBox>(form, "tbFlagDetailName").Text = "Seating";
+                Call(form, "tbFlagDetailName_Validated", null, EventArgs.Empty);
+                Field<CheckBox>(form, "cbStopFurtherDetection").Checked = true;
                 Select(flags, 2);
-                Call(form, "btnRemoveFlag_Click");
+                Call(form, "btnRemoveFlag_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Express (1)", "Seating (2)" }, Texts(flags));
 
                 Call(form, "btnSave_Click", false);
@@ -99,7 +100,7 @@ namespace Enterprise.Tests
 
             using (MainHeader form = OpenPositionSettings())
             {
-                ListBox flags = Get<ListBox>(form, "lbFlags");
+                ListBox flags = Field<ListBox>(form, "lbFlags");
                 Assert.Equal(new[] { "Express (1)", "Seating (2)" }, Texts(flags));
                 DocumentFlagRule rule = ((DocumentFlag)((KeyValueItem)flags.Items[0]).KeyObject).Rules.Single();
                 Assert.Equal(DocumentFlagRuleFields.ArticleNumber, rule.Field);
@@ -113,49 +114,8 @@ namespace Enterprise.Tests
                     "Flag sceHistoryAdded >Express",
                     "FlagRule sceHistoryAdded >Article Number=4711*",
                     "FlagName sceHistoryChanged Chairs>Seating 41",
-                    "FlagOrderPosition sceHistoryChanged 1>2 41",
-                }, NewAutoFlagEntries(form));
-            }
-        }
-
-        [Fact]
-        public void ANewARenamedAMovedAStopChangedAndADeletedFlagAreSentWithTheirStatesAndAnEntryForEachChange()
-        {
-            using (MainHeader form = OpenPositionSettings())
-            {
-                ListBox flags = Get<ListBox>(form, "lbFlags");
-                Select(flags, 0);
-                Get<TextBox>(form, "tbFlagDetailName").Text = "Seating";
-                Call(form, "tbFlagDetailName_Validated");
-                Get<CheckBox>(form, "cbStopFurtherDetection").Checked = true;
-                Call(form, "btnDown_Click");
-                Select(flags, 0);
-                Call(form, "btnRemoveFlag_Click");
-                Get<TextBox>(form, "tbNewFlag").Text = "Express";
-                Call(form, "btnAddFlag_Click");
-                DocumentFlag express = (DocumentFlag)((KeyValueItem)flags.Items[1]).KeyObject;
-                express.Rules.Add(new DocumentFlagRule { Field = DocumentFlagRuleFields.Series, FilterCondition = "EX*", OrderNo = 1, Flag = express });
-
-                Call(form, "btnSave_Click", false);
-
-                // the deleted flag goes first, then the list's flags in their order
-                DocumentFlag[] sent = dorviMex.Plugin.CurrentDocument.Flags.ToArray();
-                Assert.Equal(new[] { "Tables", "Seating", "Express" }, sent.Select(f => f.Name));
-                Assert.Equal(new[] { ObjectStates.Deleted, ObjectStates.Modified, ObjectStates.Added }, sent.Select(f => f.Context.State).ToArray());
-                Assert.Equal(new[] { 2, 2, 3 }, sent.Select(f => f.OrderNo));
-                Assert.Equal(ObjectStates.Deleted, sent[0].Rules.Single().Context.State);
-                Assert.All(sent[1].Rules, r => Assert.Equal(ObjectStates.Unchanged, r.Context.State));
-                Assert.Equal(ObjectStates.Added, sent[2].Rules.Single().Context.State);
-
-                Assert.Equal(new[]
-                {
-                    "Flag sceHistoryDeleted Tables>",
-                    "FlagRule sceHistoryDeleted Series=TB*>",
-                    "FlagName sceHistoryChanged Chairs>Seating 41",
                     "FlagStopAssignment sceHistoryChanged False>True 41",
                     "FlagOrderPosition sceHistoryChanged 1>2 41",
-                    "Flag sceHistoryAdded >Express",
-                    "FlagRule sceHistoryAdded >Series=EX*",
                 }, NewAutoFlagEntries(form));
             }
         }
@@ -165,11 +125,11 @@ namespace Enterprise.Tests
         {
             using (MainHeader form = OpenPositionSettings())
             {
-                ListBox flags = Get<ListBox>(form, "lbFlags");
+                ListBox flags = Field<ListBox>(form, "lbFlags");
                 Select(flags, 0);
                 DocumentFlag chairs = (DocumentFlag)((KeyValueItem)flags.Items[0]).KeyObject;
-                Get<Xceed.Grid.GridControl>(form, "gridFlagDetailRules").DataRows[0].IsSelected = true;
-                Call(form, "btnRemoveFlagRule_Click");
+                Field<Xceed.Grid.GridControl>(form, "gridFlagDetailRules").DataRows[0].IsSelected = true;
+                Call(form, "btnRemoveFlagRule_Click", null, EventArgs.Empty);
                 DocumentFlagRule changed = chairs.Rules.Single();
                 changed.Field = DocumentFlagRuleFields.Series;
                 changed.FilterCondition = "47*";
@@ -202,7 +162,7 @@ namespace Enterprise.Tests
         private static MainHeader OpenPositionSettings()
         {
             var form = new MainHeader();
-            Call(form, "dbtpPositionSettings_Enter");
+            Call(form, "dbtpPositionSettings_Enter", null, EventArgs.Empty);
             return form;
         }
 
@@ -212,7 +172,7 @@ namespace Enterprise.Tests
         /// </summary>
         private string[] NewAutoFlagEntries(MainHeader form)
         {
-            return Get<sceDocument>(form, "sceDoc").Head.HistoryData.HistoryEntries
+            return Field<sceDocument>(form, "sceDoc").Head.HistoryData.HistoryEntries
                 .Where(h => h.Area == sceHistoryArea.sceHistoryAutoFlags && h.Created >= start)
                 .Select(h => (h.TargetElementString + " " + h.Action + " " + h.OldValue + ">" + h.NewValue + " " + h.TargetElementIdentifier).TrimEnd())
                 .ToArray();
@@ -223,7 +183,7 @@ namespace Enterprise.Tests
         /// </summary>
         private static string[] Rules(MainHeader form)
         {
-            return Get<Xceed.Grid.GridControl>(form, "gridFlagDetailRules").DataRows
+            return Field<Xceed.Grid.GridControl>(form, "gridFlagDetailRules").DataRows
                 .Select(r => r.Cells["ColumnName"].Value + " " + r.Cells["FilterCondition"].Value).ToArray();
         }
 
@@ -237,22 +197,6 @@ namespace Enterprise.Tests
         {
             var items = list is ListBox ? (System.Collections.IList)((ListBox)list).Items : ((ComboBox)list).Items;
             return items.Cast<object>().Select(i => i.ToString()).ToArray();
-        }
-
-        private static T Get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        /// <summary>
-        /// Calls a handler of the form: an event handler with (null, EventArgs.Empty), or a method
-        /// with the given arguments.
-        /// </summary>
-        private static void Call(object owner, string method, params object[] arguments)
-        {
-            MethodInfo info = owner.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Instance)
-                .Single(m => m.Name == method && m.GetParameters().Length == (arguments.Length == 0 ? 2 : arguments.Length));
-            info.Invoke(owner, arguments.Length == 0 ? new object[] { null, EventArgs.Empty } : arguments);
         }
     }
 }

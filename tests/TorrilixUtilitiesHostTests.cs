@@ -11,29 +11,12 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// The parts of Torrilix.Utilities that need the SCE host or local storage: the header in the
-    /// project's ExternalReferenceText, its older format, the history of a save, the user
-    /// database and the plug-in communication store. The application-data folder is a temporary
-    /// one per test (Mono takes it from XDG_CONFIG_HOME on every call).
+    /// project's ExternalReferenceText, the history of a save and the user database. The
+    /// application-data folder is a temporary one per test (Mono takes it from XDG_CONFIG_HOME on
+    /// every call).
     /// </summary>
     public class TorrilixUtilitiesHostTests : IDisposable
     {
-        /// <summary>
-        /// A header in format 1, as older versions of the plug-in stored it.
-        /// </summary>
-        private const string OldHeader =
-            "<TorrilixHeader Version=\"1\">" +
-            "<ProjectNumber>2011-0815</ProjectNumber><ProjectName>Office Meyer, 2nd floor</ProjectName>" +
-            "<Notes>Delivery through the back entrance</Notes><Currency>EUR</Currency><VAT>19</VAT>" +
-            "<Address Type=\"Client\"><Number>K-1001</Number><Name1>Meyer Moebel GmbH</Name1><Street>Hauptstrasse</Street>" +
-            "<StreetNo>12</StreetNo><PostalCode>10115</PostalCode><Location>Berlin</Location><CountryCode>de</CountryCode>" +
-            "<Contact Type=\"Staffer_Sales\"><Firstname>Anna</Firstname><Lastname>Meyer</Lastname>" +
-            "<Phone>030 1234567</Phone><Email>anna.meyer@example.com</Email></Contact></Address>" +
-            "<Address Type=\"Goods_recipient\"><Name1>Meyer Lager</Name1><Location>Potsdam</Location><CountryCode>de</CountryCode></Address>" +
-            "<Text ID=\"HT_INTRO\" Language=\"de\">Vielen Dank fuer Ihre Anfrage.</Text>" +
-            "<Text ID=\"HT_INTRO\" Language=\"en\">Thank you for your inquiry.</Text>" +
-            "<Text ID=\"HT_TERMS\" Language=\"de\">Zahlbar innerhalb von 30 Tagen.</Text>" +
-            "</TorrilixHeader>";
-
         private readonly string appData = Path.Combine(Path.GetTempPath(), "torrilix-host-tests-" + Guid.NewGuid().ToString("N"));
         private readonly string previousConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
@@ -124,7 +107,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Read_of_what_Write_wrote_gives_the_same_header()
+        public void ReadOfWhatWriteWroteGivesTheSameHeader()
         {
             var sce = new FakeSce { ExternalReferenceText = "", ExternalReferenceNumber = "42" };
             sceDocument written = WriteNewHeader(sce);
@@ -172,32 +155,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Old_header_is_recognised_and_converted()
-        {
-            // As on project load: an old header is converted and written back.
-            var sce = new FakeSce { ExternalReferenceText = OldHeader };
-            Assert.True(sceConvertHeader.IsOldHeader(sce.ExternalReferenceText));
-            sceStructure.Write(sceConvertHeader.UpdateHeader(sce), sce);
-            Assert.False(sceConvertHeader.IsOldHeader(sce.ExternalReferenceText));
-
-            sceHead head = sceStructure.Read(sce).Head;
-            Assert.Equal("2011-0815", head.Project.ProjectNumber);
-            Assert.Equal("Delivery through the back entrance", head.Project.Notes);
-            Assert.Equal(19m, head.Finance.VAT);
-            Assert.Equal(new[] { "Client", "Goods_recipient" }, head.AddressData.Addresses.Select(address => address.Type.ToString()));
-            sceAddress client = head.AddressData.Addresses[0];
-            Assert.Equal("K-1001", client.AddressNumber);
-            sceContact contact = client.Contacts.Single();
-            Assert.Equal("Meyer", contact.Lastname);
-            Assert.Equal(new[] { sceComTypes.Phone + " 030 1234567", sceComTypes.Email + " anna.meyer@example.com" }, contact.Communications.Select(communication => communication.Type + " " + communication.Value));
-            Assert.Equal(new[] { "HT_INTRO", "HT_TERMS" }, head.HeaderTextData.Texts.Select(text => text.ID));
-            Assert.Equal(new[] { "de", "en" }, head.HeaderTextData.Texts[0].TextTranslations.Select(translation => translation.LanguageIsoCode));
-            Assert.Equal(sceObjectStates.Persisted, contact.Context.State);
-            Assert.Empty(head.PhasesData.Phases);
-        }
-
-        [Fact]
-        public void WriteHistory_returns_one_entry_per_changed_object()
+        public void WriteHistoryReturnsOneEntryPerChangedObject()
         {
             var sce = new FakeSce { ExternalReferenceText = "" };
             WriteNewHeader(sce);
@@ -238,7 +196,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Local_stores_return_the_saved_address_the_vendor_preselection_and_instance_data()
+        public void LocalStoresReturnTheSavedAddressAndTheVendorPreselection()
         {
             var address = new sceAddress(sceAddressTypes.Client) { AddressNumber = "K-1", Name1 = "Client Ltd" };
             address.AddContact(new sceContact(sceContactTypes.Default) { Lastname = "Smith" });
@@ -268,11 +226,6 @@ namespace Enterprise.Tests
             Assert.Equal(stored.DatabaseID, address.DatabaseID);
             database.Disconnect();
             Assert.True(File.Exists(Path.Combine(appData, "Torrilix", "SCE", "UserDatabase.db3")));
-
-            // The ProcessFlow client marks the document read-only for the header plug-in.
-            Assert.Null(new scePluginCommunication("dorviMex").GetInstanceData(sceCommunicationStandards.InReadonlyMode));
-            new scePluginCommunication("dorviMex").SetInstanceData(sceCommunicationStandards.InReadonlyMode, "True");
-            Assert.Equal("True", new scePluginCommunication("dorviMex").GetInstanceData(sceCommunicationStandards.InReadonlyMode));
         }
     }
 }

@@ -269,7 +269,6 @@ namespace Enterprise.Tests
                 Assert.Same(answer, ((FileDocument)answer.Files[1]).Document);
                 Assert.Equal(2 * 1024 * 1024, answer.Files[1].Content.Length);
                 Assert.Equal(ObjectStates.Deleted, answer.Files[0].Context.State);
-                Assert.Throws<InvalidOperationException>(() => new CustomChannelFactory<IEcho>("other", config));
             }
             finally
             {

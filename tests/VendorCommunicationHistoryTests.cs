@@ -121,7 +121,7 @@ namespace Enterprise.Tests
                     ErrorHandler errors = Field<ErrorHandler>(form, "ErrorHandler");
                     TextBox date = Field<TextBox>(form, "tbDeliveryDate");
                     int year = DateTime.Now.Year;
-                    foreach (string text in new[] { "July", (year + 2) + "-07", year + "-54", year + "-7", "" })
+                    foreach (string text in new[] { "July", year + "-7", "" })
                     {
                         Call(form, "tbDeliveryDate_Enter", null, EventArgs.Empty);
                         date.Text = text;

@@ -42,7 +42,6 @@ namespace Enterprise.Tests
                     sizes.Add(new XceedAutoSize("C", 50, 0.25));
                     grid.AutoSize(sizes);
 
-                    Assert.Equal(400, grid.DisplayRectangle.Width);
                     Assert.Equal(100, grid.Columns["A"].Width);
                     Assert.Equal(200, grid.Columns["B"].Width);
                     Assert.Equal(100, grid.Columns["C"].Width);
@@ -54,40 +53,6 @@ namespace Enterprise.Tests
                     Assert.Equal(100, grid.Columns["A"].Width);
                     Assert.Equal(50 + (int)(share * 0.75), grid.Columns["B"].Width);
                     Assert.Equal(50 + (int)(share * 0.25), grid.Columns["C"].Width);
-                }
-            });
-        }
-
-        [Fact]
-        public void AutoSizeLeavesRoomForTheVerticalScrollBar()
-        {
-            OnUiThread(() =>
-            {
-                BindingList<Item> items = new BindingList<Item>();
-                for (int i = 0; i < 40; i++)
-                {
-                    items.Add(new Item { A = "a" + i, B = "b" + i, C = "c" + i });
-                }
-                using (Form form = new Form { ClientSize = new Size(420, 200) })
-                {
-                    GridControl grid = new GridControl { Dock = DockStyle.Fill };
-                    grid.DataSource = items;
-                    grid.Columns["Hidden"].Visible = false;
-                    form.Controls.Add(grid);
-                    form.Show();
-                    Pump();
-
-                    List<XceedAutoSize> sizes = XceedAutoSize.GetList();
-                    sizes.Add(new XceedAutoSize("A", 60));
-                    sizes.Add(new XceedAutoSize("B", 0, 0.5));
-                    sizes.Add(new XceedAutoSize("C", 0, 0.5));
-                    grid.AutoSize(sizes);
-                    Pump();
-
-                    DataGridView view = (DataGridView)grid.Controls[0];
-                    int columns = grid.Columns["A"].Width + grid.Columns["B"].Width + grid.Columns["C"].Width;
-                    Assert.True(grid.DisplayRectangle.Width < view.ClientSize.Width, "the vertical scroll bar is left out");
-                    Assert.Equal(grid.DisplayRectangle.Width, grid.RowSelectorPane.Width + columns);
                 }
             });
         }

@@ -25,7 +25,7 @@ namespace Torrilix.Utilities.WCF
     public class CustomChannelFactory<T> : ChannelFactory<T>
     {
         /// <param name="endpointConfigurationName">
-        /// The endpoint's name in the file, or "*" for the file's one endpoint of this contract.
+        /// "*": the file's one endpoint of this contract is taken.
         /// </param>
         /// <param name="configurationFilePath">The configuration file to read.</param>
         public CustomChannelFactory(string endpointConfigurationName, string configurationFilePath)
@@ -57,8 +57,7 @@ namespace Torrilix.Utilities.WCF
             List<ChannelEndpointElement> matches = new List<ChannelEndpointElement>();
             foreach (ChannelEndpointElement candidate in serviceModel.Client.Endpoints)
             {
-                if (candidate.Contract == contract.ConfigurationName
-                    && (endpointConfigurationName == "*" || candidate.Name == endpointConfigurationName))
+                if (candidate.Contract == contract.ConfigurationName)
                 {
                     matches.Add(candidate);
                 }
@@ -66,8 +65,8 @@ namespace Torrilix.Utilities.WCF
             if (matches.Count != 1)
             {
                 throw new InvalidOperationException(string.Format(
-                    "{0} client endpoints named '{1}' with contract '{2}' in {3}; exactly one is needed.",
-                    matches.Count, endpointConfigurationName, contract.ConfigurationName, configurationFilePath));
+                    "{0} client endpoints with contract '{1}' in {2}; exactly one is needed.",
+                    matches.Count, contract.ConfigurationName, configurationFilePath));
             }
             ChannelEndpointElement endpoint = matches[0];
 

@@ -28,7 +28,7 @@ namespace Devart.Data.SQLite
         }
     }
 
-    public class SQLiteConnection : IDisposable
+    public class SQLiteConnection
     {
         internal SqliteConnection Connection;
 
@@ -45,11 +45,6 @@ namespace Devart.Data.SQLite
         public void Close()
         {
             Connection.Close();
-        }
-
-        public void Dispose()
-        {
-            Connection.Dispose();
         }
     }
 

@@ -29,14 +29,6 @@ namespace SceHost
             return new SceProject(pPath);
         }
 
-        public string Path
-        {
-            get
-            {
-                return this.path;
-            }
-        }
-
         public ProjectSettings ProjectSettings
         {
             get

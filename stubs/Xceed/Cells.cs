@@ -1,5 +1,5 @@
 // Stands in for Xceed's WinForms grid (Xceed Grid for .NET), which no package registry serves.
-// Own code written from the callers (shared/gaps/xceed.md): the cells of a row. A bound cell's Value
+// Own code written from the callers: the cells of a row. A bound cell's Value
 // is the raw property value of the row's item (edits write it back); an unbound cell keeps its value.
 // Handlers attached to the DataRowTemplate's cells are raised by the same column's cell of every
 // data row, with that cell as sender.

@@ -1,5 +1,5 @@
 // Stands in for Xceed's WinForms grid (Xceed Grid for .NET), which no package registry serves.
-// Own code written from the callers (shared/gaps/xceed.md): the grid's lists (columns, cells of a
+// Own code written from the callers: the grid's lists (columns, cells of a
 // row, data rows, selected rows, sorted columns, fixed header rows).
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 // Stands in for Xceed's WinForms grid (Xceed Grid for .NET), which no package registry serves.
-// Own code written from the callers (shared/gaps/xceed.md): a grid column, bound to a property of
+// Own code written from the callers: a grid column, bound to a property of
 // the source items (created when DataSource is set) or unbound (added by the caller, values kept
 // per row).
 using System;

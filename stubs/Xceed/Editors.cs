@@ -1,5 +1,5 @@
 // Stands in for Xceed's WinForms grid (Xceed Grid for .NET), which no package registry serves.
-// Own code written from the callers (shared/gaps/xceed.md): the cell editors and viewers a column
+// Own code written from the callers: the cell editors and viewers a column
 // can use (text, and a combo box showing one member of its items while storing another), with the
 // parts of Xceed.Editors and Xceed.UI the callers name.
 using System;

@@ -1,5 +1,5 @@
 // Stands in for Xceed's WinForms grid (Xceed Grid for .NET), which no package registry serves.
-// Own code written from the callers (shared/gaps/xceed.md): the grid's event arguments, delegates,
+// Own code written from the callers: the grid's event arguments, delegates,
 // enums and the small panes the callers read (row selector, fixed-column splitter).
 using System;
 using System.Collections;

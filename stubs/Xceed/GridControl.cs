@@ -1,5 +1,5 @@
 // Stands in for Xceed's WinForms grid (Xceed Grid for .NET), which no package registry serves.
-// Own code written from the callers (shared/gaps/xceed.md): a GridControl that hosts a DataGridView
+// Own code written from the callers: a GridControl that hosts a DataGridView
 // and shows, edits, sorts and selects the items of a bound list.
 //
 // Binding rules the callers rely on:

@@ -1,5 +1,5 @@
 // Stands in for Xceed's WinForms grid (Xceed Grid for .NET), which no package registry serves.
-// Own code written from the callers (shared/gaps/xceed.md): the rows of the grid. A DataRow shows
+// Own code written from the callers: the rows of the grid. A DataRow shows
 // one item of the source list; the grid's DataRowTemplate is a DataRow whose handlers reach every
 // data row; an InsertionRow added to FixedHeaderRows lets the user type a new item.
 using System;

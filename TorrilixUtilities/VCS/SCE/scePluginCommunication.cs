@@ -31,16 +31,5 @@ namespace Torrilix.Utilities.VCS.SCE
             XElement value = XElement.Load(path).Element(key.ToString());
             return value == null ? null : value.Value;
         }
-
-        /// <summary>
-        /// Leaves a value for this plug-in under the key; null removes it.
-        /// </summary>
-        public void SetInstanceData(sceCommunicationStandards key, string value)
-        {
-            XElement root = File.Exists(path) ? XElement.Load(path) : new XElement("InstanceData");
-            root.SetElementValue(key.ToString(), value);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            root.Save(path);
-        }
     }
 }

@@ -27,7 +27,6 @@ namespace dorviMex.GUI.Forms
             this.Text = Language.LocalDB;
             lblAddresses.Text = Language.LoadAddress;
             btnAccept.Text = Language.Accept;
-            btnDelete.Text = Language.Delete;
             btnClose.Text = Language.Close;
 
             LoadAddresses();
@@ -109,17 +108,6 @@ namespace dorviMex.GUI.Forms
             Close();
         }
 
-        private void btnDelete_Click(object sender, EventArgs e)
-        {
-            if (SelectedAddress != null && MessageBox.Show(Language.MessageDeleteAddress, Language.MessageSubjectDelete, MessageBoxButtons.YesNo, MessageBoxIcon.Hand) == DialogResult.Yes)
-            {
-                sceUserDatabase udb = new sceUserDatabase();
-                udb.DeleteAddress(SelectedAddress);
-                udb.Disconnect();
-                LoadAddresses();
-            }
-        }
-
         private void btnClose_Click(object sender, EventArgs e)
         {
             Close();
@@ -145,7 +133,6 @@ namespace dorviMex.GUI.Forms
             this.lbAddresses = new System.Windows.Forms.ListBox();
             this.tbDetails = new System.Windows.Forms.TextBox();
             this.btnAccept = new System.Windows.Forms.Button();
-            this.btnDelete = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
@@ -182,16 +169,6 @@ namespace dorviMex.GUI.Forms
             this.btnAccept.TabIndex = 2;
             this.btnAccept.Click += new System.EventHandler(this.btnAccept_Click);
             // 
-            // btnDelete
-            // 
-            this.btnDelete.Image = global::dorviMex.Properties.Resources.house_delete;
-            this.btnDelete.Location = new System.Drawing.Point(12, 302);
-            this.btnDelete.Name = "btnDelete";
-            this.btnDelete.Size = new System.Drawing.Size(96, 28);
-            this.btnDelete.TabIndex = 4;
-            this.btnDelete.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
-            this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
-            // 
             // btnClose
             // 
             this.btnClose.Image = global::dorviMex.Properties.Resources.cancel;
@@ -211,7 +188,6 @@ namespace dorviMex.GUI.Forms
             this.Controls.Add(this.lbAddresses);
             this.Controls.Add(this.tbDetails);
             this.Controls.Add(this.btnAccept);
-            this.Controls.Add(this.btnDelete);
             this.Controls.Add(this.btnClose);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
@@ -227,7 +203,6 @@ namespace dorviMex.GUI.Forms
         private System.Windows.Forms.ListBox lbAddresses;
         private System.Windows.Forms.TextBox tbDetails;
         private System.Windows.Forms.Button btnAccept;
-        private System.Windows.Forms.Button btnDelete;
         private System.Windows.Forms.Button btnClose;
     }
 }
