@@ -171,6 +171,22 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void SavingAProjectNameChangeKeepsTheVersionsNameAndComment()
+        {
+            OnUiThread(() =>
+            {
+                Open(1);
+                using (MainHeader form = Show("tpProjectInfo"))
+                {
+                    Field<TextBox>(form, "tbProjectName").Text = "Riverside offices B";
+                    Field<Button>(form, "btnSave").PerformClick();
+                }
+                Assert.Equal("Revised layout", server.Store.FindDocument(1).RevisionName);
+                Assert.Equal("Second floor added", server.Store.FindDocument(1).RevisionComment);
+            });
+        }
+
+        [Fact]
         public void FromAnOlderVersionTheActualOneOpensEditableAndANewVersionJoinsTheWorkflow()
         {
             OnUiThread(() =>

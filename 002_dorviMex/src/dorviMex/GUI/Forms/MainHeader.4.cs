@@ -607,8 +607,9 @@ namespace dorviMex.GUI.Forms
 
             // The document is marked Modified only when the text really differs, so leaving the
             // box unchanged does not cause a save prompt. The change is written to the current
-            // document.
-            if (!Plugin.CurrentDocument.RevisionName.Equals(tbVersionName.Text))
+            // document, and only while the box is editable, that is while it shows the actual
+            // document; before the page is loaded and for older versions it is read-only.
+            if (!tbVersionName.ReadOnly && !Plugin.CurrentDocument.RevisionName.Equals(tbVersionName.Text))
             {
                 Plugin.CurrentDocument.RevisionName = tbVersionName.Text;
                 Plugin.CurrentDocument.Context.State = ObjectStates.Modified;
@@ -627,7 +628,7 @@ namespace dorviMex.GUI.Forms
                 Plugin.CurrentDocument.RevisionComment = String.Empty;
             }
 
-            if (!Plugin.CurrentDocument.RevisionComment.Equals(tbVersionComment.Text))
+            if (!tbVersionComment.ReadOnly && !Plugin.CurrentDocument.RevisionComment.Equals(tbVersionComment.Text))
             {
                 Plugin.CurrentDocument.RevisionComment = tbVersionComment.Text;
                 Plugin.CurrentDocument.Context.State = ObjectStates.Modified;
@@ -665,12 +666,9 @@ namespace dorviMex.GUI.Forms
                 // Tag is only an int after a version row has been selected.
                 if (tbVersionNumber.Tag is int)
                 {
-                    DataRow dataRow = (DataRow)gridVersions.SelectedRows[0];
-                    Document document = (Document)dataRow.SourceObject;
-
-                    // The last argument is true only when the selected row is the workflow's
-                    // actual document.
-                    if (document.Workflow.ActualDocumentId == document.DocumentId)
+                    // The last argument is true only when the version the details show is the
+                    // workflow's actual document, the only one whose name box is editable.
+                    if (!tbVersionName.ReadOnly)
                     {
                         Plugin.OpenDocumentVersion(this, (int)tbVersionNumber.Tag, true);
                     }
