@@ -207,6 +207,26 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void TextTypedInTheDetailBoxAfterChoosingALanguageGoesToThatLanguagesText()
+        {
+            OpenProject("Local.xml");
+            MainHeader form = ShowHeader();
+            Call(form, "tpTexts_Enter", null, EventArgs.Empty);
+            DataGridView texts = Get<DataGridView>(form, "dgvTextTable");
+            TextBox details = Get<TextBox>(form, "tbTextDetails");
+
+            texts.CurrentCell = texts[2, 0];
+            ((ComboBox)texts.EditingControl).SelectedIndex = 2;
+            texts.EndEdit();
+            details.Text = "Paiement a 14 jours";
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { new KeyEventArgs(Keys.S) });
+            Assert.Equal("fr", texts[2, 0].Value);
+            Get<Button>(form, "btnSave").PerformClick();
+
+            Assert.Equal("Paiement a 14 jours", sceStructure.Read(app).Head.HeaderTextData.Texts.Single(t => t.ID == "T01").TextTranslations.Single(t => t.LanguageIsoCode == "fr").Value);
+        }
+
+        [Fact]
         public void SavingADocumentSendsTheChangesToTheServerWritesTheProjectAndRecordsTheHistory()
         {
             OpenProject("Sample.xml");
@@ -238,7 +258,7 @@ namespace Enterprise.Tests
             Call(again, "tpTexts_Enter", null, EventArgs.Empty);
             Assert.Equal("Zahlbar sofort", Get<DataGridView>(again, "dgvTextTable")[3, 0].Value);
 
-            // the save's entries: the project changed, the phase and the text added
+            // the save's entries: the project changed, the phase added, the server's text changed
             IEnumerable<string> entries = Header(again).Head.HistoryData.HistoryEntries
                 .Where(h => h.ProcessFlowId >= 1000)
                 .Select(h => h.Area + " " + h.Action + " " + h.TargetElementString);
@@ -247,8 +267,8 @@ namespace Enterprise.Tests
                 "sceHistoryProject sceHistoryChanged Riverside offices B",
                 "sceHistoryFinance sceHistoryChanged EUR 16",
                 "sceHistoryPhases sceHistoryAdded Phase 2",
-                "sceHistoryTexts sceHistoryAdded T01",
-                "sceHistoryTexts sceHistoryAdded Zahlbar sofort",
+                "sceHistoryTexts sceHistoryChanged T01",
+                "sceHistoryTexts sceHistoryChanged Zahlbar sofort",
             }, entries);
         }
 

@@ -342,7 +342,7 @@ namespace dorviMex.GUI.Forms
             dgvTextTable.CellValueChanged += dgvTextTable_CellValueChanged;
 
             // The large box is pointed at this row's text cell and shows the loaded text.
-            tbTextDetails.Tag = dgvC;
+            tbTextDetails.Tag = dgvTextTable[3, dgvC.RowIndex];
             tbTextDetails.Text = dgvTextTable[3, dgvC.RowIndex].Value.ToString(); 
         }
 
