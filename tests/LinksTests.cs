@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Resources;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using dorbeLio;
 using dorviMex;
 using dorviMex.GUI.Forms;
@@ -95,6 +96,34 @@ namespace Enterprise.Tests
             Assert.Equal(Store.HashOf(content), stored.Hash);
             Plugin.AttachDocument();
             Assert.Equal(new[] { "quote.pdf" }, Plugin.CurrentDocument.Files.Select(f => f.Filename));
+        }
+
+        [Fact]
+        public void AnEditedCommentOfAStoredFileIsStoredOnTheServerWhenTheHeaderIsSaved()
+        {
+            server = new TestServer(folder);
+            string project = Path.Combine(folder, "Sample.xml");
+            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", "Sample.xml"), project);
+            var app = new SceApplication();
+            new Plugin().Initialize(app);
+            app.ProjectManager.Open(project);
+
+            FormAccess.OnUiThread(() =>
+            {
+                using (var header = new MainHeader())
+                {
+                    header.Show();
+                    FormAccess.Field<TabControl>(header, "tabMain").SelectedTab = FormAccess.Field<TabPage>(header, "tpLinks");
+                    Handler(header, "tpLinks_Enter");
+                    Xceed.Grid.GridControl grid = Grid((FilesTable)Field(header, "FilesControl"));
+                    grid.DataRows.Single(r => ((File)r.SourceObject).Filename == "floorplan.png").Cells["Comment"].EnterEdit();
+                    ((DataGridView)grid.Controls[0]).EditingControl.Text = "Kick-off minutes";
+                    grid.CurrentCell.LeaveEdit(true);
+                    FormAccess.Call(header, "btnSave_Click", false);
+                }
+            });
+
+            Assert.Equal("Kick-off minutes", server.Store.FindDocument(1).Files.Single().Comment);
         }
 
         [Fact]

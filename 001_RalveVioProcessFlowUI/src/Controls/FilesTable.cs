@@ -211,6 +211,9 @@ namespace RalveVio.ProcessFlow.UI.Controls
                 cell.MouseLeave += new EventHandler(Cursor_MouseLeave);
             }
 
+            //Comment edited
+            gridFiles.DataRowTemplate.Cells["Comment"].LeavingEdit += new Xceed.Grid.LeavingEditEventHandler(commentCell_LeavingEdit);
+
             //AddingDataRow
             gridFiles.AddingDataRow += new Xceed.Grid.AddingDataRowEventHandler(gridFiles_AddingDataRow);
 
@@ -363,6 +366,22 @@ namespace RalveVio.ProcessFlow.UI.Controls
                     MessageBoxIcon.Error);
 
             }
+        }
+
+        /// <summary>
+        /// Handles the LeavingEdit event of the comment cells.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="Xceed.Grid.LeavingEditEventArgs"/> instance containing the event data.</param>
+        private void commentCell_LeavingEdit(object sender, Xceed.Grid.LeavingEditEventArgs e)
+        {
+            Xceed.Grid.DataCell cell = (Xceed.Grid.DataCell)(sender);
+            File soFile = (File)((Xceed.Grid.DataRow)cell.ParentRow).SourceObject;
+
+            // A changed comment marks a stored file modified so the save sends it; added files
+            // stay added.
+            if (soFile.Context.State != ObjectStates.Added && !Object.Equals(cell.Value, e.NewValue))
+                soFile.Context.State = ObjectStates.Modified;
         }
         #endregion
 

@@ -187,7 +187,7 @@ namespace dorviMex.GUI.Forms
 
                     if (bLoadedLinks)
                     {
-                        BindingList<File> myActualFiles = FilesControl.Files;
+                        BindingList<File> myActualFiles = new BindingList<File>(FilesControl.Files.ToList());
 
                         foreach (var file in myActualFiles)
                         {
@@ -198,8 +198,8 @@ namespace dorviMex.GUI.Forms
                         }
 
                         // Files present on the document but missing from the control's list count
-                        // as removed; they are marked deleted and appended back so the service
-                        // still receives them with that state.
+                        // as removed; they are marked deleted and appended to this copy, not the
+                        // control's list, so the service still receives them with that state.
                         var deletedFiles = Plugin.CurrentDocument.Files.Where(item1 => !myActualFiles.Any(item2 => item2.FileId == item1.FileId));
 
                         foreach (var deletedFile in deletedFiles)
@@ -211,8 +211,8 @@ namespace dorviMex.GUI.Forms
                             myActualFiles.Add(deletedFile);
                         }
 
-                        // The document's file list is replaced by the control's list, which now
-                        // holds both the current files and the deleted ones.
+                        // The document's file list is replaced by the copy, which holds both the
+                        // current files and the deleted ones, so a later save finds them again.
                         Plugin.CurrentDocument.Files = myActualFiles;
                     }
 
