@@ -152,6 +152,44 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void DeletingTheLastContactTabLeavesTheOtherContactsShownAndTheDialogOpen()
+        {
+            Start("Local.xml");
+            TabControl pages;
+            using (MainHeader header = OpenAddresses(out pages))
+            {
+                header.Show();
+                Get<TabControl>(header, "tabMain").SelectedTab = Get<TabPage>(header, "tpAddresses");
+                Create(AddPage(pages), "Client");
+                TabControl contacts = Page(pages, sceAddressTypes.Client).ContactTabControl;
+                foreach (string type in new[] { "Customer Service Representative", "Extra" })
+                {
+                    var add = (AddAddressContactControl)contacts.TabPages.Cast<TabPage>().Last().Controls[0];
+                    Choose(add, "cbContactType", type);
+                    Raise(add, "btnCreate_Click");
+                }
+                ContactsControl extra = ((ContactTabPage)contacts.SelectedTab).ContactControl;
+                Get<Button>(extra, "btnDelete").Focus();
+
+                // the delete button, answered Yes
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (sender, e) =>
+                {
+                    timer.Stop();
+                    Application.OpenForms.Cast<Form>().Last().DialogResult = DialogResult.Yes;
+                };
+                timer.Start();
+                Raise(extra, "btnDelete_Click");
+                timer.Dispose();
+                Application.DoEvents();
+
+                Assert.Equal(new[] { "Sales Representative", "Customer Service Representative", "Add Employee" }, contacts.TabPages.Cast<TabPage>().Select(page => page.Text));
+                Assert.True(contacts.SelectedTab.Controls[0].Visible);
+                Assert.True(header.Visible);
+            }
+        }
+
+        [Fact]
         public void OnlyFreeTypesAreOfferedAndTheAddPagesGoWhenNoneIsLeft()
         {
             Start("Local.xml");
@@ -253,7 +291,7 @@ namespace Enterprise.Tests
                 Assert.Equal(new[] { "Muster GmbH", "Hauptstr.", "10115", "Berlin", "Deutschland" },
                     new[] { "tbName1", "tbStreet", "tbZipcode", "tbCity", "cbCountry" }.Select(name => Get<Control>(client, name).Text));
                 Assert.Equal(stored.DatabaseID, client.Address.DatabaseID);
-                // The page's own sales contact stays; the stored contact of a type it lacks is added.
+                // The empty sales contact gives way to the stored one; the stored extra contact is added.
                 Assert.Equal(new[] { "Sales Representative", "Extra" }, client.ContactTabControl.TabPages.OfType<ContactTabPage>().Select(page => page.Text));
                 Assert.Equal("Meier", client.Address.Contacts[1].Lastname);
                 Assert.Equal(sceObjectStates.Added, client.Address.Contacts[1].Context.State);

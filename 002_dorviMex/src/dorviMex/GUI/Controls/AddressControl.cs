@@ -408,6 +408,10 @@ namespace dorviMex.GUI.Controls
                 // The address is removed from the header data first. Then its tab is disposed, and
                 // the main form adds a new-address tab and refreshes the remaining tabs.
                 Address.ParentAddressData.Addresses.Remove(Address);
+                // Another page is selected first, because Mono keeps the index of a disposed
+                // selected page.
+                TabControl tabAddresses = (TabControl)ParentAddressTabPage.Parent;
+                tabAddresses.SelectedIndex = tabAddresses.TabPages.IndexOf(ParentAddressTabPage) == 0 ? 1 : 0;
                 ParentAddressTabPage.Dispose();
                 MainForm.AddNewAddressTab();
                 MainForm.RefreshAddressTabs();

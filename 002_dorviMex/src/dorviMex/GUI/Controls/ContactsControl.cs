@@ -191,6 +191,9 @@ namespace dorviMex.GUI.Controls
 
                 // Taken before Dispose, because the page and this control are disposed with it.
                 AddressControl ac = this.ParentContactTabPage.AddressControl;
+                // Another page is selected first, because Mono keeps the index of a disposed
+                // selected page.
+                ac.ContactTabControl.SelectedIndex = ac.ContactTabControl.TabPages.IndexOf(this.ParentContactTabPage) == 0 ? 1 : 0;
                 this.ParentContactTabPage.Dispose();
                 // A new contact tab is added, then the tabs are refreshed.
                 ac.AddNewContactTab();

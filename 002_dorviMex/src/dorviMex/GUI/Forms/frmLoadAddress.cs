@@ -65,7 +65,7 @@ namespace dorviMex.GUI.Forms
 
         /// <summary>
         /// The stored fields replace those of the page's address; stored contacts of a type the
-        /// address does not have yet are added as new contacts.
+        /// address does not have yet, or has only as an empty contact, are added as new contacts.
         /// </summary>
         private void btnAccept_Click(object sender, EventArgs e)
         {
@@ -93,6 +93,13 @@ namespace dorviMex.GUI.Forms
 
             foreach (sceContact storedContact in stored.Contacts)
             {
+                // A contact of that type that holds nothing, such as a new address's default
+                // sales contact, gives way to the stored one.
+                sceContact empty = address.Contacts.FirstOrDefault(c => c.Type == storedContact.Type && string.IsNullOrEmpty(c.Firstname) && string.IsNullOrEmpty(c.Lastname) && c.Communications.All(com => string.IsNullOrEmpty(com.Value)));
+                if (empty != null)
+                {
+                    empty.Delete();
+                }
                 if (!address.Contacts.Any(c => c.Type == storedContact.Type))
                 {
                     sceContact contact = address.AddContact(storedContact.Clone());
