@@ -148,17 +148,17 @@ namespace Enterprise.Tests
             using (MainHeader header = OpenAddresses(out pages))
             {
                 header.Show();
-                Get<TabControl>(header, "tabMain").SelectedTab = Get<TabPage>(header, "tpAddresses");
+                Field<TabControl>(header, "tabMain").SelectedTab = Field<TabPage>(header, "tpAddresses");
                 Create(AddPage(pages), "Client");
                 TabControl contacts = Page(pages, sceAddressTypes.Client).ContactTabControl;
                 foreach (string type in new[] { "Customer Service Representative", "Extra" })
                 {
                     var add = (AddAddressContactControl)contacts.TabPages.Cast<TabPage>().Last().Controls[0];
                     Choose(add, "cbContactType", type);
-                    Raise(add, "btnCreate_Click");
+                    Call(add, "btnCreate_Click", null, EventArgs.Empty);
                 }
                 ContactsControl extra = ((ContactTabPage)contacts.SelectedTab).ContactControl;
-                Get<Button>(extra, "btnDelete").Focus();
+                Field<Button>(extra, "btnDelete").Focus();
 
                 // the delete button, answered Yes
                 var timer = new Timer { Interval = 50 };
@@ -168,7 +168,7 @@ namespace Enterprise.Tests
                     Application.OpenForms.Cast<Form>().Last().DialogResult = DialogResult.Yes;
                 };
                 timer.Start();
-                Raise(extra, "btnDelete_Click");
+                Call(extra, "btnDelete_Click", null, EventArgs.Empty);
                 timer.Dispose();
                 Application.DoEvents();
 

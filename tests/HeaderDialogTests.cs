@@ -214,16 +214,16 @@ namespace Enterprise.Tests
             OpenProject("Local.xml");
             MainHeader form = ShowHeader();
             Call(form, "tpTexts_Enter", null, EventArgs.Empty);
-            DataGridView texts = Get<DataGridView>(form, "dgvTextTable");
-            TextBox details = Get<TextBox>(form, "tbTextDetails");
+            DataGridView texts = Field<DataGridView>(form, "dgvTextTable");
+            TextBox details = Field<TextBox>(form, "tbTextDetails");
 
             texts.CurrentCell = texts[2, 0];
             ((ComboBox)texts.EditingControl).SelectedIndex = 2;
             texts.EndEdit();
             details.Text = "Paiement a 14 jours";
-            typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(details, new object[] { new KeyEventArgs(Keys.S) });
+            Call(details, "OnKeyUp", new KeyEventArgs(Keys.S));
             Assert.Equal("fr", texts[2, 0].Value);
-            Get<Button>(form, "btnSave").PerformClick();
+            Field<Button>(form, "btnSave").PerformClick();
 
             Assert.Equal("Paiement a 14 jours", sceStructure.Read(app).Head.HeaderTextData.Texts.Single(t => t.ID == "T01").TextTranslations.Single(t => t.LanguageIsoCode == "fr").Value);
         }

@@ -98,18 +98,18 @@ namespace Enterprise.Tests
             new Plugin().Initialize(app);
             app.ProjectManager.Open(project);
 
-            FormAccess.OnUiThread(() =>
+            OnUiThread(() =>
             {
                 using (var header = new MainHeader())
                 {
                     header.Show();
-                    FormAccess.Field<TabControl>(header, "tabMain").SelectedTab = FormAccess.Field<TabPage>(header, "tpLinks");
-                    Handler(header, "tpLinks_Enter");
-                    Xceed.Grid.GridControl grid = Grid((FilesTable)Field(header, "FilesControl"));
+                    Field<TabControl>(header, "tabMain").SelectedTab = Field<TabPage>(header, "tpLinks");
+                    Call(header, "tpLinks_Enter", null, EventArgs.Empty);
+                    Xceed.Grid.GridControl grid = Grid(Field<FilesTable>(header, "FilesControl"));
                     grid.DataRows.Single(r => ((File)r.SourceObject).Filename == "floorplan.png").Cells["Comment"].EnterEdit();
                     ((DataGridView)grid.Controls[0]).EditingControl.Text = "Kick-off minutes";
                     grid.CurrentCell.LeaveEdit(true);
-                    FormAccess.Call(header, "btnSave_Click", false);
+                    Call(header, "btnSave_Click", false);
                 }
             });
 
