@@ -111,6 +111,30 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void ATypeSetBackToNoneIsPreselectedInTheNextProject()
+        {
+            OnUiThread(() =>
+            {
+                Open("a.xml", head =>
+                {
+                    WithClientAndPayer(head);
+                    head.VendorCommunicationData.AddVendorCommunication("M02", sceAddressTypes.Client);
+                });
+                using (MainHeader form = Show())
+                {
+                    ChooseAddressType(Field<DataGridView>(form, "dgvVendorCom"), 1, sceAddressTypes.None);
+                    Call(form, "btnSave_Click", true);
+                }
+
+                Open("b.xml", WithClientAndPayer);
+                using (MainHeader form = Show())
+                {
+                    Assert.Equal(new[] { "None", "None" }, Column(Field<DataGridView>(form, "dgvVendorCom"), 2));
+                }
+            });
+        }
+
+        [Fact]
         public void ADeliveryDateOtherThanYearWeekOfThisOrNextYearBlocksTheSupplierPage()
         {
             OnUiThread(() =>
@@ -229,9 +253,6 @@ namespace Enterprise.Tests
             grid.CurrentCell = grid[2, row];
             grid.BeginEdit(true);
             ComboBox combo = (ComboBox)grid.EditingControl;
-            // Mono's editor opens on the first item whatever the cell holds; picking from no
-            // selection raises SelectedIndexChanged as the user's click in the list does.
-            combo.SelectedIndex = -1;
             combo.SelectedItem = combo.Items.Cast<KeyValueItem>().Single(i => type.Equals(i.KeyObject));
             grid.EndEdit();
         }

@@ -317,7 +317,7 @@ namespace dorviMex.GUI.Forms
                     vendorCell.Value = vendor.Value;
                     dataRow.Cells.Add(vendorCell);
 
-                    System.Windows.Forms.DataGridViewComboBoxCell typeCell = new System.Windows.Forms.DataGridViewComboBoxCell();
+                    System.Windows.Forms.DataGridViewComboBoxCell typeCell = new dorviMex.Libraries.ExtendedControls.DataGridViewComboBoxCellExtended();
                     List<dorviMex.Libraries.KeyValueItem> comboBoxItems = this.sceDoc.Head.AddressData.Addresses.Select(a => new dorviMex.Libraries.KeyValueItem(a.Type, dorviMex.Libraries.Data.AddressTypes[a.Type])).ToList();
                     comboBoxItems.Add(new dorviMex.Libraries.KeyValueItem(Torrilix.Utilities.VCS.SCE.sceAddressTypes.None, String.Empty));
                     typeCell.DataSource = comboBoxItems;
