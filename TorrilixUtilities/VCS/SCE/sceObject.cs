@@ -36,16 +36,15 @@ namespace Torrilix.Utilities.VCS.SCE
         public sceObjectContext Context { get; private set; }
 
         /// <summary>
-        /// Stores a data value; a changed value marks a Persisted object Modified.
+        /// Stores a data value; a changed value marks a Persisted object Modified. Null and ""
+        /// are the same text, so an empty box over an unset field changes nothing.
         /// </summary>
         protected void Set<T>(ref T field, T value)
         {
-            if (EqualityComparer<T>.Default.Equals(field, value))
-            {
-                return;
-            }
+            bool same = EqualityComparer<T>.Default.Equals(field, value)
+                || (typeof(T) == typeof(string) && string.IsNullOrEmpty(field as string) && string.IsNullOrEmpty(value as string));
             field = value;
-            if (Context.State == sceObjectStates.Persisted)
+            if (!same && Context.State == sceObjectStates.Persisted)
             {
                 Context.State = sceObjectStates.Modified;
             }

@@ -15,14 +15,14 @@ namespace Torrilix.Utilities.VCS.SCE
         [DataMember(Name = "DocumentType")] private string documentType;
         [DataMember(Name = "DeliveryDate")] private string deliveryDate;
 
-        public string OrderNumber { get { return orderNumber; } set { SetText(ref orderNumber, value); } }
+        public string OrderNumber { get { return orderNumber; } set { Set(ref orderNumber, value); } }
 
-        public string DocumentType { get { return documentType; } set { SetText(ref documentType, value); } }
+        public string DocumentType { get { return documentType; } set { Set(ref documentType, value); } }
 
         /// <summary>
         /// Delivery date as "year-week" text; "" when not set.
         /// </summary>
-        public string DeliveryDate { get { return deliveryDate; } set { SetText(ref deliveryDate, value); } }
+        public string DeliveryDate { get { return deliveryDate; } set { Set(ref deliveryDate, value); } }
 
         [DataMember]
         public BindingList<sceVendorCommunication> VendorCommunications { get; private set; }
@@ -43,20 +43,6 @@ namespace Torrilix.Utilities.VCS.SCE
             vendorCommunication.Parent = this;
             VendorCommunications.Add(vendorCommunication);
             return vendorCommunication;
-        }
-
-        /// <summary>
-        /// Stores an order text as Set does, but null and "" are the same value, so an empty box
-        /// over an unset field marks nothing Modified.
-        /// </summary>
-        private void SetText(ref string field, string value)
-        {
-            if ((field ?? "") == (value ?? ""))
-            {
-                field = value;
-                return;
-            }
-            Set(ref field, value);
         }
 
         protected override void Initialize()
