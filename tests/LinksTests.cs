@@ -49,6 +49,20 @@ namespace Enterprise.Tests
             Directory.Delete(folder, true);
         }
 
+        /// <summary>
+        /// Starts the plug-in on a copy of the Sample project, linked to document 1 of this test's
+        /// server.
+        /// </summary>
+        private void OpenSample()
+        {
+            server = new TestServer(folder);
+            string project = Path.Combine(folder, "Sample.xml");
+            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", "Sample.xml"), project);
+            var app = new SceApplication();
+            new Plugin().Initialize(app);
+            app.ProjectManager.Open(project);
+        }
+
         private static Xceed.Grid.GridControl Grid(FilesTable table)
         {
             return Field<Xceed.Grid.GridControl>(table, "gridFiles");
@@ -57,12 +71,7 @@ namespace Enterprise.Tests
         [Fact]
         public void FilesAddedAndDeletedOnTheLinksTabAreStoredOnTheServerWhenTheHeaderIsSaved()
         {
-            server = new TestServer(folder);
-            string project = Path.Combine(folder, "Sample.xml");
-            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", "Sample.xml"), project);
-            var app = new SceApplication();
-            new Plugin().Initialize(app);
-            app.ProjectManager.Open(project);
+            OpenSample();
             byte[] content = Encoding.ASCII.GetBytes("%PDF-1.4 quote");
 
             using (var header = new MainHeader())
@@ -91,12 +100,7 @@ namespace Enterprise.Tests
         [Fact]
         public void AnEditedCommentOfAStoredFileIsStoredOnTheServerWhenTheHeaderIsSaved()
         {
-            server = new TestServer(folder);
-            string project = Path.Combine(folder, "Sample.xml");
-            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", "Sample.xml"), project);
-            var app = new SceApplication();
-            new Plugin().Initialize(app);
-            app.ProjectManager.Open(project);
+            OpenSample();
 
             OnUiThread(() =>
             {
