@@ -141,6 +141,26 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void LeavingAnUntouchedPhoneBoxKeepsBothPhoneNumbersOfTheContact()
+        {
+            using (var server = new TestServer(folder))
+            {
+                sceContact berg = server.Store.FindDocument(1).Addresses[0].Contacts[0];
+                berg.AddCommunication(new sceCommunication(sceComTypes.Tel, "+49 30 7654321"));
+                Start("Sample.xml");
+                TabControl pages;
+                using (MainHeader header = OpenAddresses(out pages))
+                {
+                    ContactsControl contact = ((ContactTabPage)Page(pages, sceAddressTypes.Client).ContactTabControl.TabPages[0]).ContactControl;
+                    Enter(contact, "tbTel", Field<TextBox>(contact, "tbTel").Text);
+
+                    Assert.Equal(new[] { "+49 30 1234567", "+49 30 7654321" }, contact.Contact.Communications.Where(c => c.Type == sceComTypes.Tel).Select(c => c.Value));
+                    Assert.NotEqual(sceObjectStates.Changed, contact.Contact.Context.State);
+                }
+            }
+        }
+
+        [Fact]
         public void DeletingTheLastContactTabLeavesTheOtherContactsShownAndTheDialogOpen()
         {
             Start("Local.xml");

@@ -94,6 +94,25 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void WithoutAnAssignmentForTheUsersGroupTheTabShowsTheRightsGridsAlone()
+        {
+            OnUiThread(() =>
+            {
+                Document document = server.Store.FindDocument(1);
+                document.Assignments.Remove(document.Assignments.Single(a => a.GroupId == 1));
+                Open(1);
+                using (MainHeader form = Show("dbtpAssignments"))
+                {
+                    Assert.Equal("", Field<Label>(form, "lblTargetValue").Text);
+                    Assert.Empty(Field<GroupBox>(form, "gbFiles").Controls);
+                    Assert.Equal(new[] { "Planning Eva Planner" }, Rows(Field<GridControl>(form, "gridEditors"), "GroupName", "UserName"));
+                    Assert.Equal(new[] { "Purchasing " }, Rows(Field<GridControl>(form, "gridViewers"), "GroupName", "UserName"));
+                    Assert.False(Field<Button>(form, "btnHistory").Visible);
+                }
+            });
+        }
+
+        [Fact]
         public void OnlyAcceptedRightsAreListedSortedByGroupAndTheHistoryButtonIsForAdminsOnly()
         {
             OnUiThread(() =>

@@ -52,17 +52,19 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// Opens a copy of the named sample project with the plug-in initialized; for Sample.xml
-        /// the server is started first and the plug-in's client pointed at it.
+        /// Opens a copy of the named sample project, with the given effective product-data
+        /// language, with the plug-in initialized; for Sample.xml the server is started first and
+        /// the plug-in's client pointed at it.
         /// </summary>
-        private void OpenProject(string name)
+        private void OpenProject(string name, string productDataLanguage = "de")
         {
             if (name == "Sample.xml")
             {
                 server = new TestServer(folder);
             }
             string project = Path.Combine(folder, name);
-            System.IO.File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", name), project);
+            System.IO.File.WriteAllText(project, System.IO.File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", name))
+                .Replace("<ProductDataLanguage>de<", "<ProductDataLanguage>" + productDataLanguage + "<"));
             app = new SceApplication();
             new Plugin().Initialize(app);
             app.ProjectManager.Open(project);
@@ -226,6 +228,25 @@ namespace Enterprise.Tests
             Field<Button>(form, "btnSave").PerformClick();
 
             Assert.Equal("Paiement a 14 jours", sceStructure.Read(app).Head.HeaderTextData.Texts.Single(t => t.ID == "T01").TextTranslations.Single(t => t.LanguageIsoCode == "fr").Value);
+        }
+
+        [Fact]
+        public void WithAProductDataLanguageNoPackageHasClickingTheLanguageAndTypingATextRecordNothing()
+        {
+            OpenProject("Local.xml", "it");
+            MainHeader form = ShowHeader();
+            Call(form, "tpTexts_Enter", null, EventArgs.Empty);
+            DataGridView texts = Field<DataGridView>(form, "dgvTextTable");
+            Dictionary<string, Texts> changed = Field<Dictionary<string, Texts>>(form, "ChangedTexts");
+            int recorded = changed.Count;
+
+            texts.CurrentCell = texts[2, 0];
+            Assert.Null(texts[2, 0].Value);
+            Call(texts.EditingControl, "OnClick", EventArgs.Empty);
+            texts.EndEdit();
+            texts[3, 0].Value = "Zahlbar sofort";
+
+            Assert.Equal(recorded, changed.Count);
         }
 
         [Fact]

@@ -156,6 +156,26 @@ namespace Enterprise.Tests
             }
         }
 
+        [Fact]
+        public void SelectingFlagsInTurnKeepsOneRuleNameColumnHandlerAndARemovedFlagLeavesTheRuleButtonsOff()
+        {
+            using (MainHeader form = OpenPositionSettings())
+            {
+                ListBox flags = Field<ListBox>(form, "lbFlags");
+                Select(flags, 0);
+                Select(flags, 1);
+                Select(flags, 0);
+                Xceed.Grid.GridControl rules = Field<Xceed.Grid.GridControl>(form, "gridFlagDetailRules");
+                Delegate addingDataRow = Field<Delegate>(rules, "AddingDataRow");
+                Assert.Single(addingDataRow.GetInvocationList());
+                Assert.Equal(new[] { "Series CH*", "Article Number 4711*" }, Rules(form));
+
+                Call(form, "btnRemoveFlag_Click", null, EventArgs.Empty);
+                Assert.False(Field<GroupBox>(form, "gbFlagDetails").Enabled);
+                Assert.False(Field<Button>(form, "btnAddFlagRule").Enabled);
+            }
+        }
+
         /// <summary>
         /// The header dialog of the project with its position settings tab entered.
         /// </summary>

@@ -100,33 +100,39 @@ namespace OBKPlugin
             }
 
             /// <summary>
-            /// Returns 1 when exactly celt items were fetched and 0 when fewer were left. Example:
-            /// with 3 sinks at position 2 and celt 1, one item is fetched and 1 is returned; the
-            /// next call fetches none and returns 0, which ends the loop in firePropertyChanged.
+            /// Returns 0 (S_OK) when exactly celt items were fetched and 1 (S_FALSE) when fewer were
+            /// left, and writes the fetched count to pceltFetched unless it is null. Example: with 3
+            /// sinks at position 2 and celt 1, one item is fetched and 0 is returned; the next call
+            /// fetches none and returns 1, which ends the loop in firePropertyChanged.
             /// </summary>
             public int Next(int celt, CONNECTDATA[] rgelt, IntPtr pceltFetched)
             {
                 int position = this.mPosition + celt;
+                int fetched;
                 lock (this.mConnDataList)
                 {
                     if (position < this.mConnDataList.Length)
                     {
-                        pceltFetched = (IntPtr)celt;
+                        fetched = celt;
                     }
                     else
                     {
-                        pceltFetched = (IntPtr)(this.mConnDataList.Length - this.mPosition);
+                        fetched = this.mConnDataList.Length - this.mPosition;
                     }
-                    for (int i = 0; i < pceltFetched.ToInt32(); i++)
+                    for (int i = 0; i < fetched; i++)
                     {
                         rgelt[i] = this.mConnDataList[this.mPosition + i];
                     }
-                    this.mPosition += pceltFetched.ToInt32();
-                    if (pceltFetched.ToInt32() == celt)
+                    this.mPosition += fetched;
+                    if (pceltFetched != IntPtr.Zero)
                     {
-                        return 1;
+                        Marshal.WriteInt32(pceltFetched, fetched);
                     }
-                    return 0;
+                    if (fetched == celt)
+                    {
+                        return 0;
+                    }
+                    return 1;
                 }
             }
 

@@ -2,6 +2,7 @@ namespace OBKPlugin
 {
     using System;
     using System.Collections;
+    using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
 
     /// <summary>
@@ -24,7 +25,11 @@ namespace OBKPlugin
 
         public void EnumConnectionPoints(out IEnumConnectionPoints ppEnum)
         {
-            ppEnum = (IEnumConnectionPoints)this.mConnectionPoints.Values;
+            // The points are copied, so points added or removed later do not affect an
+            // enumeration in progress.
+            IConnectionPoint[] points = new IConnectionPoint[this.mConnectionPoints.Count];
+            this.mConnectionPoints.Values.CopyTo(points, 0);
+            ppEnum = new ConnectionPointContainer.EnumConnectionPointsClass(points, 0);
         }
 
         public void FindConnectionPoint(ref Guid riid, out IConnectionPoint ppCP)
@@ -47,6 +52,51 @@ namespace OBKPlugin
             if (this.mConnectionPoints.ContainsKey(pIId))
             {
                 this.mConnectionPoints.Remove(pIId);
+            }
+        }
+
+        internal class EnumConnectionPointsClass : IEnumConnectionPoints
+        {
+            private IConnectionPoint[] mPointList;
+            private int mPosition;
+
+            public EnumConnectionPointsClass(IConnectionPoint[] pPointList, int pPosition)
+            {
+                this.mPointList = pPointList;
+                this.mPosition = pPosition;
+            }
+
+            public void Clone(out IEnumConnectionPoints ppenum)
+            {
+                ppenum = new ConnectionPointContainer.EnumConnectionPointsClass((IConnectionPoint[])this.mPointList.Clone(), this.mPosition);
+            }
+
+            /// <summary>
+            /// Returns 0 (S_OK) when celt points were fetched and 1 (S_FALSE) when fewer were left,
+            /// and writes the fetched count to pceltFetched unless it is null.
+            /// </summary>
+            public int Next(int celt, IConnectionPoint[] rgelt, IntPtr pceltFetched)
+            {
+                int fetched = Math.Min(celt, this.mPointList.Length - this.mPosition);
+                Array.Copy(this.mPointList, this.mPosition, rgelt, 0, fetched);
+                this.mPosition += fetched;
+                if (pceltFetched != IntPtr.Zero)
+                {
+                    Marshal.WriteInt32(pceltFetched, fetched);
+                }
+                return fetched == celt ? 0 : 1;
+            }
+
+            public void Reset()
+            {
+                this.mPosition = 0;
+            }
+
+            public int Skip(int celt)
+            {
+                int skipped = Math.Min(celt, this.mPointList.Length - this.mPosition);
+                this.mPosition += skipped;
+                return skipped == celt ? 0 : 1;
             }
         }
     }

@@ -33,7 +33,7 @@ namespace OBKPlugin
         public abstract void Activated();
         /// <summary>
         /// Notifies every sink advised at the time of the call; sinks added during notification are
-        /// not called. The loop relies on Next returning 1 for each sink fetched.
+        /// not called. The loop goes on while Next returns 0 (S_OK), that is while a sink is fetched.
         /// </summary>
         public void firePropertyChanged(ActionProp pProp, object pOldValue, object pNewValue)
         {
@@ -41,7 +41,7 @@ namespace OBKPlugin
             this.mConnectionPointIActions.EnumConnections(out connections);
             connections.Reset();
             CONNECTDATA[] rgelt = new CONNECTDATA[1];
-            while (connections.Next(1, rgelt, IntPtr.Zero) > 0)
+            while (connections.Next(1, rgelt, IntPtr.Zero) == 0)
             {
                 IActionEvents pUnk = (IActionEvents)rgelt[0].pUnk;
                 pUnk.PropertyChanged(this.Key, pProp, pOldValue, pNewValue);

@@ -89,11 +89,12 @@ namespace dorviMex /// OBK - OLE object for SCE
         }
 
         /// <summary>
-        /// Drops the faulted client without closing or aborting it and builds a new one from the
-        /// same config file; the caller opens it.
+        /// Aborts the faulted client, releasing its channel and factory, and builds a new one from
+        /// the same config file; the caller opens it.
         /// </summary>
         private static void ChannelFactory_Faulted(object sender, EventArgs e)
         {
+            _ProcessFlowServer.Abort();
             _ProcessFlowServer = new CustomProcessFlowClient(
                         Plugin.Folder + Plugin.Name + ".dll.config");
         }

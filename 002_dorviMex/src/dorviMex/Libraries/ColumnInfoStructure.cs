@@ -58,7 +58,7 @@ namespace dorviMex.Libraries
                 throw new Exception("DatabaseField parameter has wrong format");
             }
 
-            this.FieldName = DatabaseFieldStrArr[1];
+            this.FieldName = DatabaseFieldStrArr[1].ToLower();
             if (DatabaseFieldStrArr.Length == 3)
             {
                 this.EnumerationId = Int32.Parse(DatabaseFieldStrArr[2]);
@@ -116,7 +116,7 @@ namespace dorviMex.Libraries
                 throw new Exception("DatabaseField parameter has wrong format");
             }
 
-            this.FieldName = DatabaseFieldStrArr[1];
+            this.FieldName = DatabaseFieldStrArr[1].ToLower();
             if (DatabaseFieldStrArr.Length == 3)
             {
                 this.EnumerationId = Int32.Parse(DatabaseFieldStrArr[2]);

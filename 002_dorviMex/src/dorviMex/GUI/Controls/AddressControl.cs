@@ -839,7 +839,7 @@ namespace dorviMex.GUI.Controls
             {
                 string countryCode = ((KeyValueItem) cbCountry.SelectedItem).Key;
 
-                if (!Address.CountryCode.Equals(countryCode))
+                if (!countryCode.Equals(Address.CountryCode))
                 {
                     Address.CountryCode = countryCode;
                     // The country code and the country name are updated together so they stay

@@ -54,8 +54,9 @@ namespace dorviMex.GUI.Controls
             this.tbFirstname.Text = contact.Firstname;
             this.tbLastname.Text = contact.Lastname;
 
-            // If several entries share a type, the last one fills the box.
-            foreach (sceCommunication com in contact.Communications)
+            // If several entries share a type, the first one fills the box, because Validated
+            // compares the box with the first entry and writes to it.
+            foreach (sceCommunication com in contact.Communications.Reverse())
             {
                 switch (com.Type)
                 {

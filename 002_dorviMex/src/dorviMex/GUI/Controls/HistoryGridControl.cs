@@ -119,8 +119,8 @@ namespace dorviMex.GUI.Controls
 
         /// <summary>
         /// The group key is the calendar day of the creation time. For example, entries created at
-        /// 09:15 and 17:40 on the same day fall into one group. The text written by
-        /// Created.ToString() is parsed back here, and both steps use the current culture. A value
+        /// 09:15 and 17:40 on the same day fall into one group. The cell's creation time is
+        /// written as text and parsed back here, and both steps use the current culture. A value
         /// that does not parse throws.
         /// </summary>
         void gridHistory_QueryGroupKeys(object sender, QueryGroupKeysEventArgs e)

@@ -93,10 +93,9 @@ namespace dorviMex.GUI.Forms
         /// </summary>
         private void ReadBasketItem(EAICOM.BasketViewItem BasketViewItm, Dictionary<string, string> Manufacturer)
         {
-            // Every child is first tried as an article and then always recursed into as a basket.
-            // Children that are not articles are skipped by the empty catch. The recursive cast
-            // below is outside the try, so a child that is not a BasketViewItem throws out of this
-            // method.
+            // Every child is first tried as an article and then recursed into when it is a basket.
+            // Children that are not articles are skipped by the empty catch, and children that are
+            // not baskets are not recursed into.
             foreach (object itm in (object[])(object)BasketViewItm.Children)
             {
                 try
@@ -110,7 +109,10 @@ namespace dorviMex.GUI.Forms
                 }
                 catch
                 { }
-                ReadBasketItem((EAICOM.BasketViewItem)itm, Manufacturer);
+                if (itm is EAICOM.BasketViewItem)
+                {
+                    ReadBasketItem((EAICOM.BasketViewItem)itm, Manufacturer);
+                }
             }
         }
 
@@ -349,10 +351,14 @@ namespace dorviMex.GUI.Forms
 
             // Adds an unbound column for the translated field name, which
             // gridFlagDetailRules_AddingDataRow fills in for every row. LoadFlagDetails runs on
-            // every selection change, so this column and the handler subscription are added again
-            // each time.
-            this.gridFlagDetailRules.Columns.Add(new Column("ColumnName"));
+            // every selection change, so the column is added only once and the handler is
+            // detached before it is attached.
+            if (this.gridFlagDetailRules.Columns["ColumnName"] == null)
+            {
+                this.gridFlagDetailRules.Columns.Add(new Column("ColumnName"));
+            }
 
+            this.gridFlagDetailRules.AddingDataRow -= new AddingDataRowEventHandler(gridFlagDetailRules_AddingDataRow);
             this.gridFlagDetailRules.AddingDataRow += new AddingDataRowEventHandler(gridFlagDetailRules_AddingDataRow);
 
             this.lstColSizesFiles = new List<XceedAutoSize>();
@@ -451,9 +457,9 @@ namespace dorviMex.GUI.Forms
 
         private void lbFlags_SelectedIndexChanged(object sender, EventArgs e)
         {
-            this.gbFlagDetails.Enabled = true;
-            // The detail group box is enabled even when nothing is selected. Details load only for
-            // a real selection.
+            // The detail group box is enabled only while a flag is selected, since its rule
+            // buttons work on the selected flag. Details load only for a real selection.
+            this.gbFlagDetails.Enabled = this.lbFlags.SelectedIndex > -1;
             if (this.lbFlags.SelectedIndex > -1)
             {
                 DocumentFlag oFlag = this.CurrentAutoFlag;

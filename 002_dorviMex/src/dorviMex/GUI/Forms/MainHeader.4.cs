@@ -48,83 +48,87 @@ namespace dorviMex.GUI.Forms
                 currentUser = Plugin.ProcessFlowServer.GetMyUser(new UserMetaGetData ());
 
                 // The assignment shown in the header is the first one whose group equals the
-                // current user's group. The labels below all read from it.
+                // current user's group. The labels below all read from it, and stay empty when
+                // that group has no assignment on the document.
                 DocumentAssignment firstDocumentAssignment = Plugin.CurrentDocument.Assignments.Where(s => s.GroupId == currentUser.GroupId).FirstOrDefault(); 
 
-                if (((Assignment)firstDocumentAssignment.Assignment).TargetUser != null)
+                if (firstDocumentAssignment != null)
                 {
-                    lblTargetValue.Text = ((Assignment)firstDocumentAssignment.Assignment).TargetGroup.Name + " (" + ((Assignment)firstDocumentAssignment.Assignment).TargetUser.Displayname + ")";
-                }
-                else
-                {
-                    lblTargetValue.Text = ((Assignment)firstDocumentAssignment.Assignment).TargetGroup.Name;
-
-                }
-
-                if (((Assignment)firstDocumentAssignment.Assignment).Transaction.DateApproved != null)
-                {
-                    lblApprovedOnValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.DateApproved.ToString();
-                }
-                else
-                {
-                    lblApprovedOnValue.Text = Languages.Language.NoDate;
-                }
-
-                if (((Assignment)firstDocumentAssignment.Assignment).Transaction.DateDeadline != null)
-                {
-                    lblDeadlineDateValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.DateDeadline.ToString();
-                }
-                else
-                {
-                    lblDeadlineDateValue.Text = Languages.Language.NoDate;
-                }
-
-                // When no user object is attached, the plain requesting username string is shown
-                // instead.
-                if (((Assignment)firstDocumentAssignment.Assignment).Transaction.UserRequested != null)
-                {
-                    lblRequestingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UserRequested.Displayname;
-                }
-                else
-                {
-                    lblRequestingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UsernameRequested;
-                }
-
-                // The same fallback applies to the approving user.
-                if (((Assignment)firstDocumentAssignment.Assignment).Transaction.UserApproving != null)
-                {
-                    lblApprovingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UserApproving.Displayname;
-                }
-                else
-                {
-                    lblApprovingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UsernameApproving;
-                }
-
-
-                if (((Assignment)firstDocumentAssignment.Assignment).Transaction.Classifications != null)
-                {
-                    var classifications = ((Assignment)firstDocumentAssignment.Assignment).Transaction.Classifications;
-                    for (int i = 0; i < classifications.Count; i++)
+                    if (((Assignment)firstDocumentAssignment.Assignment).TargetUser != null)
                     {
-                        // Each classification is listed as "- " followed by its enum member name.
-                        lbClassifications.Items.Add("- " + Enum.GetName(typeof(AssignmentClassifications), classifications[i]));
+                        lblTargetValue.Text = ((Assignment)firstDocumentAssignment.Assignment).TargetGroup.Name + " (" + ((Assignment)firstDocumentAssignment.Assignment).TargetUser.Displayname + ")";
                     }
-                }
+                    else
+                    {
+                        lblTargetValue.Text = ((Assignment)firstDocumentAssignment.Assignment).TargetGroup.Name;
 
-                ((Assignment)firstDocumentAssignment.Assignment).Transaction.Files = Plugin.ProcessFlowServer.GetFilesByTransactionId(((Assignment)firstDocumentAssignment.Assignment).Transaction.TransactionId, new FileAssignmentTransactionMetaGetData());
-                // The group box is cleared first so a files table never stacks on top of an older
-                // one. A table is added only when the transaction has at least one file.
-                gbFiles.Controls.Clear();
-                if (((Assignment)firstDocumentAssignment.Assignment).Transaction.Files.Count > 0)
-                {
-                    gbFiles.Controls.Add(new RalveVio.ProcessFlow.UI.Controls.FilesTable(((Assignment)firstDocumentAssignment.Assignment).Transaction.Files));
-                    // The table is the only child, so index 0 is the table just added.
-                    gbFiles.Controls[0].Dock = DockStyle.Fill;
-                }
+                    }
 
-                if (((Assignment)firstDocumentAssignment.Assignment).Transaction.MessageTarget != null)
-                {
-                    tbMessage.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.MessageTarget.ToString ();
+                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.DateApproved != null)
+                    {
+                        lblApprovedOnValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.DateApproved.ToString();
+                    }
+                    else
+                    {
+                        lblApprovedOnValue.Text = Languages.Language.NoDate;
+                    }
+
+                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.DateDeadline != null)
+                    {
+                        lblDeadlineDateValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.DateDeadline.ToString();
+                    }
+                    else
+                    {
+                        lblDeadlineDateValue.Text = Languages.Language.NoDate;
+                    }
+
+                    // When no user object is attached, the plain requesting username string is shown
+                    // instead.
+                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.UserRequested != null)
+                    {
+                        lblRequestingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UserRequested.Displayname;
+                    }
+                    else
+                    {
+                        lblRequestingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UsernameRequested;
+                    }
+
+                    // The same fallback applies to the approving user.
+                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.UserApproving != null)
+                    {
+                        lblApprovingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UserApproving.Displayname;
+                    }
+                    else
+                    {
+                        lblApprovingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UsernameApproving;
+                    }
+
+
+                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.Classifications != null)
+                    {
+                        var classifications = ((Assignment)firstDocumentAssignment.Assignment).Transaction.Classifications;
+                        for (int i = 0; i < classifications.Count; i++)
+                        {
+                            // Each classification is listed as "- " followed by its enum member name.
+                            lbClassifications.Items.Add("- " + Enum.GetName(typeof(AssignmentClassifications), classifications[i]));
+                        }
+                    }
+
+                    ((Assignment)firstDocumentAssignment.Assignment).Transaction.Files = Plugin.ProcessFlowServer.GetFilesByTransactionId(((Assignment)firstDocumentAssignment.Assignment).Transaction.TransactionId, new FileAssignmentTransactionMetaGetData());
+                    // The group box is cleared first so a files table never stacks on top of an older
+                    // one. A table is added only when the transaction has at least one file.
+                    gbFiles.Controls.Clear();
+                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.Files.Count > 0)
+                    {
+                        gbFiles.Controls.Add(new RalveVio.ProcessFlow.UI.Controls.FilesTable(((Assignment)firstDocumentAssignment.Assignment).Transaction.Files));
+                        // The table is the only child, so index 0 is the table just added.
+                        gbFiles.Controls[0].Dock = DockStyle.Fill;
+                    }
+
+                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.MessageTarget != null)
+                    {
+                        tbMessage.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.MessageTarget.ToString ();
+                    }
                 }
 
                 lstColSizesAdmins = new List<XceedAutoSize>();
@@ -132,7 +136,7 @@ namespace dorviMex.GUI.Forms
                 gridAdmins.BeginInit();
                 // Only accepted transactions count. Each grid gets the assignments of one right:
                 // Admin here, Editor and Viewer below.
-                gridAdmins.DataSource = firstDocumentAssignment.Document.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == AssignmentTransactionStatuses.Accepted && x.Right == AssignmentRights.Admin).ToList();
+                gridAdmins.DataSource = Plugin.CurrentDocument.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == AssignmentTransactionStatuses.Accepted && x.Right == AssignmentRights.Admin).ToList();
 
                 gridAdmins.Columns.Add(new Column("GroupName"));
                 gridAdmins.Columns.Add(new Column("UserName"));
@@ -179,7 +183,7 @@ namespace dorviMex.GUI.Forms
                 lstColSizesEditors = new List<XceedAutoSize>();
 
                 gridEditors.BeginInit();
-                gridEditors.DataSource = firstDocumentAssignment.Document.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == Torrilix.Utilities.VCS.SCE.ProcessFlow.AssignmentTransactionStatuses.Accepted && x.Right == Torrilix.Utilities.VCS.SCE.ProcessFlow.AssignmentRights.Editor).ToList();
+                gridEditors.DataSource = Plugin.CurrentDocument.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == Torrilix.Utilities.VCS.SCE.ProcessFlow.AssignmentTransactionStatuses.Accepted && x.Right == Torrilix.Utilities.VCS.SCE.ProcessFlow.AssignmentRights.Editor).ToList();
 
                 gridEditors.Columns.Add(new Column("GroupName"));
                 gridEditors.Columns.Add(new Column("UserName"));
@@ -220,7 +224,7 @@ namespace dorviMex.GUI.Forms
                 lstColSizesViewers = new List<XceedAutoSize>();
 
                 gridViewers.BeginInit();
-                gridViewers.DataSource = firstDocumentAssignment.Document.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == AssignmentTransactionStatuses.Accepted && x.Right == AssignmentRights.Viewer).ToList();
+                gridViewers.DataSource = Plugin.CurrentDocument.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == AssignmentTransactionStatuses.Accepted && x.Right == AssignmentRights.Viewer).ToList();
 
                 gridViewers.Columns.Add(new Column("GroupName"));
                 gridViewers.Columns.Add(new Column("UserName"));

@@ -164,8 +164,9 @@ namespace dorviMex.GUI.Forms
         private void dgvTextTable_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             // Column 0 holds the text ID, column 2 the language combo and column 3 the text. Only
-            // edits to the text column of a real row (not the header) are recorded.
-            if (e.ColumnIndex == 3 && e.RowIndex > -1)
+            // edits to the text column of a real row (not the header) whose combo has a language
+            // are recorded.
+            if (e.ColumnIndex == 3 && e.RowIndex > -1 && !string.IsNullOrEmpty(Convert.ToString(dgvTextTable[2, e.RowIndex].Value)))
             {
                 string sText = dgvTextTable[0, e.RowIndex].Value.ToString();
                 string language = "";
@@ -284,7 +285,11 @@ namespace dorviMex.GUI.Forms
             {
                 ComboBox combo = (ComboBox)e.Control;
                 combo.Tag = dgvTextTable.CurrentCell;
+                // The grid reuses the editing combo, so the handlers are detached before they are
+                // attached.
+                combo.SelectedIndexChanged -= new EventHandler(MainHeader_SelectedIndexChanged);
                 combo.SelectedIndexChanged += new EventHandler(MainHeader_SelectedIndexChanged);
+                combo.Click -= new EventHandler(combo_Click);
                 combo.Click += new EventHandler(combo_Click);
             }
         }
@@ -300,6 +305,12 @@ namespace dorviMex.GUI.Forms
         {
             ComboBox combo = (ComboBox)sender;
             DataGridViewCell dgvC = (DataGridViewCell)combo.Tag;
+
+            // Without a chosen language there is nothing to store the text under.
+            if (combo.SelectedItem == null)
+            {
+                return;
+            }
 
             string sText = dgvTextTable[0, dgvC.RowIndex].Value.ToString();
             string language = ((KeyValueItem)combo.SelectedItem).Key;

@@ -45,12 +45,13 @@ namespace dorviMex.GUI.Forms
 
             gridHistory.DataSource = blAssignmentHistory;
 
-            // These six columns are filled as text by gridHistory_AddingDataRow from nested
-            // objects. Any other bound field falls to the hidden default case.
+            // These six columns are filled by gridHistory_AddingDataRow from nested objects, the
+            // approval date as a date so that it sorts by time. Any other bound field falls to the
+            // hidden default case.
             gridHistory.Columns.Add(new Xceed.Grid.Column("Requestor"));
             gridHistory.Columns.Add(new Xceed.Grid.Column("Approver"));
             gridHistory.Columns.Add(new Xceed.Grid.Column("DateSent"));
-            gridHistory.Columns.Add(new Xceed.Grid.Column("DateApproved"));
+            gridHistory.Columns.Add(new Xceed.Grid.Column("DateApproved", typeof(DateTime)));
             gridHistory.Columns.Add(new Xceed.Grid.Column("ReceivingGroup"));
             gridHistory.Columns.Add(new Xceed.Grid.Column("ReceivingUser"));
 
@@ -124,7 +125,7 @@ namespace dorviMex.GUI.Forms
         /// <summary>
         /// Transaction and both of its users must be non-null, or this throws. Only the target
         /// group, the target user and the approval date may be missing, and each missing one shows
-        /// as an empty string.
+        /// empty.
         /// </summary>
         private void gridHistory_AddingDataRow(object sender, AddingDataRowEventArgs e)
         {
@@ -139,8 +140,7 @@ namespace dorviMex.GUI.Forms
                 e.DataRow.Cells["Requestor"].Value = curAssignDoc.Transaction.UserRequested.Displayname;
                 e.DataRow.Cells["Approver"].Value = curAssignDoc.Transaction.UserApproving.Displayname;
                 e.DataRow.Cells["DateSent"].Value = curAssignDoc.Transaction.DateRequested.ToString();
-                e.DataRow.Cells["DateApproved"].Value = curAssignDoc.Transaction.DateApproved == null ? 
-                    "" : curAssignDoc.Transaction.DateApproved.ToString();
+                e.DataRow.Cells["DateApproved"].Value = curAssignDoc.Transaction.DateApproved;
 
                 // Rows cannot be selected because this list is view-only.
                 e.DataRow.CanBeSelected = false;
