@@ -13,6 +13,7 @@ using dorviMex;
 using dorviMex.GUI.Forms;
 using ProcessFlowServer;
 using RalveVio.ProcessFlow.UI.Controls;
+using RalveVio.ProcessFlow.UI.Libs;
 using SceHost;
 using Torrilix.Utilities.VCS.SCE.ProcessFlow;
 using Xunit;
@@ -241,6 +242,77 @@ namespace Enterprise.Tests
                 file.Hash = serverFile.Hash;
                 open();
                 Assert.Equal(serverFile.Content, System.IO.File.ReadAllBytes(copy));
+            }
+        }
+
+        [Fact]
+        public void AnOversizedFileChosenInTheAddDialogIsSkippedAndTheOtherChosenFilesAreAdded()
+        {
+            string[] paths = { Path.Combine(folder, "a.pdf"), Path.Combine(folder, "big.pdf"), Path.Combine(folder, "c.png") };
+            System.IO.File.WriteAllBytes(paths[0], new byte[10]);
+            System.IO.File.WriteAllBytes(paths[1], new byte[100]);
+            System.IO.File.WriteAllBytes(paths[2], new byte[10]);
+            int messages = 0;
+
+            OnUiThread(() =>
+            {
+                using (var table = new FilesTable(new File[0]))
+                using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    // chooses the three files in Mono's open file dialog, then confirms the size message
+                    timer.Tick += (sender, e) =>
+                    {
+                        foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                        {
+                            Control[] controls = Controls(form).ToArray();
+                            ComboBox name = controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                            if (name != null && name.Text == "")
+                            {
+                                name.Text = string.Join(" ", paths.Select(p => "\"" + p + "\""));
+                                controls.OfType<Button>().Single(b => b.Text.Contains("Open")).PerformClick();
+                            }
+                            else if (form.GetType().Name == "MessageBoxForm")
+                            {
+                                messages++;
+                                form.Close();
+                            }
+                        }
+                    };
+                    timer.Start();
+
+                    BindingList<File> added = table.AddFile(new Document(), new Configuration { ClientFileSizeLimit = 50 });
+
+                    Assert.Equal(new[] { "a.pdf", "c.png" }, added.Select(f => f.Filename));
+                    Assert.Equal(new[] { "a.pdf", "c.png" }, table.Files.Select(f => f.Filename));
+                    Assert.Equal(2, Grid(table).DataRows.Count);
+                }
+            });
+            Assert.Equal(1, messages);
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+        }
+
+        [Fact]
+        public void AFilesTableClientWhoseChannelWasAbortedIsReplacedByAnOpenedOneOnTheNextAccess()
+        {
+            server = new TestServer(folder);
+            // the replacement client reads 001's endpoint file, pointed here at this test's server
+            string config = Helper.AssemblyFolder + Helper.AssemblyName + ".dll.config";
+            string original = System.IO.File.ReadAllText(config);
+            System.IO.File.Copy(Path.Combine(folder, "dorviMex.dll.config"), config, true);
+            try
+            {
+                ((System.ServiceModel.ICommunicationObject)Helper.ProcessFlowServer).Abort();
+
+                Assert.Equal(System.ServiceModel.CommunicationState.Opened, Helper.ProcessFlowServer.State);
+                Assert.Equal(20000000, Helper.ProcessFlowServer.GetClientConfiguration().ClientFileSizeLimit);
+            }
+            finally
+            {
+                System.IO.File.WriteAllText(config, original);
             }
         }
 

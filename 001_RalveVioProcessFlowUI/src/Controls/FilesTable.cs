@@ -652,10 +652,9 @@ namespace RalveVio.ProcessFlow.UI.Controls
                                                          "{1}", filename), "Error", MessageBoxButtons.OK,
                                             MessageBoxIcon.Stop);
 
-                            // One oversized file cancels the whole selection and returns null
-                            // rather than an empty list. Files from this selection already added
-                            // before it stay in Files but are not returned to the caller.
-                            return null;
+                            // Only the oversized file is skipped; the other files of the
+                            // selection are still added and returned to the caller.
+                            continue;
 
                         }
 
@@ -721,7 +720,10 @@ namespace RalveVio.ProcessFlow.UI.Controls
 
             }//ok
 
-            // The list is empty when the dialog is cancelled or none of the chosen files exists.
+            ofdTargetFile.Dispose();
+
+            // The list is empty when the dialog is cancelled or none of the chosen files exists
+            // within the size limit.
             return lstRetList;
         }
         #endregion

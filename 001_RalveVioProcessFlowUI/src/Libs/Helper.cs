@@ -79,6 +79,10 @@ namespace RalveVio.ProcessFlow.UI.Libs
                     _ProcessFlowServer.ChannelFactory.Faulted += new EventHandler(ChannelFactory_Faulted);
                 }
 
+                // A faulted or closed WCF client cannot be reopened, so it is replaced with a fresh
+                // instance before Open is attempted.
+                if (_ProcessFlowServer.State == CommunicationState.Faulted || _ProcessFlowServer.State == CommunicationState.Closed) { ChannelFactory_Faulted(null, null); }
+
                 // Runs on every access, so a client that is created but not yet open is opened
                 // here before any call goes out.
                 if (_ProcessFlowServer.State != CommunicationState.Opened) { _ProcessFlowServer.Open(); }
@@ -94,9 +98,11 @@ namespace RalveVio.ProcessFlow.UI.Libs
         /// <param name="e"></param>
         private static void ChannelFactory_Faulted(object sender, EventArgs e)
         {
-            // The replacement client is not opened here and gets no Faulted handler, so a second
-            // fault of its factory is not caught; the next ProcessFlowServer read opens it.
+            // The old client is aborted and the replacement gets the same Faulted handler, so a
+            // second fault of its factory is caught too; the next ProcessFlowServer read opens it.
+            _ProcessFlowServer.Abort();
             _ProcessFlowServer = new CustomProcessFlowClient(Helper.AssemblyFolder + Helper.AssemblyName + ".dll.config");
+            _ProcessFlowServer.ChannelFactory.Faulted += new EventHandler(ChannelFactory_Faulted);
         }
     }
 }
