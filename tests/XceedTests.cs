@@ -70,6 +70,15 @@ namespace Enterprise.Tests
             string[] positions = { "2", "1.10", "1.2.10", "1", "1.2.9", "1.2" };
             Array.Sort(positions, comparer);
             Assert.Equal(new[] { "1", "1.2", "1.2.9", "1.2.10", "1.10", "2" }, positions);
+
+            // a numeric part sorts before a lettered one, lettered parts sort ordinally
+            Assert.True(comparer.Compare("1.2", "1.A") < 0 && comparer.Compare("1.A", "1.2") > 0);
+            Assert.True(comparer.Compare("1.A", "1.B") < 0 && comparer.Compare("1.B", "1.A") > 0);
+            Assert.Equal(0, comparer.Compare("1.A", "1.A"));
+            Assert.True(comparer.Compare("1.A.2", "1.A.10") < 0);
+            string[] lettered = { "1.A", "1.2", "1.B", "1.A" };
+            Array.Sort(lettered, comparer);
+            Assert.Equal(new[] { "1.2", "1.A", "1.A", "1.B" }, lettered);
             Assert.Throws<ArgumentException>(() => comparer.Compare("1", 1));
         }
 

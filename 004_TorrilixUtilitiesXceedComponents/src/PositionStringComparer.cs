@@ -36,7 +36,8 @@ namespace Torrilix.Utilities.XceedComponents
 
                 for (int i = 0; i < count; i++)
                 {
-                    // A part that does not parse as an integer makes x sort after y.
+                    // A part that parses as an integer sorts before one that does not; two parts
+                    // that do not are compared ordinally, and equal ones go on to the next part.
                     try
                     {
                         int val1 = int.Parse(groups1[i]);
@@ -52,20 +53,36 @@ namespace Torrilix.Utilities.XceedComponents
                     }
                     catch (Exception)
                     {
-                        return 1;
+                        int val;
+                        bool numeric1 = int.TryParse(groups1[i], out val);
+                        if (numeric1 != int.TryParse(groups2[i], out val))
+                        {
+                            return numeric1 ? -1 : 1;
+                        }
+                        else if (string.CompareOrdinal(groups1[i], groups2[i]) != 0)
+                        {
+                            return string.CompareOrdinal(groups1[i], groups2[i]);
+                        }
                     }
                 }
 
                 //If the values are the same and the same length, return 0
                 if (groups1.Length == groups2.Length)
                 {
-                    if (int.Parse(groups1[groups1.Length - 1]) > int.Parse(groups2[groups2.Length - 1]))
+                    // Equal parts that are not integers were already compared above.
+                    try
                     {
-                        return 1;
+                        if (int.Parse(groups1[groups1.Length - 1]) > int.Parse(groups2[groups2.Length - 1]))
+                        {
+                            return 1;
+                        }
+                        else if (int.Parse(groups1[groups1.Length - 1]) < int.Parse(groups2[groups2.Length - 1]))
+                        {
+                            return -1;
+                        }
                     }
-                    else if (int.Parse(groups1[groups1.Length - 1]) < int.Parse(groups2[groups2.Length - 1]))
+                    catch (Exception)
                     {
-                        return -1;
                     }
 
                     return 0;

@@ -53,10 +53,11 @@ namespace Torrilix.Utilities.XceedComponents
                     {
                         availablePixelsMinusMin -= (int)tempWidth - autoSize.MinWidth;
                         // The running remainder only goes below zero when weights sum past 1;
-                        // adding it back trims the column so the total stays within the grid.
+                        // adding the negative remainder trims the column so the total stays
+                        // within the grid.
                         if (availablePixelsMinusMin < 0)
                         {
-                            tempWidth -= availablePixelsMinusMin;
+                            tempWidth += availablePixelsMinusMin;
                         }
                         
                         col.Width = (int)tempWidth;
@@ -104,7 +105,7 @@ namespace Torrilix.Utilities.XceedComponents
                         tempAvailableMinusMin -= (int)tempWidth - autoSize.MinWidth;
                         if (tempAvailableMinusMin < 0)
                         {
-                            tempWidth -= tempAvailableMinusMin;
+                            tempWidth += tempAvailableMinusMin;
                         }
 
                         col.Width = (int)tempWidth;
