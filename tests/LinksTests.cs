@@ -253,13 +253,15 @@ namespace Enterprise.Tests
             System.IO.File.WriteAllBytes(paths[1], new byte[100]);
             System.IO.File.WriteAllBytes(paths[2], new byte[10]);
             int messages = 0;
+            bool inFolder = false;
 
             OnUiThread(() =>
             {
                 using (var table = new FilesTable(new File[0]))
                 using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
                 {
-                    // chooses the three files in Mono's open file dialog, then confirms the size message
+                    // opens this test's folder in Mono's open file dialog (it may start on a folder that
+                    // no longer exists), chooses the three files there, then confirms the size message
                     timer.Tick += (sender, e) =>
                     {
                         foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
@@ -268,7 +270,8 @@ namespace Enterprise.Tests
                             ComboBox name = controls.OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
                             if (name != null && name.Text == "")
                             {
-                                name.Text = string.Join(" ", paths.Select(p => "\"" + p + "\""));
+                                name.Text = inFolder ? string.Join(" ", paths.Select(p => "\"" + Path.GetFileName(p) + "\"")) : folder;
+                                inFolder = true;
                                 controls.OfType<Button>().Single(b => b.Text.Contains("Open")).PerformClick();
                             }
                             else if (form.GetType().Name == "MessageBoxForm")
