@@ -292,6 +292,7 @@ namespace Enterprise.Tests
                 ListBox list = Field<ListBox>(load, "lbAddresses");
                 Assert.Equal(new[] { "Client: Muster GmbH, Berlin" }, list.Items.Cast<object>().Select(item => item.ToString()));
                 list.SelectedIndex = 0;
+                Assert.Contains("Schmidt", Field<TextBox>(load, "tbDetails").Text);
                 Call(load, "btnAccept_Click", null, EventArgs.Empty);
 
                 Assert.True(header.Enabled);
