@@ -55,13 +55,14 @@ namespace Torrilix.Utilities.XceedComponents
                     {
                         int val;
                         bool numeric1 = int.TryParse(groups1[i], out val);
+                        int textOrder = string.CompareOrdinal(groups1[i], groups2[i]);
                         if (numeric1 != int.TryParse(groups2[i], out val))
                         {
                             return numeric1 ? -1 : 1;
                         }
-                        else if (string.CompareOrdinal(groups1[i], groups2[i]) != 0)
+                        else if (textOrder != 0)
                         {
-                            return string.CompareOrdinal(groups1[i], groups2[i]);
+                            return textOrder;
                         }
                     }
                 }
