@@ -23,8 +23,9 @@ using File = Torrilix.Utilities.VCS.SCE.ProcessFlow.File;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The links tab: 001's files table in the header dialog, with the stand-in server hosted in
-    /// the test on a free port and both WCF clients (the plug-in's and 001's) pointed at it.
+    /// The links tab: RalveVio.ProcessFlow.UI's files table in the header dialog, with the stand-in
+    /// server hosted in the test on a free port and both WCF clients (the plug-in's and
+    /// RalveVio.ProcessFlow.UI's) pointed at it.
     /// </summary>
     public class LinksTests : IDisposable
     {
@@ -153,7 +154,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The name of the 001 file icon with the same pixels.
+        /// The name of the RalveVio.ProcessFlow.UI file icon with the same pixels.
         /// </summary>
         private static string IconName(Bitmap icon)
         {
@@ -302,7 +303,7 @@ namespace Enterprise.Tests
         public void AFilesTableClientWhoseChannelWasAbortedIsReplacedByAnOpenedOneOnTheNextAccess()
         {
             server = new TestServer(folder);
-            // the replacement client reads 001's endpoint file, pointed here at this test's server
+            // the replacement client reads RalveVio.ProcessFlow.UI's endpoint file, pointed here at this test's server
             string config = Helper.AssemblyFolder + Helper.AssemblyName + ".dll.config";
             string original = System.IO.File.ReadAllText(config);
             System.IO.File.Copy(Path.Combine(folder, "dorviMex.dll.config"), config, true);

@@ -13,7 +13,7 @@ using static Enterprise.Tests.FormAccess;
 
 namespace Enterprise.Tests
 {
-    /// <summary>004's grid helpers, run through the Xceed grid stand-in (stubs/Xceed).</summary>
+    /// <summary>Torrilix.Utilities.XceedComponents' grid helpers, run through the Xceed grid stand-in (stubs/Xceed).</summary>
     public class XceedTests
     {
         public class Item

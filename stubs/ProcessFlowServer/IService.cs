@@ -43,7 +43,8 @@ namespace ProcessFlowServer
         BindingList<File> GetFilesByTransactionId(int TransactionId, FileAssignmentTransactionMetaGetData meta);
 
         /// <summary>
-        /// The files with the given ids (001 sends int[], 002 BindingList&lt;int&gt;: both are ArrayOfint).
+        /// The files with the given ids (RalveVio.ProcessFlow.UI sends int[], dorviMex
+        /// BindingList&lt;int&gt;: both are ArrayOfint).
         /// </summary>
         [OperationContract]
         BindingList<File> GetFilesByIds(int[] FileIds, FileMetaGetData meta);
