@@ -5,7 +5,6 @@ namespace dorviMex.GUI.Controls
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using dorviMex.GUI.Forms;
     using dorviMex.Languages;
     using dorviMex.Libraries;
     using Torrilix.Utilities.VCS.SCE;
@@ -38,7 +37,6 @@ namespace dorviMex.GUI.Controls
 
         private void btnCreate_Click(object sender, EventArgs e)
         {
-            MainHeader mainHeader = this.AddressControl.ParentAddressTabPage.MainForm;
             // A template only counts when a type is also chosen; a template alone falls through to
             // the validation message.
             if ((this.cbTemplateContact.SelectedItem is KeyValueItem) && (this.cbContactType.SelectedItem is KeyValueItem))
@@ -58,9 +56,9 @@ namespace dorviMex.GUI.Controls
             else if (this.cbContactType.SelectedItem is KeyValueItem)
             {
                 // The contact returned by AddContact is the one marked New and shown.
-                sceContact contact2 = this.Address.AddContact(new sceContact((sceContactTypes)((KeyValueItem)this.cbContactType.SelectedItem).ValueObject));
-                contact2.Context.State = sceObjectStates.New;
-                this.AddressControl.AddContact(contact2, true);
+                sceContact contact = this.Address.AddContact(new sceContact((sceContactTypes)((KeyValueItem)this.cbContactType.SelectedItem).ValueObject));
+                contact.Context.State = sceObjectStates.New;
+                this.AddressControl.AddContact(contact, true);
                 this.AddressControl.AddNewContactTab();
                 this.AddressControl.RefreshContactTabs();
             }
@@ -142,21 +140,21 @@ namespace dorviMex.GUI.Controls
             // twice. The type just added then drops out of the type list.
             this.cbContactType.Items.Clear();
             this.cbTemplateContact.Items.Clear();
-            List<sceContactTypes> list = new List<sceContactTypes>();
+            List<sceContactTypes> existingTypes = new List<sceContactTypes>();
             foreach (sceContact contact in this.Address.Contacts)
             {
-                list.Add(contact.Type);
+                existingTypes.Add(contact.Type);
                 this.cbTemplateContact.Items.Add(new KeyValueItem(Data.ContactTypes[contact.Type], contact));
             }
-            foreach (string str in Enum.GetNames(typeof(sceContactTypes)))
+            foreach (string name in Enum.GetNames(typeof(sceContactTypes)))
             {
                 // "None" is never offered as a type.
-                if (!str.Equals("None"))
+                if (!name.Equals("None"))
                 {
-                    sceContactTypes item = (sceContactTypes)Enum.Parse(typeof(sceContactTypes), str);
-                    if (!list.Contains(item))
+                    sceContactTypes type = (sceContactTypes)Enum.Parse(typeof(sceContactTypes), name);
+                    if (!existingTypes.Contains(type))
                     {
-                        this.cbContactType.Items.Add(new KeyValueItem(Data.ContactTypes[item], item));
+                        this.cbContactType.Items.Add(new KeyValueItem(Data.ContactTypes[type], type));
                     }
                 }
             }

@@ -43,30 +43,30 @@ namespace dorviMex.GUI.Controls
             // the validation message.
             if ((this.cbTemplateAddress.SelectedItem is KeyValueItem) && (this.cbAddressType.SelectedItem is KeyValueItem))
             {
-                sceAddress item = ((sceAddress)((KeyValueItem)this.cbTemplateAddress.SelectedItem).ValueObject).Clone();
-                item.Type = (sceAddressTypes)((KeyValueItem)this.cbAddressType.SelectedItem).ValueObject;
-                item.Context.State = sceObjectStates.New;
+                sceAddress address = ((sceAddress)((KeyValueItem)this.cbTemplateAddress.SelectedItem).ValueObject).Clone();
+                address.Type = (sceAddressTypes)((KeyValueItem)this.cbAddressType.SelectedItem).ValueObject;
+                address.Context.State = sceObjectStates.New;
                 // The copied contacts are marked New as well, so they are handled as new along
                 // with the copied address rather than as the template's own contacts.
-                foreach (sceContact contact2 in item.Contacts)
+                foreach (sceContact contact in address.Contacts)
                 {
-                    contact2.Context.State = sceObjectStates.New;
+                    contact.Context.State = sceObjectStates.New;
                 }
                 // The address goes into the header data first; then the main form adds its tab and
                 // rebuilds the tab list.
-                this.Head.AddressData.AddAddress(item);
-                this.frmMain.AddAddress(item, true);
+                this.Head.AddressData.AddAddress(address);
+                this.frmMain.AddAddress(address, true);
                 this.frmMain.AddNewAddressTab();
                 this.frmMain.RefreshAddressTabs();
             }
             else if (this.cbAddressType.SelectedItem is KeyValueItem)
             {
-                sceAddress address2 = new sceAddress((sceAddressTypes)((KeyValueItem)this.cbAddressType.SelectedItem).ValueObject);
+                sceAddress address = new sceAddress((sceAddressTypes)((KeyValueItem)this.cbAddressType.SelectedItem).ValueObject);
                 // Only blank addresses get Source set here; a clone keeps whatever Clone gives it.
-                address2.Source = "User";
-                address2.Context.State = sceObjectStates.New;
-                this.Head.AddressData.AddAddress(address2);
-                this.frmMain.AddAddress(address2, true);
+                address.Source = "User";
+                address.Context.State = sceObjectStates.New;
+                this.Head.AddressData.AddAddress(address);
+                this.frmMain.AddAddress(address, true);
                 this.frmMain.AddNewAddressTab();
                 this.frmMain.RefreshAddressTabs();
             }
@@ -152,21 +152,21 @@ namespace dorviMex.GUI.Controls
             // available as a template.
             this.cbAddressType.Items.Clear();
             this.cbTemplateAddress.Items.Clear();
-            List<sceAddressTypes> list = new List<sceAddressTypes>();
+            List<sceAddressTypes> existingTypes = new List<sceAddressTypes>();
             foreach (sceAddress address in this.Head.AddressData.Addresses)
             {
-                list.Add(address.Type);
+                existingTypes.Add(address.Type);
                 this.cbTemplateAddress.Items.Add(new KeyValueItem(Data.AddressTypes[address.Type], address));
             }
-            foreach (string str in Enum.GetNames(typeof(sceAddressTypes)))
+            foreach (string name in Enum.GetNames(typeof(sceAddressTypes)))
             {
                 // "None" is never offered as a type.
-                if (!str.Equals("None"))
+                if (!name.Equals("None"))
                 {
-                    sceAddressTypes item = (sceAddressTypes)Enum.Parse(typeof(sceAddressTypes), str);
-                    if (!list.Contains(item))
+                    sceAddressTypes type = (sceAddressTypes)Enum.Parse(typeof(sceAddressTypes), name);
+                    if (!existingTypes.Contains(type))
                     {
-                        this.cbAddressType.Items.Add(new KeyValueItem(Data.AddressTypes[item], item));
+                        this.cbAddressType.Items.Add(new KeyValueItem(Data.AddressTypes[type], type));
                     }
                 }
             }

@@ -201,10 +201,10 @@ namespace dorviMex.GUI.Controls
                 // that has no row yet; the rows of an earlier load are kept. For example, with
                 // two new vendors, rows 2 to 9 become rows 4 to 11, and the vendor rows take rows
                 // 2 and 3.
-                var moveCnew = Controls.Where(s => s.RowIndex >= actRow);
+                var controlsToMove = Controls.Where(s => s.RowIndex >= actRow);
                 int NewVendorCommCount = VendorComms.Count(v => !Controls.Any(c => c.Control is TextBox && v.Vendor.Equals(c.Control.Tag)));
 
-                foreach (TableLayoutControl c in moveCnew)
+                foreach (TableLayoutControl c in controlsToMove)
                 {
                     c.RowIndex = c.RowIndex + NewVendorCommCount;
                 }

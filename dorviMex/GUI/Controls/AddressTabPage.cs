@@ -47,15 +47,15 @@ namespace dorviMex.GUI.Controls
             this.Text = dorviMex.Libraries.Data.AddressTypes[Address.Type];
 
             // The control gets this page so it can reach MainForm through ParentAddressTabPage.
-            AddressControl tabControl = new AddressControl(Address, this);
-            tabControl.Dock = DockStyle.Fill;
-            tabControl.AutoSize = true;
-            tabControl.AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            tabControl.TabStop = true;
-            this.Controls.Add(tabControl);
+            AddressControl addressControl = new AddressControl(Address, this);
+            addressControl.Dock = DockStyle.Fill;
+            addressControl.AutoSize = true;
+            addressControl.AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            addressControl.TabStop = true;
+            this.Controls.Add(addressControl);
 
             // Kept so callers reach the control without searching Controls.
-            this._AddressControl = tabControl;
+            this._AddressControl = addressControl;
         }
     }
 }

@@ -26,9 +26,9 @@ namespace dorviMex.GUI.Controls
                 // These two columns are filled for each row by gridHistory_AddingDataRow, so they
                 // must exist before DataSource is set. The creation time stays a DateTime, so the
                 // sort below orders by time, not by its text.
-                Column columnDate = new Column("NewArea", typeof(string));
+                Column columnArea = new Column("NewArea", typeof(string));
                 Column columnCreated = new Column("DateTimeCreated", typeof(DateTime));
-                gridHistory.Columns.Add(columnDate);
+                gridHistory.Columns.Add(columnArea);
                 gridHistory.Columns.Add(columnCreated);
 
                 // Subscribed before DataSource is assigned, so every row built from objectList
@@ -142,7 +142,7 @@ namespace dorviMex.GUI.Controls
                 if ((commentCell.Value != null && !commentCell.Value.Equals(e.NewValue)) ||
                     (commentCell.Value == null && e.NewValue!=null))
                 {
-                    DataRow curRow = (DataRow)((DataCell)sender).ParentRow;
+                    DataRow curRow = (DataRow)commentCell.ParentRow;
                     if (curRow.SourceObject is sceHistoryEntry)
                     {
                         sceHistoryEntry hisEntry = (sceHistoryEntry)curRow.SourceObject;
