@@ -123,14 +123,12 @@ namespace dorviMex /// OBK - OLE object for SCE
         {
             get
             {
-                var projectObj = _ApplicationSCE.ProjectManager;
-                var projectManager = (_ProjectManager)projectObj;
+                var projectManager = (_ProjectManager)_ApplicationSCE.ProjectManager;
                 return projectManager.CurrentProject.ProjectSettings.ExternalReferenceText;
             }
             set
             {
-                var projectObj = _ApplicationSCE.ProjectManager;
-                var projectManager = (_ProjectManager)projectObj;
+                var projectManager = (_ProjectManager)_ApplicationSCE.ProjectManager;
                 projectManager.CurrentProject.ProjectSettings.ExternalReferenceText = value;
             }
         }
@@ -493,9 +491,9 @@ namespace dorviMex /// OBK - OLE object for SCE
 
             // search for deleted phases
             foreach (int deletedPhaseId in (
-                from item1 in CurrentDocument.PhaseIds
-                where !(from s in sceDocument.Head.PhasesData.Phases select s.ProcessFlowID).Any(item2 => item2 == item1)
-                select item1
+                from phaseId in CurrentDocument.PhaseIds
+                where !(from s in sceDocument.Head.PhasesData.Phases select s.ProcessFlowID).Any(id => id == phaseId)
+                select phaseId
                 ))
             {
                 scePhase sceDeletedPhase = new scePhase();
@@ -635,9 +633,9 @@ namespace dorviMex /// OBK - OLE object for SCE
 
             // search for deleted addresses
             foreach (int deletedAddressId in (
-                from item1 in CurrentDocument.AddressIds
-                where !(from s in sceDocument.Head.AddressData.Addresses select s.ProcessFlowID).Any(item2 => item2 == item1)
-                select item1
+                from addressId in CurrentDocument.AddressIds
+                where !(from s in sceDocument.Head.AddressData.Addresses select s.ProcessFlowID).Any(id => id == addressId)
+                select addressId
                 ))
             {
                 sceAddress sceDeletedAddress = new sceAddress();
@@ -795,7 +793,7 @@ namespace dorviMex /// OBK - OLE object for SCE
         {
             get
             {
-                return Assembly.GetExecutingAssembly().GetName().Name.ToString();
+                return Assembly.GetExecutingAssembly().GetName().Name;
             }
         }
 

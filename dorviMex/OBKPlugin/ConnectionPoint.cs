@@ -26,26 +26,26 @@ namespace OBKPlugin
 
         public void Advise(object pUnkSink, out int pdwCookie)
         {
-            CONNECTDATA nnectdata;
-            nnectdata.dwCookie = this.mNextCookie;
-            nnectdata.pUnk = pUnkSink;
+            CONNECTDATA connectData;
+            connectData.dwCookie = this.mNextCookie;
+            connectData.pUnk = pUnkSink;
             this.mNextCookie++;
-            this.mConnections.Add(nnectdata.dwCookie, nnectdata);
-            pdwCookie = nnectdata.dwCookie;
+            this.mConnections.Add(connectData.dwCookie, connectData);
+            pdwCookie = connectData.dwCookie;
         }
 
         public void EnumConnections(out IEnumConnections ppEnum)
         {
-            CONNECTDATA[] connl;
+            CONNECTDATA[] connDataList;
             lock (this.mConnections)
             {
                 // Copies the sinks under the lock, so later Advise or Unadvise calls do not affect
                 // an enumeration in progress. The order follows the Hashtable, not the order of
                 // advising.
-                connl = (CONNECTDATA[])Array.CreateInstance(typeof(CONNECTDATA), this.mConnections.Values.Count);
-                this.mConnections.Values.CopyTo(connl, 0);
+                connDataList = new CONNECTDATA[this.mConnections.Values.Count];
+                this.mConnections.Values.CopyTo(connDataList, 0);
             }
-            ppEnum = new ConnectionPoint.EnumConnectionsClass(connl);
+            ppEnum = new ConnectionPoint.EnumConnectionsClass(connDataList);
         }
 
         public void GetConnectionInterface(out Guid pIID)
@@ -61,9 +61,9 @@ namespace OBKPlugin
         public void Unadvise(int dwCookie)
         {
             // An unknown cookie throws here, before anything is removed or released.
-            CONNECTDATA nnectdata = (CONNECTDATA)this.mConnections[dwCookie];
+            CONNECTDATA connectData = (CONNECTDATA)this.mConnections[dwCookie];
             this.mConnections.Remove(dwCookie);
-            Marshal.ReleaseComObject(nnectdata.pUnk);
+            Marshal.ReleaseComObject(connectData.pUnk);
         }
 
         public ConnectionPointContainer _ConnectionPointContainer

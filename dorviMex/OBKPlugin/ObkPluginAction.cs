@@ -12,7 +12,7 @@ namespace OBKPlugin
     /// </summary>
     public abstract class ObkPluginAction : ConnectionPointContainer, IAction
     {
-        private ConnectionPoint mConnectionPointIActions;
+        private ConnectionPoint mConnectionPointIActionEvents;
         private bool mEnabled;
         private bool mOn;
         private bool mVisible;
@@ -25,9 +25,9 @@ namespace OBKPlugin
             // The IID is the IActionEvents GUID, so a host calling FindConnectionPoint with that
             // interface gets this point.
             Guid pIID = typeof(IActionEvents).GUID;
-            this.mConnectionPointIActions = new ConnectionPoint(pIID);
-            this.mConnectionPointIActions._ConnectionPointContainer = this;
-            this.addConnectionPoint(pIID, this.mConnectionPointIActions);
+            this.mConnectionPointIActionEvents = new ConnectionPoint(pIID);
+            this.mConnectionPointIActionEvents._ConnectionPointContainer = this;
+            this.addConnectionPoint(pIID, this.mConnectionPointIActionEvents);
         }
 
         public abstract void Activated();
@@ -38,7 +38,7 @@ namespace OBKPlugin
         public void firePropertyChanged(ActionProp pProp, object pOldValue, object pNewValue)
         {
             IEnumConnections connections;
-            this.mConnectionPointIActions.EnumConnections(out connections);
+            this.mConnectionPointIActionEvents.EnumConnections(out connections);
             connections.Reset();
             CONNECTDATA[] rgelt = new CONNECTDATA[1];
             while (connections.Next(1, rgelt, IntPtr.Zero) == 0)
