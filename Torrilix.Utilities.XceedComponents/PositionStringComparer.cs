@@ -95,7 +95,7 @@ namespace Torrilix.Utilities.XceedComponents
                 {
                     try
                     {
-                        int val1 = int.Parse(groups2[count]);
+                        int val2 = int.Parse(groups2[count]);
                         return -1;
                     }
                     catch (Exception)
@@ -107,7 +107,7 @@ namespace Torrilix.Utilities.XceedComponents
                 {
                     try
                     {
-                        int val2 = int.Parse(groups1[count]);
+                        int val1 = int.Parse(groups1[count]);
                         return 1;
                     }
                     catch (Exception)

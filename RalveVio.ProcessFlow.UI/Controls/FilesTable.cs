@@ -167,8 +167,7 @@ namespace RalveVio.ProcessFlow.UI.Controls
                         col.VisibleIndex = 1;
                         col.ReadOnly = true;
                         // The icon column gets a fixed width of 20. Only Filename passes a third
-                        // argument, which appears to make it the column that takes up the
-                        // remaining width.
+                        // argument, which makes it the column that takes up the remaining width.
                         lstAutoSize.Add(new XceedAutoSize(col.FieldName, 20));
                         break;
                     case "Filename":
@@ -320,8 +319,8 @@ namespace RalveVio.ProcessFlow.UI.Controls
                     {
                         // The server call takes an array of ids. The list holds only this one id,
                         // and the result is filtered for it again below.
-                        BindingList<int> iFileId = new BindingList<int>();
-                        iFileId.Add(soFile.FileId);
+                        BindingList<int> lstFileIds = new BindingList<int>();
+                        lstFileIds.Add(soFile.FileId);
 
                         //Call Server
                         var metaData = new FileMetaGetData();
@@ -329,13 +328,13 @@ namespace RalveVio.ProcessFlow.UI.Controls
                         // could be written.
                         metaData.IncludeContent = true;
 
-                        BindingList<File> lstFiles = Helper.ProcessFlowServer.GetFilesByIds(iFileId.ToArray(), metaData);
+                        BindingList<File> lstFiles = Helper.ProcessFlowServer.GetFilesByIds(lstFileIds.ToArray(), metaData);
                         // FirstOrDefault gives null when the server returns no matching file. The
                         // next line then throws, and the catch below reports the error.
-                        File currenFile = lstFiles.Where(s => s.FileId == soFile.FileId).FirstOrDefault();
+                        File currentFile = lstFiles.Where(s => s.FileId == soFile.FileId).FirstOrDefault();
 
                         //The content retrieved from the server is assigned to the source object
-                        soFile.Content = currenFile.Content;
+                        soFile.Content = currentFile.Content;
 
                         //Write file
                         System.IO.File.WriteAllBytes(strFilenamePath, soFile.Content);
@@ -486,9 +485,9 @@ namespace RalveVio.ProcessFlow.UI.Controls
 
                 // Files added locally carry their bytes, so the size shown is the content length.
                 // Files loaded from the server without content use the bound Size field instead.
-                // The Int32 cast limits both to sizes under 2 GB.
+                // Both sizes are Int32, which limits them to under 2 GB.
                 if (soFile.Content != null)
-                    e.DataRow.Cells["SizeString"].Value = Helper.GetFileSize((Int32)soFile.Content.Length);
+                    e.DataRow.Cells["SizeString"].Value = Helper.GetFileSize(soFile.Content.Length);
                 else
                     e.DataRow.Cells["SizeString"].Value = Helper.GetFileSize((Int32)e.DataRow.Cells["Size"].Value);
             }

@@ -23,8 +23,8 @@ namespace RalveVio.ProcessFlow.UI.Libs
         /// </summary>
         protected override IService CreateChannel()
         {
-            CustomChannelFactory<IService> _cf = new CustomChannelFactory<IService>("*", configurationFilePath);
-            return _cf.CreateChannel();
+            CustomChannelFactory<IService> factory = new CustomChannelFactory<IService>("*", configurationFilePath);
+            return factory.CreateChannel();
         }
     }
 }

@@ -73,8 +73,8 @@ namespace RalveVio.ProcessFlow.UI.Libs
                 if (_ProcessFlowServer == null) 
                 {
                     // The configuration is read from the file named after this assembly in its
-                    // folder, e.g. "C:\App\Libs.dll.config", not from the application's own
-                    // config.
+                    // folder, e.g. "C:\App\RalveVio.ProcessFlow.UI.dll.config", not from the
+                    // application's own config.
                     _ProcessFlowServer = new CustomProcessFlowClient(Helper.AssemblyFolder + Helper.AssemblyName + ".dll.config");
                     _ProcessFlowServer.ChannelFactory.Faulted += new EventHandler(ChannelFactory_Faulted);
                 }
