@@ -244,7 +244,7 @@ namespace Enterprise.Tests
                 .Replace("<ExternalReferenceNumber>1<", "<ExternalReferenceNumber>" + documentId + "<"));
             SceApplication application = new SceApplication();
             new Plugin().Initialize(application);
-            ((SceProjectManager)application.ProjectManager).Open(file);
+            application.ProjectManager.Open(file);
 
             ColleagueProcessFlowClient processFlowClient = new ColleagueProcessFlowClient(Mediator.Instance);
             Mediator.Instance.ColleagueProcessFlowClient = processFlowClient;

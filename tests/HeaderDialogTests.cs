@@ -105,8 +105,8 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The edits of the walk-through: name, valid-until, a phase "Phase 2" with 3
-        /// workstations typed into the insertion row, and a German text for the first text row.
+        /// The edits a user makes: name, valid-until, a phase "Phase 2" with 3 workstations typed
+        /// into the insertion row, and a German text for the first text row.
         /// </summary>
         private static void EditAsAUser(MainHeader form)
         {

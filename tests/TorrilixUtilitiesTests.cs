@@ -94,7 +94,7 @@ namespace Enterprise.Tests
             Assert.Same(document, document.Workflow.Documents.Single());
             Assert.Same(document, ((FileDocument)document.Files[0]).Document);
             Assert.Same(document, document.Assignments[0].Document);
-            AssignmentTransaction transaction = ((Assignment)document.Assignments[0].Assignment).Transaction;
+            AssignmentTransaction transaction = document.Assignments[0].Assignment.Transaction;
             Assert.Same(transaction, ((FileAssignmentTransaction)transaction.Files[0]).Transaction);
             Assert.Same(document.Flags[0], document.Flags[0].Rules[0].Flag);
             Assert.Same(document, document.Phases[0].ProcessFlowDocument);

@@ -227,7 +227,7 @@ namespace Enterprise.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projects", "Local.xml"), file);
             SceApplication application = new SceApplication();
             new dorviMex.Plugin().Initialize(application);
-            ((SceProjectManager)application.ProjectManager).Open(file);
+            application.ProjectManager.Open(file);
             sceDocument document = sceStructure.Read(application);
             fill(document.Head);
             sceStructure.Write(document, application);

@@ -186,7 +186,7 @@ namespace Xceed.Grid
         {
             get
             {
-                DataRow template = ((DataRow)ParentRow).TemplateRow as DataRow;
+                DataRow template = ParentRow.TemplateRow as DataRow;
                 return template != null ? template.GetCell(ParentColumn) : null;
             }
         }

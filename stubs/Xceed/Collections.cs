@@ -249,7 +249,6 @@ namespace Xceed.Grid.Collections
             get { return rows; }
         }
 
-        /// <summary>Replaces the content; true when it changed.</summary>
         /// <summary>Replaces the content; true when the set of rows changed (not only their order).</summary>
         internal bool Replace(IEnumerable<Row> newRows)
         {

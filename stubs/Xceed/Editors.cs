@@ -192,11 +192,11 @@ namespace Xceed.Grid
 
         List<ComboItem> ReadItems()
         {
-            List<ComboItem> items = new List<ComboItem>();
+            List<ComboItem> result = new List<ComboItem>();
             IList list = GridControl.ResolveList(DataSource);
             if (list == null)
             {
-                return items;
+                return result;
             }
             foreach (object item in list)
             {
@@ -223,9 +223,9 @@ namespace Xceed.Grid
                         return property == null ? m.Value : Convert.ToString(property.GetValue(item));
                     });
                 }
-                items.Add(new ComboItem(value, text));
+                result.Add(new ComboItem(value, text));
             }
-            return items;
+            return result;
         }
     }
 }

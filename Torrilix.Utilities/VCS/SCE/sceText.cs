@@ -22,9 +22,6 @@ namespace Torrilix.Utilities.VCS.SCE
             Texts = texts;
         }
 
-        /// <summary>
-        /// Appends a new, empty text and returns it.
-        /// </summary>
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
@@ -34,6 +31,9 @@ namespace Torrilix.Utilities.VCS.SCE
             }
         }
 
+        /// <summary>
+        /// Appends a new, empty text and returns it.
+        /// </summary>
         public sceText AddText()
         {
             if (Texts == null)
