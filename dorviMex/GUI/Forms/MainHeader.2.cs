@@ -200,7 +200,7 @@ namespace dorviMex.GUI.Forms
                         // Files present on the document but missing from the control's list count
                         // as removed; they are marked deleted and appended to this copy, not the
                         // control's list, so the service still receives them with that state.
-                        var deletedFiles = Plugin.CurrentDocument.Files.Where(item1 => !myActualFiles.Any(item2 => item2.FileId == item1.FileId));
+                        var deletedFiles = Plugin.CurrentDocument.Files.Where(documentFile => !myActualFiles.Any(actualFile => actualFile.FileId == documentFile.FileId));
 
                         foreach (var deletedFile in deletedFiles)
                         {
@@ -303,7 +303,7 @@ namespace dorviMex.GUI.Forms
                                 {
                                     rule.Context.State = ObjectStates.objDeleted;
 
-                                    AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagRule", sceHistoryAction.sceHistoryDeleted, Helper.GetEnumTranslation((DocumentFlagRuleFields)rule.Field) + "=" + rule.FilterCondition, null, "FlagRule");
+                                    AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagRule", sceHistoryAction.sceHistoryDeleted, Helper.GetEnumTranslation(rule.Field) + "=" + rule.FilterCondition, null, "FlagRule");
                                 }
                             }
                             else
@@ -328,7 +328,7 @@ namespace dorviMex.GUI.Forms
                                         bAddToDelete = true;
                                         bUpdateFlags = true;
 
-                                        AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagRule", sceHistoryAction.sceHistoryDeleted, Helper.GetEnumTranslation((DocumentFlagRuleFields)r.Field) + "=" + r.FilterCondition, null, "FlagRule");
+                                        AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagRule", sceHistoryAction.sceHistoryDeleted, Helper.GetEnumTranslation(r.Field) + "=" + r.FilterCondition, null, "FlagRule");
                                     }
 
                                     // Add the updated flag (note: the flag states are not equal)
@@ -362,7 +362,7 @@ namespace dorviMex.GUI.Forms
                                 {
                                     rule.Context.State = ObjectStates.objAdded;
 
-                                    AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagRule", sceHistoryAction.sceHistoryAdded, null, Helper.GetEnumTranslation((DocumentFlagRuleFields)rule.Field) + "=" + rule.FilterCondition, "FlagRule");
+                                    AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagRule", sceHistoryAction.sceHistoryAdded, null, Helper.GetEnumTranslation(rule.Field) + "=" + rule.FilterCondition, "FlagRule");
                                 }
                             }
                             else
@@ -404,7 +404,7 @@ namespace dorviMex.GUI.Forms
 
                                     if (backupRule == null)
                                     {
-                                        AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagRule", sceHistoryAction.sceHistoryAdded, null, Helper.GetEnumTranslation((DocumentFlagRuleFields)actualRule.Field) + "=" + actualRule.FilterCondition, "FlagRule");
+                                        AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "FlagRule", sceHistoryAction.sceHistoryAdded, null, Helper.GetEnumTranslation(actualRule.Field) + "=" + actualRule.FilterCondition, "FlagRule");
 
                                         actualRule.Context.State = ObjectStates.objAdded;
 
@@ -418,7 +418,7 @@ namespace dorviMex.GUI.Forms
                                         // Rule exists => changed?
                                         if (actualRule.Field != backupRule.Field)
                                         {
-                                            AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "RuleField", sceHistoryAction.sceHistoryChanged, Helper.GetEnumTranslation((DocumentFlagRuleFields)backupRule.Field), Helper.GetEnumTranslation((DocumentFlagRuleFields)actualRule.Field), "ColumnField");
+                                            AddHistoryEntry(sceHistoryArea.sceHistoryAutoFlags, "RuleField", sceHistoryAction.sceHistoryChanged, Helper.GetEnumTranslation(backupRule.Field), Helper.GetEnumTranslation(actualRule.Field), "ColumnField");
 
                                             actualRule.Context.State = ObjectStates.objUpdated;
 

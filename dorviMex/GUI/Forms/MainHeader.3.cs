@@ -96,7 +96,7 @@ namespace dorviMex.GUI.Forms
             // Every child is first tried as an article and then recursed into when it is a basket.
             // Children that are not articles are skipped by the empty catch, and children that are
             // not baskets are not recursed into.
-            foreach (object itm in (object[])(object)BasketViewItm.Children)
+            foreach (object itm in (object[])BasketViewItm.Children)
             {
                 try
                 {
@@ -261,7 +261,7 @@ namespace dorviMex.GUI.Forms
 
         public void AddHistoryEntryControl(sceHistoryArea Area, string Element, sceHistoryAction Action, object OldValue, object NewValue, Control Control)
         {
-            AddHistoryEntry(Area, Element, Action, OldValue, NewValue, Control.GetType().Name.ToString(), Control.Name);
+            AddHistoryEntry(Area, Element, Action, OldValue, NewValue, Control.GetType().Name, Control.Name);
         }
 
         public void AddHistoryEntry(sceHistoryArea Area, string TargetElementString, sceHistoryAction Action, object OldValue, object NewValue, string TargetElementType, string TargetElementIdentifier = null)
@@ -361,7 +361,7 @@ namespace dorviMex.GUI.Forms
             this.gridFlagDetailRules.AddingDataRow -= new AddingDataRowEventHandler(gridFlagDetailRules_AddingDataRow);
             this.gridFlagDetailRules.AddingDataRow += new AddingDataRowEventHandler(gridFlagDetailRules_AddingDataRow);
 
-            this.lstColSizesFiles = new List<XceedAutoSize>();
+            this.lstColSizesFlagRules = new List<XceedAutoSize>();
 
             foreach (Column oCol in this.gridFlagDetailRules.Columns)
             {
@@ -373,13 +373,13 @@ namespace dorviMex.GUI.Forms
                         oCol.ReadOnly = true;
                         // ColumnName gets a fixed width of 100. FilterCondition below gets weight
                         // 1.0, so it takes the remaining width.
-                        this.lstColSizesFiles.Add(new XceedAutoSize(oCol.FieldName, 100, 0.0d));
+                        this.lstColSizesFlagRules.Add(new XceedAutoSize(oCol.FieldName, 100, 0.0d));
                         break;
                     case ("FilterCondition"):
                         oCol.Title = Language.PositionFlagColCondition + ":";
                         oCol.VisibleIndex = 1;
                         oCol.ReadOnly = true;
-                        this.lstColSizesFiles.Add(new XceedAutoSize(oCol.FieldName, 0, 1.0d));
+                        this.lstColSizesFlagRules.Add(new XceedAutoSize(oCol.FieldName, 0, 1.0d));
                         break;
                     default:
                         oCol.Visible = false;
@@ -390,7 +390,7 @@ namespace dorviMex.GUI.Forms
             XceedExtensions.RestoreGridDefaultBehavior(this.gridFlagDetailRules);
             this.gridFlagDetailRules.EndInit();
 
-            XceedExtensions.AutoSize(this.gridFlagDetailRules, this.lstColSizesFiles);
+            XceedExtensions.AutoSize(this.gridFlagDetailRules, this.lstColSizesFlagRules);
 
         }
 

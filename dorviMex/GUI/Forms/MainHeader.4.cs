@@ -54,28 +54,28 @@ namespace dorviMex.GUI.Forms
 
                 if (firstDocumentAssignment != null)
                 {
-                    if (((Assignment)firstDocumentAssignment.Assignment).TargetUser != null)
+                    if (firstDocumentAssignment.Assignment.TargetUser != null)
                     {
-                        lblTargetValue.Text = ((Assignment)firstDocumentAssignment.Assignment).TargetGroup.Name + " (" + ((Assignment)firstDocumentAssignment.Assignment).TargetUser.Displayname + ")";
+                        lblTargetValue.Text = firstDocumentAssignment.Assignment.TargetGroup.Name + " (" + firstDocumentAssignment.Assignment.TargetUser.Displayname + ")";
                     }
                     else
                     {
-                        lblTargetValue.Text = ((Assignment)firstDocumentAssignment.Assignment).TargetGroup.Name;
+                        lblTargetValue.Text = firstDocumentAssignment.Assignment.TargetGroup.Name;
 
                     }
 
-                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.DateApproved != null)
+                    if (firstDocumentAssignment.Assignment.Transaction.DateApproved != null)
                     {
-                        lblApprovedOnValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.DateApproved.ToString();
+                        lblApprovedOnValue.Text = firstDocumentAssignment.Assignment.Transaction.DateApproved.ToString();
                     }
                     else
                     {
                         lblApprovedOnValue.Text = Languages.Language.NoDate;
                     }
 
-                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.DateDeadline != null)
+                    if (firstDocumentAssignment.Assignment.Transaction.DateDeadline != null)
                     {
-                        lblDeadlineDateValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.DateDeadline.ToString();
+                        lblDeadlineDateValue.Text = firstDocumentAssignment.Assignment.Transaction.DateDeadline.ToString();
                     }
                     else
                     {
@@ -84,29 +84,29 @@ namespace dorviMex.GUI.Forms
 
                     // When no user object is attached, the plain requesting username string is shown
                     // instead.
-                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.UserRequested != null)
+                    if (firstDocumentAssignment.Assignment.Transaction.UserRequested != null)
                     {
-                        lblRequestingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UserRequested.Displayname;
+                        lblRequestingUserValue.Text = firstDocumentAssignment.Assignment.Transaction.UserRequested.Displayname;
                     }
                     else
                     {
-                        lblRequestingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UsernameRequested;
+                        lblRequestingUserValue.Text = firstDocumentAssignment.Assignment.Transaction.UsernameRequested;
                     }
 
                     // The same fallback applies to the approving user.
-                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.UserApproving != null)
+                    if (firstDocumentAssignment.Assignment.Transaction.UserApproving != null)
                     {
-                        lblApprovingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UserApproving.Displayname;
+                        lblApprovingUserValue.Text = firstDocumentAssignment.Assignment.Transaction.UserApproving.Displayname;
                     }
                     else
                     {
-                        lblApprovingUserValue.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.UsernameApproving;
+                        lblApprovingUserValue.Text = firstDocumentAssignment.Assignment.Transaction.UsernameApproving;
                     }
 
 
-                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.Classifications != null)
+                    if (firstDocumentAssignment.Assignment.Transaction.Classifications != null)
                     {
-                        var classifications = ((Assignment)firstDocumentAssignment.Assignment).Transaction.Classifications;
+                        var classifications = firstDocumentAssignment.Assignment.Transaction.Classifications;
                         for (int i = 0; i < classifications.Count; i++)
                         {
                             // Each classification is listed as "- " followed by its enum member name.
@@ -114,20 +114,20 @@ namespace dorviMex.GUI.Forms
                         }
                     }
 
-                    ((Assignment)firstDocumentAssignment.Assignment).Transaction.Files = Plugin.ProcessFlowServer.GetFilesByTransactionId(((Assignment)firstDocumentAssignment.Assignment).Transaction.TransactionId, new FileAssignmentTransactionMetaGetData());
+                    firstDocumentAssignment.Assignment.Transaction.Files = Plugin.ProcessFlowServer.GetFilesByTransactionId(firstDocumentAssignment.Assignment.Transaction.TransactionId, new FileAssignmentTransactionMetaGetData());
                     // The group box is cleared first so a files table never stacks on top of an older
                     // one. A table is added only when the transaction has at least one file.
                     gbFiles.Controls.Clear();
-                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.Files.Count > 0)
+                    if (firstDocumentAssignment.Assignment.Transaction.Files.Count > 0)
                     {
-                        gbFiles.Controls.Add(new RalveVio.ProcessFlow.UI.Controls.FilesTable(((Assignment)firstDocumentAssignment.Assignment).Transaction.Files));
+                        gbFiles.Controls.Add(new RalveVio.ProcessFlow.UI.Controls.FilesTable(firstDocumentAssignment.Assignment.Transaction.Files));
                         // The table is the only child, so index 0 is the table just added.
                         gbFiles.Controls[0].Dock = DockStyle.Fill;
                     }
 
-                    if (((Assignment)firstDocumentAssignment.Assignment).Transaction.MessageTarget != null)
+                    if (firstDocumentAssignment.Assignment.Transaction.MessageTarget != null)
                     {
-                        tbMessage.Text = ((Assignment)firstDocumentAssignment.Assignment).Transaction.MessageTarget.ToString ();
+                        tbMessage.Text = firstDocumentAssignment.Assignment.Transaction.MessageTarget;
                     }
                 }
 
@@ -136,7 +136,7 @@ namespace dorviMex.GUI.Forms
                 gridAdmins.BeginInit();
                 // Only accepted transactions count. Each grid gets the assignments of one right:
                 // Admin here, Editor and Viewer below.
-                gridAdmins.DataSource = Plugin.CurrentDocument.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == AssignmentTransactionStatuses.Accepted && x.Right == AssignmentRights.Admin).ToList();
+                gridAdmins.DataSource = Plugin.CurrentDocument.Assignments.Where(x => x.Assignment.Transaction.Status == AssignmentTransactionStatuses.Accepted && x.Right == AssignmentRights.Admin).ToList();
 
                 gridAdmins.Columns.Add(new Column("GroupName"));
                 gridAdmins.Columns.Add(new Column("UserName"));
@@ -183,7 +183,7 @@ namespace dorviMex.GUI.Forms
                 lstColSizesEditors = new List<XceedAutoSize>();
 
                 gridEditors.BeginInit();
-                gridEditors.DataSource = Plugin.CurrentDocument.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == Torrilix.Utilities.VCS.SCE.ProcessFlow.AssignmentTransactionStatuses.Accepted && x.Right == Torrilix.Utilities.VCS.SCE.ProcessFlow.AssignmentRights.Editor).ToList();
+                gridEditors.DataSource = Plugin.CurrentDocument.Assignments.Where(x => x.Assignment.Transaction.Status == Torrilix.Utilities.VCS.SCE.ProcessFlow.AssignmentTransactionStatuses.Accepted && x.Right == Torrilix.Utilities.VCS.SCE.ProcessFlow.AssignmentRights.Editor).ToList();
 
                 gridEditors.Columns.Add(new Column("GroupName"));
                 gridEditors.Columns.Add(new Column("UserName"));
@@ -224,7 +224,7 @@ namespace dorviMex.GUI.Forms
                 lstColSizesViewers = new List<XceedAutoSize>();
 
                 gridViewers.BeginInit();
-                gridViewers.DataSource = Plugin.CurrentDocument.Assignments.Where(x => ((Assignment)(x.Assignment)).Transaction.Status == AssignmentTransactionStatuses.Accepted && x.Right == AssignmentRights.Viewer).ToList();
+                gridViewers.DataSource = Plugin.CurrentDocument.Assignments.Where(x => x.Assignment.Transaction.Status == AssignmentTransactionStatuses.Accepted && x.Right == AssignmentRights.Viewer).ToList();
 
                 gridViewers.Columns.Add(new Column("GroupName"));
                 gridViewers.Columns.Add(new Column("UserName"));
@@ -300,8 +300,8 @@ namespace dorviMex.GUI.Forms
             {
                 DocumentAssignment documentAssignment = (DocumentAssignment)e.DataRow.SourceObject;
 
-                ((CellRow)e.DataRow).Cells["UserName"].Value = ((((Assignment)documentAssignment.Assignment).TargetUser==null) ? ((Assignment)documentAssignment.Assignment).TargetUsername : ((Assignment)documentAssignment.Assignment).TargetUser.Displayname);
-                ((CellRow)e.DataRow).Cells["GroupName"].Value = documentAssignment.Group.Name;
+                e.DataRow.Cells["UserName"].Value = ((documentAssignment.Assignment.TargetUser==null) ? documentAssignment.Assignment.TargetUsername : documentAssignment.Assignment.TargetUser.Displayname);
+                e.DataRow.Cells["GroupName"].Value = documentAssignment.Group.Name;
 
                 // bFoundCurrent is shared by the admins, editors and viewers grids. Only the first
                 // row for the current user's group decides, so an Admin row found earlier is not
@@ -506,7 +506,7 @@ namespace dorviMex.GUI.Forms
                 // This is called directly so the widths are applied once, even if no resize
                 // happens after loading.
                 gridVersions_SizeChanged(null, null);
-                ((Row)gridVersions.GetSortedDataRows(false)[0]).IsSelected = true;
+                gridVersions.GetSortedDataRows(false)[0].IsSelected = true;
 
                 logger.Debug("dbtpVersioning_Enter: End loading versioning data");
             }

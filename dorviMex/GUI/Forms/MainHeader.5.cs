@@ -4,7 +4,6 @@ using Xceed.Grid;
 
 using dorviMex.Libraries;
 using dorviMex.Languages;
-using Obj = Torrilix.Utilities.VCS.SCE;
 
 namespace dorviMex.GUI.Forms
 {

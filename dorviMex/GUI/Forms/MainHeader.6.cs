@@ -40,7 +40,7 @@ namespace dorviMex.GUI.Forms
         private List<XceedAutoSize> lstColSizesAdmins;
         private List<XceedAutoSize> lstColSizesEditors;
         private List<XceedAutoSize> lstColSizesViewers;
-        private List<XceedAutoSize> lstColSizesFiles;
+        private List<XceedAutoSize> lstColSizesFlagRules;
 
         private bool bLoadedProject;
         private bool bLoadedTexts;

@@ -283,7 +283,7 @@ namespace dorviMex.GUI.Forms
                 this.dgvVendorCom.Rows.Clear();
 
                 Dictionary<string, string> vendors = new Dictionary<string, string>();
-                this.ReadBasketItem(((EAICOM._BasketView)((OBKServer._BasketModule)((OBKServer.OBSApplication)Plugin.ApplicationSCE).BasketModule).CurrentBasketView).TopFolder, vendors);
+                this.ReadBasketItem(((OBKServer.OBSApplication)Plugin.ApplicationSCE).BasketModule.CurrentBasketView.TopFolder, vendors);
 
                 Torrilix.Utilities.VCS.SCE.sceUserDatabase sceUdb = new Torrilix.Utilities.VCS.SCE.sceUserDatabase();
 

@@ -39,7 +39,7 @@ namespace dorviMex.GUI.Forms
                         DataGridViewComboBoxCell dgvcombo = new Libraries.ExtendedControls.DataGridViewComboBoxCellExtended();
                         try
                         {
-                            KeyValueItem doible = null;
+                            KeyValueItem defaultLanguageItem = null;
                             string[] idStrings = (string[])((EAICOM.Package)((object[])Plugin.ApplicationSCE.PackageManager.GetPackages("VI", "BA"))[0]).Languages;
                             foreach (string lang in idStrings)
                             {
@@ -98,12 +98,12 @@ namespace dorviMex.GUI.Forms
                                 // stays without a value and the text column starts empty.
                                 if (((object[])Plugin.ApplicationSCE.Locale.GetEffectiveProductDataLanguages())[0].Equals(lang))
                                 {
-                                    doible = kvl;
+                                    defaultLanguageItem = kvl;
                                 }
                             }
-                            if (doible != null)
+                            if (defaultLanguageItem != null)
                             {
-                                dgvcombo.Value = doible.Key;
+                                dgvcombo.Value = defaultLanguageItem.Key;
                             }
                         }
                         catch (Exception ex)
@@ -287,8 +287,8 @@ namespace dorviMex.GUI.Forms
                 combo.Tag = dgvTextTable.CurrentCell;
                 // The grid reuses the editing combo, so the handlers are detached before they are
                 // attached.
-                combo.SelectedIndexChanged -= new EventHandler(MainHeader_SelectedIndexChanged);
-                combo.SelectedIndexChanged += new EventHandler(MainHeader_SelectedIndexChanged);
+                combo.SelectedIndexChanged -= new EventHandler(combo_SelectedIndexChanged);
+                combo.SelectedIndexChanged += new EventHandler(combo_SelectedIndexChanged);
                 combo.Click -= new EventHandler(combo_Click);
                 combo.Click += new EventHandler(combo_Click);
             }
@@ -330,7 +330,7 @@ namespace dorviMex.GUI.Forms
             }
         }
 
-        private void MainHeader_SelectedIndexChanged(object sender, EventArgs e)
+        private void combo_SelectedIndexChanged(object sender, EventArgs e)
         {
             ComboBox combo = (ComboBox)sender;
             DataGridViewCell dgvC = (DataGridViewCell)combo.Tag;
