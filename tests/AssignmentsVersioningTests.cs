@@ -156,7 +156,7 @@ namespace Enterprise.Tests
                     Call(form, "tbVersionName_Validated", null, EventArgs.Empty);
                     comment.Text = "agreed";
                     Call(form, "tbVersionComment_Validated", null, EventArgs.Empty);
-                    Call(form, "btnSave_Click", true);
+                    Call(form, "SaveHeader", true);
                 }
                 Assert.Equal("Final", server.Store.FindDocument(1).RevisionName);
                 Assert.Equal("agreed", server.Store.FindDocument(1).RevisionComment);

@@ -87,7 +87,7 @@ namespace Enterprise.Tests
                 Grid(table).DataRows.Single(r => ((File)r.SourceObject).Filename == "floorplan.png").IsSelected = true;
                 Call(header, "btnAttachmentDelete_Click", null, EventArgs.Empty);
 
-                Call(header, "btnSave_Click", false);
+                Call(header, "SaveHeader", false);
             }
 
             File stored = Assert.Single(server.Store.FindDocument(1).Files);
@@ -115,7 +115,7 @@ namespace Enterprise.Tests
                     grid.DataRows.Single(r => ((File)r.SourceObject).Filename == "floorplan.png").Cells["Comment"].EnterEdit();
                     ((DataGridView)grid.Controls[0]).EditingControl.Text = "Kick-off minutes";
                     grid.CurrentCell.LeaveEdit(true);
-                    Call(header, "btnSave_Click", false);
+                    Call(header, "SaveHeader", false);
                 }
             });
 

@@ -95,7 +95,7 @@ namespace Enterprise.Tests
                 Call(form, "btnRemoveFlag_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Express (1)", "Seating (2)" }, Texts(flags));
 
-                Call(form, "btnSave_Click", false);
+                Call(form, "SaveHeader", false);
             }
 
             using (MainHeader form = OpenPositionSettings())
@@ -136,7 +136,7 @@ namespace Enterprise.Tests
                 changed.OrderNo = 1;
                 chairs.Rules.Add(new DocumentFlagRule { Field = DocumentFlagRuleFields.ArticleNumber, FilterCondition = "99*", OrderNo = 2, Flag = chairs });
 
-                Call(form, "btnSave_Click", false);
+                Call(form, "SaveHeader", false);
 
                 // the removed rule travels on its flag; the untouched flag is sent unchanged
                 DocumentFlag[] sent = dorviMex.Plugin.CurrentDocument.Flags.ToArray();

@@ -63,7 +63,7 @@ namespace Enterprise.Tests
                     Call(form, "tpVendorCom_Enter", null, EventArgs.Empty);
                     Assert.Equal(new[] { "C-M01", "P-M02" }, Column(grid, 3));
 
-                    Call(form, "btnSave_Click", true);
+                    Call(form, "SaveHeader", true);
                 }
 
                 using (MainHeader form = Show())
@@ -123,7 +123,7 @@ namespace Enterprise.Tests
                 using (MainHeader form = Show())
                 {
                     ChooseAddressType(Field<DataGridView>(form, "dgvVendorCom"), 1, sceAddressTypes.None);
-                    Call(form, "btnSave_Click", true);
+                    Call(form, "SaveHeader", true);
                 }
 
                 Open("b.xml", WithClientAndPayer);
@@ -154,7 +154,7 @@ namespace Enterprise.Tests
                     }
                     // An empty box shows the placeholder, which is saved as no date.
                     Assert.Equal(Color.Gray, date.ForeColor);
-                    Call(form, "btnSave_Click", true);
+                    Call(form, "SaveHeader", true);
                 }
                 Assert.Equal("", sceStructure.Read(dorviMex.Plugin.ApplicationSCE).Head.VendorCommunicationData.DeliveryDate);
             });
@@ -192,7 +192,7 @@ namespace Enterprise.Tests
                     int comment = view.Columns.Cast<DataGridViewColumn>().Single(c => ((Column)c.Tag).FieldName == "Comment").Index;
                     EditCell(view, view[comment, 1], "seen");
                     EditCell(view, view[comment, 2], "checked");
-                    Call(form, "btnSave_Click", true);
+                    Call(form, "SaveHeader", true);
                 }
 
                 List<sceHistoryEntry> entries = sceStructure.Read(dorviMex.Plugin.ApplicationSCE).Head.HistoryData.HistoryEntries;

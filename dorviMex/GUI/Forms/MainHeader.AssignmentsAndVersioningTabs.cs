@@ -663,7 +663,7 @@ namespace dorviMex.GUI.Forms
 
             if (result == DialogResult.Yes)
             {
-                btnSave_Click(false);
+                SaveHeader(false);
             }
 
             if (result != DialogResult.Cancel)
@@ -708,7 +708,7 @@ namespace dorviMex.GUI.Forms
 
             if (result == DialogResult.Yes)
             {
-                btnSave_Click(false);
+                SaveHeader(false);
             }
 
             if (result != DialogResult.Cancel)
@@ -743,7 +743,7 @@ namespace dorviMex.GUI.Forms
 
             if (result == DialogResult.Yes)
             {
-                btnSave_Click(false);
+                SaveHeader(false);
             }
 
             if (result != DialogResult.Cancel)

@@ -17,7 +17,7 @@ namespace dorviMex.GUI.Forms
 {
     public partial class MainHeader: Form
     {
-        private void btnSave_Click(bool bCloseForm)
+        private void SaveHeader(bool bCloseForm)
         {
             bool bUpdateTextData = false;
             bool bUpdateFlags = false;

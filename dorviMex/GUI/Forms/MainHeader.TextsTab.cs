@@ -371,8 +371,8 @@ namespace dorviMex.GUI.Forms
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            // This runs the save overload with true.
-            btnSave_Click(true);
+            // Saves and closes the dialog.
+            SaveHeader(true);
         }
     }
 }
