@@ -107,32 +107,9 @@ namespace OBKPlugin
             /// </summary>
             public int Next(int celt, CONNECTDATA[] rgelt, IntPtr pceltFetched)
             {
-                int position = this.mPosition + celt;
-                int fetched;
                 lock (this.mConnDataList)
                 {
-                    if (position < this.mConnDataList.Length)
-                    {
-                        fetched = celt;
-                    }
-                    else
-                    {
-                        fetched = this.mConnDataList.Length - this.mPosition;
-                    }
-                    for (int i = 0; i < fetched; i++)
-                    {
-                        rgelt[i] = this.mConnDataList[this.mPosition + i];
-                    }
-                    this.mPosition += fetched;
-                    if (pceltFetched != IntPtr.Zero)
-                    {
-                        Marshal.WriteInt32(pceltFetched, fetched);
-                    }
-                    if (fetched == celt)
-                    {
-                        return 0;
-                    }
-                    return 1;
+                    return ConnectionPointContainer.FetchNext(this.mConnDataList, ref this.mPosition, celt, rgelt, pceltFetched);
                 }
             }
 

@@ -55,6 +55,23 @@ namespace OBKPlugin
             }
         }
 
+        /// <summary>
+        /// The Next of the COM enumerators: copies up to celt items from position on into rgelt,
+        /// advances position and writes the fetched count to pceltFetched unless it is null.
+        /// Returns 0 (S_OK) when celt items were fetched and 1 (S_FALSE) when fewer were left.
+        /// </summary>
+        internal static int FetchNext<T>(T[] list, ref int position, int celt, T[] rgelt, IntPtr pceltFetched)
+        {
+            int fetched = Math.Min(celt, list.Length - position);
+            Array.Copy(list, position, rgelt, 0, fetched);
+            position += fetched;
+            if (pceltFetched != IntPtr.Zero)
+            {
+                Marshal.WriteInt32(pceltFetched, fetched);
+            }
+            return fetched == celt ? 0 : 1;
+        }
+
         internal class EnumConnectionPointsClass : IEnumConnectionPoints
         {
             private IConnectionPoint[] mPointList;
@@ -71,20 +88,9 @@ namespace OBKPlugin
                 ppenum = new ConnectionPointContainer.EnumConnectionPointsClass((IConnectionPoint[])this.mPointList.Clone(), this.mPosition);
             }
 
-            /// <summary>
-            /// Returns 0 (S_OK) when celt points were fetched and 1 (S_FALSE) when fewer were left,
-            /// and writes the fetched count to pceltFetched unless it is null.
-            /// </summary>
             public int Next(int celt, IConnectionPoint[] rgelt, IntPtr pceltFetched)
             {
-                int fetched = Math.Min(celt, this.mPointList.Length - this.mPosition);
-                Array.Copy(this.mPointList, this.mPosition, rgelt, 0, fetched);
-                this.mPosition += fetched;
-                if (pceltFetched != IntPtr.Zero)
-                {
-                    Marshal.WriteInt32(pceltFetched, fetched);
-                }
-                return fetched == celt ? 0 : 1;
+                return ConnectionPointContainer.FetchNext(this.mPointList, ref this.mPosition, celt, rgelt, pceltFetched);
             }
 
             public void Reset()
